@@ -1,0 +1,13 @@
+namespace NetworkHandler.Common
+{
+    public enum RemoteErrorDataKey
+    {
+        LocalAppType,
+        LocalAppVersion,
+        RemoteAppType,
+        RemoteAppVersion,
+
+        RemoteName,
+        LocalName,
+    }
+}

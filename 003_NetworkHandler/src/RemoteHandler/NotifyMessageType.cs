@@ -1,0 +1,16 @@
+namespace NetworkHandler.RemoteHandler
+{
+    /// <summary>
+    /// Zero means no notification; the other values are shown to the user by number.
+    /// </summary>
+    public enum NotifyMessageType
+    {
+        None = 0,
+        CertError = 1,
+        InvalidPort = 2,
+        InvalidPortAvailable = 3,
+        InvalidIPAddress = 4,
+        InvalidHostType = 5,
+        AppVersionMismatched = 6,
+    }
+}

@@ -1,0 +1,12 @@
+namespace NetworkHandler.SettingHandler
+{
+    /// <summary>
+    /// Zero is Default, so an unset theme falls back to it.
+    /// </summary>
+    public enum ThemeType
+    {
+        Default = 0,
+        Custom = 1,
+        OrgSettings = 2
+    }
+}
