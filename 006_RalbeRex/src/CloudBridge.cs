@@ -4,6 +4,7 @@ using System.IO;
 using System.Threading;
 using System.Xml;
 using RestSharp;
+using RestSharp.Authenticators;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Net;
@@ -51,7 +52,7 @@ namespace RalbeRex
         public CloudBridge()
         {
             m_client = new RestSharp.RestClient();
-            m_client.BaseUrl = Properties.Resources.server;
+            m_client.BaseUrl = new Uri(Properties.Resources.server);
             m_client.Proxy = System.Net.WebRequest.DefaultWebProxy;
             m_client.Proxy.Credentials = System.Net.CredentialCache.DefaultCredentials;
             m_client.CookieContainer = new System.Net.CookieContainer();
@@ -298,8 +299,11 @@ namespace RalbeRex
             return true;
         }
 
-        public bool TokenLogin(string uuid, string token, ref LoginResult result, ref string chatServer, ref string chatToken)
+        public bool TokenLogin(string uuid, string token, out LoginResult result, out string errMsg, out string accountErrorDesc)
         {
+            result = new LoginResult();
+            errMsg = null;
+            accountErrorDesc = null;
             if (logger != null)
                 logger("debug", "TokenLogin()");
 
@@ -317,18 +321,21 @@ namespace RalbeRex
 
             IRestResponse response = m_client.Execute(request);
 
-            return this.LoginResponseHandler(response, ref result, ref chatServer, ref chatToken);
+            return this.LoginResponseHandler(response, ref result, ref errMsg, ref accountErrorDesc);
         }
         
-        public bool CookieLogin(string uuid, string cookie, ref LoginResult result, ref string chatServer, ref string chatToken)
+        public bool CookieLogin(string uuid, string cookie, out LoginResult result, out string errMsg, out string accountErrorDesc)
         {
+            result = new LoginResult();
+            errMsg = null;
+            accountErrorDesc = null;
             if (logger != null)
                 logger("debug", "CookieLogin()");
 
             RestSharp.RestRequest request = new RestSharp.RestRequest(RestSharp.Method.POST);
             request.Resource = Properties.Resources.prefix + mApiLogin;
 
-            m_client.CookieContainer.Add(new Uri(m_client.BaseUrl), new System.Net.Cookie("PHPSESSID", cookie, "/"));
+            m_client.CookieContainer.Add(new Uri(m_client.BaseUrl.ToString()), new System.Net.Cookie("PHPSESSID", cookie, "/"));
             request.AddParameter("version", Properties.Resources.version);
             request.AddParameter("uuid", uuid);
 
@@ -341,13 +348,16 @@ namespace RalbeRex
 
             RestSharp.IRestResponse response = m_client.Execute(request);
 
-            return this.LoginResponseHandler(response, ref result, ref chatServer, ref chatToken);
+            return this.LoginResponseHandler(response, ref result, ref errMsg, ref accountErrorDesc);
         }
 
         public bool Login(string uuid, string username, string password, 
-            ref LoginResult result, ref string chatServer, ref string chatToken,
+            out LoginResult result, out string errMsg, out string accountErrorDesc,
             string steamUserID, string steamAppID)
         {
+            result = new LoginResult();
+            errMsg = null;
+            accountErrorDesc = null;
             if (logger != null)
                 logger("debug", "Login()");
 
@@ -376,13 +386,16 @@ namespace RalbeRex
             User = username;
             Pass = password;
 
-            return this.LoginResponseHandler(response, ref result, ref chatServer, ref chatToken);
+            return this.LoginResponseHandler(response, ref result, ref errMsg, ref accountErrorDesc);
         }
 
         public bool TwitchLogin(string uuid, string username, string password, 
-            ref LoginResult result, ref string chatServer, ref string chatToken,
+            out LoginResult result, out string errMsg, out string accountErrorDesc,
             string steamUserID, string steamAppID)
         {
+            result = new LoginResult();
+            errMsg = null;
+            accountErrorDesc = null;
             if (logger != null)
                 logger("debug", "Login()");
 
@@ -411,13 +424,16 @@ namespace RalbeRex
 
             User = username;
             Pass = password;
-            return this.LoginResponseHandler(response, ref result, ref chatServer, ref chatToken);
+            return this.LoginResponseHandler(response, ref result, ref errMsg, ref accountErrorDesc);
         }
 
         public bool AzureLogin(string uuid, string username, string password, string authToken, 
-            ref LoginResult result, ref string chatServer, ref string chatToken,
+            out LoginResult result, out string errMsg, out string accountErrorDesc,
             string steamUserID, string steamAppID)
         {
+            result = new LoginResult();
+            errMsg = null;
+            accountErrorDesc = null;
             if (logger != null)
                 logger("debug", "AzureLogin()");
 
@@ -453,15 +469,16 @@ namespace RalbeRex
 
             User = username;
             Pass = password;
-            return this.LoginResponseHandler(response, ref result, ref chatServer, ref chatToken);
+            return this.LoginResponseHandler(response, ref result, ref errMsg, ref accountErrorDesc);
         }
 
-        private bool LoginResponseHandler(RestSharp.IRestResponse response, ref LoginResult result, ref string chatServer, ref string chatToken)
+        private bool LoginResponseHandler(RestSharp.IRestResponse response, ref LoginResult result, ref string errMsg, ref string accountErrorDesc)
         {
             if (response.ResponseStatus == RestSharp.ResponseStatus.Error)
             {
                 if (logger != null)
                     logger("error", "Login() error");
+                errMsg = response.ErrorMessage;
                 result.loginStatus = LoginStatus.LOGIN_OFFLINE;
             }
             else
@@ -508,6 +525,7 @@ namespace RalbeRex
                             {
                                 if (logger != null)
                                     logger("error", "Login() response parsing exception: " + e.Message);
+                                errMsg = e.Message;
                                 result.loginStatus = LoginStatus.LOGIN_OFFLINE;
                                 return true;
                             }
@@ -586,7 +604,6 @@ namespace RalbeRex
                                 if (logger != null)
                                     logger("warning", "xmpp-server return parameter not present, using default of " + xmppServer);
                             }
-                            chatServer = xmppServer;
 
                             string remoteAuth = null;
                             try
@@ -598,7 +615,6 @@ namespace RalbeRex
                                 if (logger != null)
                                     logger("warning", "remote_auth return parameter not present.");
                             }
-                            chatToken = remoteAuth;
 
                             result.trialDaysLeft = -1;
                             string trialDaysLeftStr = "0";
@@ -779,13 +795,15 @@ namespace RalbeRex
                                 result.subscriptionStatus = SubscriptionStatus.UNKNOWN;
 
                             ret.TryGetValue("remote_auth", out result.accessToken);
-                                                        
+                            errMsg = response.StatusDescription;
+                            accountErrorDesc = response_content;
                             result.loginStatus = LoginStatus.LOGIN_FAILURE;
                             break;
                         }
                     case System.Net.HttpStatusCode.Unauthorized:
                         {
                             result.username = User;
+                            errMsg = response.StatusDescription;
                             result.loginStatus = LoginStatus.LOGIN_FAILURE;
                             break;
                         }
@@ -794,6 +812,7 @@ namespace RalbeRex
                             if (logger != null)
                                 logger("error", string.Format("Login failed with HttpStatusCode {0}", response.StatusCode));
 
+                            errMsg = string.Format("Login failed with HttpStatusCode {0}", response.StatusCode);
                             result.loginStatus = LoginStatus.LOGIN_FAILURE_OTHER;
                             result.httpStatusCode = response.StatusCode;
                             break;
@@ -812,9 +831,11 @@ namespace RalbeRex
             string password,
             string passwordRepeat,
             AccountType accountType,
-            ref RegisterResult result,
-            ref string error)
+            out RegisterResult result,
+            out string error)
         {
+            result = new RegisterResult();
+            error = null;
             if (logger != null)
                 logger("debug", "Register()");
 
@@ -1133,14 +1154,14 @@ namespace RalbeRex
                 logger("debug", "SetApiPrefix() setting API prefix to " + prefix);
 
             apiPrefix = prefix;
-            m_client.BaseUrl = prefix;
+            m_client.BaseUrl = new Uri(prefix);
         }
 
         private string mApiLogin = "api/login";
 
         public void SetLoginApiVersion(LoginApiVersion version)
         {
-            if (version == LoginApiVersion.VERSION_1)
+            if (version == LoginApiVersion.LOGIN_API_V1)
             {
                 mApiLogin = "api/login";
             }
@@ -1530,7 +1551,7 @@ namespace RalbeRex
 
                 RestSharp.RestClient client = new RestSharp.RestClient();
                 client.Timeout = 3000;
-                client.BaseUrl = "http://" + ret["streaming_server"];
+                client.BaseUrl = new Uri("http://" + ret["streaming_server"]);
                 client.Proxy = System.Net.WebRequest.DefaultWebProxy;
                 client.Proxy.Credentials = System.Net.CredentialCache.DefaultCredentials;
                 RestSharp.RestRequest reqLB = new RestSharp.RestRequest(RestSharp.Method.GET);
@@ -1825,9 +1846,10 @@ namespace RalbeRex
         public bool CheckIfEmailAddressExists(
             string email,
             CallerAuthentication callerAuth,
-            ref EmailExistsResult result
+            out EmailExistsResult result
             )
         {
+            result = new EmailExistsResult();
             if (logger != null)
                 logger("debug", "CheckIfEmailAddressExists()");
 
@@ -2015,8 +2037,9 @@ namespace RalbeRex
             return string.Empty;
         }
 
-        public Boolean GetUserSetting(String property, ref bool value)
+        public Boolean GetUserSetting(String property, out bool value)
         {
+            value = false;
             AddLog("debug", String.Format("GetUserSetting() for property: {0}", property));
             RestSharp.RestRequest request = new RestSharp.RestRequest(RestSharp.Method.GET);
             request.Resource = Properties.Resources.prefix + "api/getUserSetting";
@@ -2358,7 +2381,7 @@ namespace RalbeRex
 
             try
             {
-                m_client.BaseUrl = "https://dev.zorvane.example";
+                m_client.BaseUrl = new Uri("https://dev.zorvane.example");
                 m_client.Authenticator = new HttpBasicAuthenticator("<USERNAME>", "<PASSWORD>");
 
                 if (timeOutMs>=0)

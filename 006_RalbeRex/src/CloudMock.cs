@@ -103,13 +103,19 @@ namespace RalbeRex
             return false;
         }
 
-        public bool TokenLogin(string uuid, string token, ref LoginResult result, ref string chatServer, ref string chatToken)
+        public bool TokenLogin(string uuid, string token, out LoginResult result, out string errMsg, out string accountErrorDesc)
         {
+            result = new LoginResult();
+            errMsg = null;
+            accountErrorDesc = null;
             return false;
         }
 
-        public bool CookieLogin(string uuid, string cookie, ref LoginResult result, ref string chatServer, ref string chatToken)
+        public bool CookieLogin(string uuid, string cookie, out LoginResult result, out string errMsg, out string accountErrorDesc)
         {
+            result = new LoginResult();
+            errMsg = null;
+            accountErrorDesc = null;
             return false;
         }
 
@@ -118,17 +124,19 @@ namespace RalbeRex
         /// Returns true either way, so callers must read result.loginStatus rather than the return
         /// value to know the outcome.
         /// </summary>
-        public bool Login(string uuid, string username, string password, ref LoginResult result, ref string chatServer, ref string chatToken, string steamUserID, string steamAppID)
+        public bool Login(string uuid, string username, string password, out LoginResult result, out string errMsg, out string accountErrorDesc, string steamUserID, string steamAppID)
         {
+            result = new LoginResult();
+            errMsg = null;
+            accountErrorDesc = null;
             // A null username or password throws here, because Equals is called on the argument.
             if(username.Equals("test") && password.Equals("password")) {
                 m_loggedIn = true;
                 result.loginStatus = LoginStatus.LOGIN_SUCCESS;
                 result.subscriptionStatus = SubscriptionStatus.PRODUCER_PAID;
-                chatServer = "chat-test.vendor.example";
             } else {
                 result.loginStatus = LoginStatus.LOGIN_FAILURE;
-                chatServer = "chat-test.vendor.example";
+                errMsg = "Unauthorized";
             }
             return true;
         }
@@ -136,35 +144,39 @@ namespace RalbeRex
         /// <summary>
         /// Same fixed credentials and the same always-true return as Login.
         /// </summary>
-        public bool TwitchLogin(string uuid, string username, string password, ref LoginResult result, ref string chatServer, ref string chatToken, string steamUserID, string steamAppID)
+        public bool TwitchLogin(string uuid, string username, string password, out LoginResult result, out string errMsg, out string accountErrorDesc, string steamUserID, string steamAppID)
         {
+            result = new LoginResult();
+            errMsg = null;
+            accountErrorDesc = null;
             if (username.Equals("test") && password.Equals("password"))
             {
                 m_loggedIn = true;
                 result.loginStatus = LoginStatus.LOGIN_SUCCESS;
                 result.subscriptionStatus = SubscriptionStatus.PRODUCER_PAID;
-                chatServer = "chat-test.vendor.example";
             }
             else
             {
                 result.loginStatus = LoginStatus.LOGIN_FAILURE;
-                chatServer = "chat-test.vendor.example";
+                errMsg = "Unauthorized";
             }
             return true;
         }
         /// <summary>
         /// Same fixed credentials as Login; authToken is ignored.
         /// </summary>
-        public bool AzureLogin(string uuid, string username, string password, string authToken, ref LoginResult result, ref string chatServer, ref string chatToken, string steamUserID, string steamAppID)
+        public bool AzureLogin(string uuid, string username, string password, string authToken, out LoginResult result, out string errMsg, out string accountErrorDesc, string steamUserID, string steamAppID)
         {
+            result = new LoginResult();
+            errMsg = null;
+            accountErrorDesc = null;
             if(username.Equals("test") && password.Equals("password")) {
                 m_loggedIn = true;
                 result.loginStatus = LoginStatus.LOGIN_SUCCESS;
                 result.subscriptionStatus = SubscriptionStatus.PRODUCER_PAID;
-                chatServer = "chat-test.vendor.example";
             } else {
                 result.loginStatus = LoginStatus.LOGIN_FAILURE;
-                chatServer = "chat-test.vendor.example";
+                errMsg = "Unauthorized";
             }
             return true;
         }
@@ -174,8 +186,10 @@ namespace RalbeRex
             // not implemented
         }
 
-        public bool Register(string uuid, string firstName, string lastName, string username, string password, string passwordRepeat, AccountType accountType, ref RegisterResult result, ref string error)
+        public bool Register(string uuid, string firstName, string lastName, string username, string password, string passwordRepeat, AccountType accountType, out RegisterResult result, out string error)
         {
+            result = new RegisterResult();
+            error = null;
             return true;
         }
 
@@ -343,8 +357,9 @@ namespace RalbeRex
             return ApiResult.RESULT_FAILURE;
         }
 
-        public bool CheckIfEmailAddressExists(string email, CallerAuthentication auth, ref EmailExistsResult result)
+        public bool CheckIfEmailAddressExists(string email, CallerAuthentication auth, out EmailExistsResult result)
         {
+            result = new EmailExistsResult();
             return false;
         }
         public string GetAutoLoginToken()
@@ -375,7 +390,7 @@ namespace RalbeRex
         /// Sets value to false as well as returning false, so callers get a defined value even on
         /// failure.
         /// </summary>
-        public bool GetUserSetting(string property, ref bool value)
+        public bool GetUserSetting(string property, out bool value)
         {
             value = false;
             return false;

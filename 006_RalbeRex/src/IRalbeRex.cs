@@ -52,9 +52,9 @@ namespace RalbeRex
             String uuid,
             String username,
             String password,
-            ref LoginResult result,
-            ref String chatServer,
-            ref String chatToken,
+            out LoginResult result,
+            out String errMsg,
+            out String accountErrorDesc,
             String steamUserID = "",
             String steamAppID = ""
         );
@@ -63,9 +63,9 @@ namespace RalbeRex
             String uuid,
             String username,
             String password,
-            ref LoginResult result,
-            ref String chatServer,
-            ref String chatToken,
+            out LoginResult result,
+            out String errMsg,
+            out String accountErrorDesc,
             String steamUserID = "",
             String steamAppID = ""
             );
@@ -78,9 +78,9 @@ namespace RalbeRex
             String username,
             String password,
             String authToken,
-            ref LoginResult result,
-            ref String chatServer,
-            ref String chatToken,
+            out LoginResult result,
+            out String errMsg,
+            out String accountErrorDesc,
             String steamUserID = "",
             String steamAppID = ""
         );
@@ -90,17 +90,17 @@ namespace RalbeRex
         bool TokenLogin(
         String uuid,
         String token,
-        ref LoginResult result,
-        ref String chatServer,
-        ref String chatToken
+        out LoginResult result,
+        out String errMsg,
+        out String accountErrorDesc
         );
 
         bool CookieLogin(
             String uuid,
             String cookie,
-            ref LoginResult result,
-            ref String chatServer,
-            ref String chatToken
+            out LoginResult result,
+            out String errMsg,
+            out String accountErrorDesc
             );
 
         bool Register(
@@ -111,8 +111,8 @@ namespace RalbeRex
             String password,
             String passwordRepeat,
             AccountType accountType,
-            ref RegisterResult result,
-            ref String error
+            out RegisterResult result,
+            out String error
         );
 
         bool Logout();
@@ -167,7 +167,7 @@ namespace RalbeRex
         /// </summary>
         ApiResult IsAccountActivated();
 
-        bool CheckIfEmailAddressExists(String email, CallerAuthentication auth, ref EmailExistsResult result);
+        bool CheckIfEmailAddressExists(String email, CallerAuthentication auth, out EmailExistsResult result);
         /* Gets a token to auto login to the web services */
         String GetAutoLoginToken();
 
@@ -183,7 +183,7 @@ namespace RalbeRex
            String emailTitle,
            String emailContent,
            Dictionary<String, String> attachments);
-        bool GetUserSetting(String property, ref Boolean value);
+        bool GetUserSetting(String property, out Boolean value);
         bool SetUserSetting(String property, Boolean newValue);
         bool SendReport(ref SendEmailResult result,
            String topic,

@@ -46,6 +46,12 @@ namespace RalbeRex
         LOGIN_SUCCESS = 0,
         LOGIN_FAILURE = 1,
         LOGIN_OFFLINE = 2,
-        LOGIN_FAILURE_OTHER = 3
+        LOGIN_FAILURE_OTHER = 3,
+        /// <summary>
+        /// Names used by the UI: Ok is LOGIN_SUCCESS and ServerError is LOGIN_OFFLINE.
+        /// </summary>
+        Ok = LOGIN_SUCCESS,
+        ServerError = LOGIN_OFFLINE,
+        ActiveSessionLimitReached = 4
     }
 }

@@ -11,6 +11,7 @@ namespace RalbeRex
     public enum RegisterStatus
     {
         REGISTER_SUCCESS = 0,
-        REGISTER_FAILURE = 1
+        REGISTER_FAILURE = 1,
+        Ok = REGISTER_SUCCESS
     }
 }

@@ -22,6 +22,20 @@ namespace RalbeRex
         /// <summary>
         /// The same enum also describes the separate avatar creator subscription.
         /// </summary>
-        PRODUCER_AVATARCREATOR = 9
+        PRODUCER_AVATARCREATOR = 9,
+        /// <summary>
+        /// Names used by the UI: Pro and MONTHLY are the ChromaCam subscription, Lifetime and
+        /// LIFETIME the lifetime licence, ActivationFailure an account not yet activated.
+        /// </summary>
+        None = NONE,
+        Free = PRODUCER_FREE,
+        Pro = PRODUCER_CHROMACAM,
+        MONTHLY = PRODUCER_CHROMACAM,
+        Lifetime = PRODUCER_CHROMACAM_LIFETIME,
+        LIFETIME = PRODUCER_CHROMACAM_LIFETIME,
+        ActivationFailure = PRODUCER_INACTIVE,
+        NoSeat = 10,
+        Expired = 11,
+        LifetimeLimitReached = 12
     }
 }

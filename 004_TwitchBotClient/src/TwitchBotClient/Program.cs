@@ -60,7 +60,7 @@ namespace TwitchBotClient
 
                 //lets start the twitch irc connection stuff, as soon as the thrift server said,
                 //the previous stuff worked correctly
-                irc = new IrcClient("irc.chat.twitch.tv", 6667, channel, password);
+                irc = new IrcClient(System.Configuration.ConfigurationManager.AppSettings["IrcHost"], int.Parse(System.Configuration.ConfigurationManager.AppSettings["IrcPort"]), channel, password);
                 if (!irc.Initialize())
                 {
                     exitcode = -2;
@@ -115,7 +115,7 @@ namespace TwitchBotClient
                     {
                         irc.Release();
                         Thread.Sleep(500);
-                        irc = new IrcClient("irc.chat.twitch.tv", 6667, channel, password);
+                        irc = new IrcClient(System.Configuration.ConfigurationManager.AppSettings["IrcHost"], int.Parse(System.Configuration.ConfigurationManager.AppSettings["IrcPort"]), channel, password);
                         // If Initialize fails, no join is sent and the next read fails again, so
                         // this retries every 500 ms.
                         if (irc.Initialize())

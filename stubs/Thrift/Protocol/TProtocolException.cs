@@ -1,0 +1,10 @@
+// Stands in for the legacy synchronous Apache Thrift C# runtime (lib/csharp); written from its callers and the Thrift wire format.
+namespace Thrift.Protocol
+{
+    public class TProtocolException : TException
+    {
+        public TProtocolException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+// Stands in for the legacy synchronous Apache Thrift C# runtime (lib/csharp); written from its callers and the Thrift wire format.
+using System;
+
+namespace Thrift
+{
+    public class TException : Exception
+    {
+        public TException()
+        {
+        }
+
+        public TException(string message) : base(message)
+        {
+        }
+
+        public TException(string message, Exception inner) : base(message, inner)
+        {
+        }
+    }
+}
