@@ -7,5 +7,6 @@ namespace NetworkHandler.Common
     {
         Offline = 0,
         Online = 1,
+        Inactive = Offline,
     }
 }

@@ -18,5 +18,18 @@ namespace NetworkHandler.Common
         SyncSettingCompleted = 8,
         SyncSettingCanStart = 9,
         UpdateCulture = 10,
+        ShowConnections = 11,
+        ShowRemoteConnections = 12,
+
+        // Names the control panel uses.
+        Info = Message,
+        REMOTE_CONNECTION_STARTED = AddRemoteHost,
+        Disconnected = RemoveRemoteHost,
+        Sync = UpdateSetting,
+        RequestHostSetting = SyncSetting,
+        Refused = StopHost,
+        ConnectionRefused = ShowDisconnectMessage,
+        OnStop = SyncSettingCompleted,
+        OnConnect = ShowConnections,
     }
 }

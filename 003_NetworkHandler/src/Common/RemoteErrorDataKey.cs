@@ -9,5 +9,7 @@ namespace NetworkHandler.Common
 
         RemoteName,
         LocalName,
+
+        RemoteSettingUnsupportedItems,
     }
 }

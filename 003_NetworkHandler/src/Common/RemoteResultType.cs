@@ -1,7 +1,7 @@
 namespace NetworkHandler.Common
 {
     /// <summary>
-    /// Success is last, so the default value is UnknowError and not success.
+    /// UnknowError is first, so the default value is not success.
     /// </summary>
     public enum RemoteResultType
     {
@@ -10,6 +10,7 @@ namespace NetworkHandler.Common
         OverMaxConnectedHostNumError,
         AppTypeMismatchError,
         AppVersionMismatchError,
-        Success
+        Success,
+        SyncSettingDataFailed
     }
 }

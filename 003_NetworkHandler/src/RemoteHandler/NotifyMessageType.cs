@@ -12,5 +12,12 @@ namespace NetworkHandler.RemoteHandler
         InvalidIPAddress = 4,
         InvalidHostType = 5,
         AppVersionMismatched = 6,
+
+        // Names the control panel uses.
+        RemoteControlServerNotTrusted = CertError,
+        RemoteControlPortInUse = InvalidPortAvailable,
+        IPAddressInvalid = InvalidIPAddress,
+        HostTypeInvalid = InvalidHostType,
+        MismatchedAppVersion = AppVersionMismatched,
     }
 }

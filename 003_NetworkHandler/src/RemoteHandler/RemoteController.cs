@@ -859,7 +859,7 @@ namespace NetworkHandler.RemoteHandler
             }
         }
 
-        public void SendUpdateSettingMessage(SettingType type, object realData)
+        public void SendUpdateSettingMessage(SettingType type, object realData = null)
         {
             if (IsConnectionAlive)
             {

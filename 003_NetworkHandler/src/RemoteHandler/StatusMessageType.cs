@@ -17,5 +17,17 @@ namespace NetworkHandler.RemoteHandler
         SyncCompleted = 8,
         SyncWait = 9,
         RefusedConnectMismatchedVersion = 10,
+
+        // Names the control panel uses.
+        ClientMismached = ConnectRefusedMismatchedVersion,
+        ConnectionFailed = CantConnect,
+        Connecting = ConnectionEstablished,
+        Disconnected = ConnectionDisconnected,
+        RetryConnectSuccess = ReconnectSuccess,
+        RetryConnectFailed = ReconnectUnsuccess,
+        RetryToConnect = ReconnectRepeat,
+        SyncSuccess = SyncCompleted,
+        WaitingForSetting = SyncWait,
+        RefusedClientMismached = RefusedConnectMismatchedVersion,
     }
 }

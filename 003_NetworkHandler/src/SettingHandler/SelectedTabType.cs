@@ -15,5 +15,19 @@ namespace NetworkHandler.SettingHandler
         Effects = 7,
         Settings = 8,
         About = 9,
+
+        // Names the control panel uses.
+        MyBackgrounds = Backgrounds,
+        Presentation = Slides,
+        CustomYourLogo = Logo,
+        AboutUs = About,
+        SELECTEDTAB_NONE_TAB_HAS_BEEN_SELECTED = None,
+        SELECTEDTAB_BACKGROUNDS = Backgrounds,
+        SELECTEDTAB_SPLASHSCREEN = SplashScreen,
+        SELECTEDTAB_FILTERS = Filters,
+        SELECTEDTAB_PRESENTATION = Slides,
+        SELECTEDTAB_WATERMARK = Logo,
+        SELECTEDTAB_SETTINGS = Settings,
+        SELECTEDTAB_ABOUT = About,
     }
 }

@@ -1,4 +1,3 @@
-using NetworkHandler.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -51,6 +51,11 @@ namespace NetworkHandler.SettingHandler
                 case SettingType.WatermarkPreview:
                 case SettingType.EnablePresenterScale:
                 case SettingType.EnablePresenterOffset:
+                case SettingType.FreeToRoamAppear:
+                case SettingType.FreeToRoamEnable:
+                case SettingType.ThemeCollectionDownloadStatus:
+                case SettingType.IsSettingChanged:
+                case SettingType.PresentationIsSetThemeWithIndex:
                     return new SettingBooleanData();
 
                 // Message pop-up settings
@@ -101,6 +106,8 @@ namespace NetworkHandler.SettingHandler
                 case SettingType.WatermarkScale:
                 case SettingType.OverlaySize:
                 case SettingType.OverlayPosition:
+                case SettingType.AVATAR_DISTANCE:
+                case SettingType.AVATAR_OFFSET:
                     // SetData accepts only a boxed double, so an int value such as 1 is rejected
                     // instead of widened.
                     return new SettingDoubleData();
@@ -131,10 +138,12 @@ namespace NetworkHandler.SettingHandler
                     return new SettingSyncUnsplashData();
                 case SettingType.WatermarkPreviewCounter:
                 case SettingType.SearchUnsplash:
+                case SettingType.CUSTOM_AVATAR:
                     // Two unrelated kinds share the plain string payload, so its meaning depends
                     // on the item's Type.
                     return new SettingStringData();
                 case SettingType.ChangeWatermark:
+                case SettingType.SetBackgroundFromRemote:
                     return new SettingByteArrayData();
                 case SettingType.SelectTabItem:
                     return new SettingTabItemSelectedData();

@@ -1,4 +1,3 @@
-using NetworkHandler.Configuration;
 using System;
 using System.IO;
 using System.Security.Cryptography;

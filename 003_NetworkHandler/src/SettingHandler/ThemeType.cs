@@ -7,6 +7,12 @@ namespace NetworkHandler.SettingHandler
     {
         Default = 0,
         Custom = 1,
-        OrgSettings = 2
+        OrgSettings = 2,
+
+        // Names the control panel uses.
+        DEFAULT = Default,
+        CUSTOM = Custom,
+        THEME = Custom,
+        ORGANIZATION = OrgSettings,
     }
 }
