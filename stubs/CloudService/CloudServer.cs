@@ -1,7 +1,7 @@
 // Stand-in for the cloud account service that RalbeRex.CloudBridge calls: a small HTTP server on
 // 127.0.0.1 answering the api/... resources in the XML or JSON shapes CloudBridge parses. Accounts,
-// sessions, settings, uploads and avatars live in memory. Billing always answers an unpaid (free)
-// account; e-mails, reports and events are printed.
+// sessions, settings, uploads, avatars and remote-control connect info live in memory. Billing
+// always answers an unpaid (free) account; e-mails, reports and events are printed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +29,7 @@ namespace CloudService
             public Dictionary<string, int> Settings = new Dictionary<string, int>();
             public List<StoredAvatar> Avatars = new List<StoredAvatar>();
             public List<string> Metadata = new List<string>();
+            public Dictionary<string, object> ConnectInfo;
         }
 
         class StoredAvatar
@@ -172,6 +173,8 @@ namespace CloudService
                 case "api/getTokenAndSub": return Subscription(req);
                 case "api/heartbeat": return Heartbeat(req);
                 case "api/upgradecheck": return UpgradeCheck(req);
+                case "api/remote/heartbeat": return RemoteHeartbeat(req);
+                case "api/remote/connect_info": return RemoteConnectInfo(req);
                 case "api/getToken": return AutoLoginToken(req);
                 case "api/getUserSetting": return GetUserSetting(req);
                 case "api/setUserSetting": return SetUserSetting(req);
@@ -519,6 +522,53 @@ namespace CloudService
                 { "result", new Dictionary<string, object> { { "created", DateTimeOffset.UtcNow.ToUnixTimeSeconds() }, { "data", data } } },
                 { "remain_generate_images", quota }
             });
+        }
+
+        /// <summary>
+        /// CloudBridge.ExecuteRequest reads each typed value under "data" from a JSON string.
+        /// </summary>
+        static Response JsonData(string key, object value)
+        {
+            return Json(200, new Dictionary<string, object> { { "data", new Dictionary<string, object> { { key, new JavaScriptSerializer().Serialize(value) } } } });
+        }
+
+        static Response JsonNotLoggedIn()
+        {
+            return Json(401, new Dictionary<string, object> { { "message", "Login required." } });
+        }
+
+        Response RemoteHeartbeat(CloudRequest req)
+        {
+            Account acc = SessionAccount(req);
+            if (acc == null)
+                return JsonNotLoggedIn();
+            return JsonData("heartbeat", new Dictionary<string, object> { { "connect_info_ips", acc.ConnectInfo?["ips"] } });
+        }
+
+        /// <summary>
+        /// One published remote-control address set per account; the posted values are JSON.
+        /// </summary>
+        Response RemoteConnectInfo(CloudRequest req)
+        {
+            Account acc = SessionAccount(req);
+            if (acc == null)
+                return JsonNotLoggedIn();
+            if (req.Method == "DELETE")
+            {
+                acc.ConnectInfo = null;
+                return Json(200, new Dictionary<string, object>());
+            }
+            JavaScriptSerializer json = new JavaScriptSerializer();
+            if (req.Method == "POST")
+                acc.ConnectInfo = new Dictionary<string, object>
+                {
+                    { "pc_id", json.Deserialize<string>(req["pc_id"]) },
+                    { "ips", json.Deserialize<string[]>(req["ips"]) },
+                    { "port", json.Deserialize<int>(req["port"]) }
+                };
+            if (acc.ConnectInfo == null)
+                return Json(404, new Dictionary<string, object> { { "message", "No connect info published." } });
+            return JsonData("connect_info", acc.ConnectInfo);
         }
 
         Response SendReport(CloudRequest req)
