@@ -13,6 +13,8 @@ using System.Timers;
 using System.Threading.Tasks;
 using System.Windows;
 using NetworkHandler.SettingHandler;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using static NetworkHandler.SettingHandler.SettingDataHelper;
 
 namespace NetworkHandler.RemoteHandler
@@ -816,6 +818,23 @@ namespace NetworkHandler.RemoteHandler
             }
         }
 
+        /// <summary>
+        /// The message of the last failure reported through the notification action, or empty.
+        /// </summary>
+        public string LastError { get; private set; } = string.Empty;
+
+        /// <summary>
+        /// Sends the presentation's slide, connection and signal packets in one message, as JSON
+        /// text; with waitForConnection false nothing is sent when no peer is connected.
+        /// </summary>
+        public async Task SendPresentationPackets(bool waitForConnection, List<JObject> slides, List<JObject> connections, List<RemoteControlSignalPacket> signals)
+        {
+            if (waitForConnection || IsConnectionAlive)
+            {
+                await host.SendMessage(NetworkCommand.Message, JsonConvert.SerializeObject(new { slides, connections, signals }));
+            }
+        }
+
         public void SendSyncSettingMessage()
         {
             object result = SettingActionHandler.ExecuteGetDataFunction(SettingType.PreSync, null);
@@ -1037,6 +1056,10 @@ namespace NetworkHandler.RemoteHandler
                 NotificationMessages[hostType].ContainsKey(type) &&
                 NotificationMessages[hostType][type] != null)
             {
+                if (type.ToString().EndsWith("Error"))
+                {
+                    LastError = NotificationMessages[hostType][type];
+                }
                 InvokeNotificationAction(NotificationMessages[hostType][type], showMessage);
             }
         }
