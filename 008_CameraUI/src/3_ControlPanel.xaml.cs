@@ -2,8 +2,6 @@ using CameraUI.Properties;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using NetworkHandler.SettingHandler;
-using NetworkHandler.Utils;
-using PPTCaptureLibrary;
 using PPTExportLib;
 using ElroRia;
 using System;

@@ -22,6 +22,11 @@ namespace CameraUI
 
         // For Logging.
         private psy.WLogger mLogger;
+        // A named resource gets no generated field, so the ad is looked up by its key.
+        private InterstitialAd interstitialAd
+        {
+            get { return (InterstitialAd)Resources["interstitialAd"]; }
+        }
         public ICommand CloseWindow
         {
             get

@@ -18,11 +18,12 @@ namespace CameraUI
             INVALID_ARGUMENT,
             NETWORK_ERROR,
             INTERNAL_SERVER_ERROR,
-            NOT_FOUND
+            NOT_FOUND,
+            EXTERNAL_ERROR
         }
         readonly IRalbeRex _nxCloud;
         const string CREATOR_EXCEED_LIMIT_CODE = "avatar_out_of_limit";
-        const string GOD_KEY_FOR_AVATAR_PASS = "<AVATAR_PASSWORD_KEY>";
+        internal const string GOD_KEY_FOR_AVATAR_PASS = "<AVATAR_PASSWORD_KEY>";
         private AvatarEncryptionHelper _avatarEncryptionHelper;
 
         /// <summary>

@@ -9,7 +9,15 @@ namespace CameraUI
         /// <summary>
         /// IMPORTED takes the next value, 4, since it follows REMOVED without an explicit value.
         /// </summary>
-        IMPORTED
+        IMPORTED,
+        /// <summary>
+        /// An avatar kept only on this computer, not a creator avatar.
+        /// </summary>
+        LOCAL,
+        /// <summary>
+        /// Not a creator avatar slot; the default of a ThemeButton.
+        /// </summary>
+        DisabledNoSpace
     }
     /// <summary>
     /// The values are not contiguous, so they should not be used as array indices or looped over as

@@ -98,6 +98,15 @@ namespace CameraUI
 			}
 		}
 
+		/// <summary>
+		/// Same as Show with the default priority, in the form of MessageBox.Show. The form's
+		/// Enter key always confirms with OK or Yes, so the default result is not used.
+		/// </summary>
+		public static DialogResult Show(Window owner, string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult)
+		{
+			return ChromaCamMessageBox.Show(owner, messageBoxText, caption, button, icon, 0);
+		}
+
 		public static DialogResult Show(string messageBoxText, string caption = "", MessageBoxButton button = MessageBoxButton.OK, MessageBoxImage icon = MessageBoxImage.None)
 		{
 			// Uses the default priority of 0.

@@ -228,19 +228,19 @@ namespace CameraUI
 
 		private void btnCancel_Click(object sender, RoutedEventArgs e)
 		{
-			dialogResult = DialogResult.Cancel;
+			dialogResult = System.Windows.Forms.DialogResult.Cancel;
 			Close();
 		}
 
 		private void btnNo_Click(object sender, RoutedEventArgs e)
 		{
-			dialogResult = DialogResult.No;
+			dialogResult = System.Windows.Forms.DialogResult.No;
 			Close();
 		}
 
 		private void btnYes_Click(object sender, RoutedEventArgs e)
 		{
-			dialogResult = DialogResult.Yes;
+			dialogResult = System.Windows.Forms.DialogResult.Yes;
 			Close();
 		}
 
@@ -251,7 +251,7 @@ namespace CameraUI
 		/// <param name="e"></param>
 		private void btnOK_Click(object sender, RoutedEventArgs e)
 		{
-			dialogResult = DialogResult.OK;
+			dialogResult = System.Windows.Forms.DialogResult.OK;
 			Close();
 		}
 	}

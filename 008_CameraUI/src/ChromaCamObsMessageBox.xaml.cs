@@ -111,7 +111,7 @@ namespace CameraUI
 		/// <param name="e"></param>
 		private void btnOK_Click(object sender, RoutedEventArgs e)
 		{
-			dialogResult = DialogResult.OK;
+			dialogResult = Forms.DialogResult.OK;
 			Close();
 		}
 		private void tblAttachInfo_click(object sender, RoutedEventArgs e)

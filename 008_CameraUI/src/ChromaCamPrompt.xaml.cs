@@ -8,7 +8,6 @@ using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using System.Windows.Controls;
 using System.Windows.Media;
-using psyCommon.QuickStart;
 
 namespace CameraUI
 {

@@ -1209,6 +1209,7 @@ namespace CameraUI
             btnUpgradeLater = new Button();
             btnUpgradeLater.Click += btnThemesOverlayClose_Click;
             tblUpgradeLater = new TextBlock();
+            BuildView(backgroundsTabControl, learnMoreLink, showVideoPreviewButton, expanderDownButton, expanderUpButton, addYoutubeLinkButton, videoPreviewBackButton, videoPresenterOffsetSlider, videoPresenterScaleSlider, youTubeChangeLinkButton, avatarsTabControl, createCustomAvatarLink, realIdEnableButton, realIdLocationComboBox, avatarPresenterOffsetSlider, avatarPresenterScaleSlider, slidesFullVersionLink, watermarkChangeButton, watermarkSelectButton, multiplePersonasButton, disableChairButton, autoGEButton, autoLaunchPanelButton, autoClosePanelButton, remoteControlSettingsButton, privacyButton, previewFullVersionLink, whyImageFlipButton, closeImageFlipButton, showSplashScreenButton);
         }
     }
 

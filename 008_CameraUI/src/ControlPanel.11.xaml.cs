@@ -28,32 +28,17 @@ using System.Linq.Expressions;
 using System.Globalization;
 using Infralution.Localization.Wpf;
 using System.Windows.Media.Animation;
-using Milerel.DTO.AuthAPIs;
 using RestSharp;
-using Milerel.DTO.DataObjects;
-using ColorPicker.Dialogs;
-using TransferingHelper;
 using System.Diagnostics.Eventing.Reader;
-using NetworkHandler.SettingHandler.SettingData;
+using static NetworkHandler.SettingHandler.SettingData;
 using RestSharp.Deserializers;
-using Milerel.Application.RestAPIWrapper.Models.Response;
 using System.Windows.Media.Effects;
 using System.Windows.Documents;
 using Microsoft.Web.WebView2.Core;
-using EasingFunction = UIResources.EasingFunction;
-using CategoryType = ColorPicker.Dialogs.CategoryType;
 
 using RalbeRex;
 using RalbeRexProxy;
-using RalbeRex.CustomException;
-using LoginInformation = RalbeRex.Authentication.Dto.LoginInformation;
 using Avatar = RalbeRex.Avatar;
-using Org = RalbeRex.Org;
-using Theme = RalbeRex.Theme;
-using AzureGetAccessTokenResponse = RalbeRexProxy.AzureGetAccessTokenResponse;
-using AzureGetUserResponse = RalbeRexProxy.AzureGetUserResponse;
-using User = RalbeRex.User;
-using ISupport = RalbeRex.ISupport;
 
 namespace CameraUI
 {
@@ -731,7 +716,6 @@ namespace CameraUI
                         remoteController.SendUpdateSettingMessage(SettingType.CUSTOM_AVATAR, mLastDispatchedAvatarThumbnailPath);
                     }
 
-                    HandleAvatarNotification();
                     LoadAvatarMicrophoneDevices();
                     AreAvatarsAddedInSession = true;
 
@@ -1091,7 +1075,7 @@ namespace CameraUI
             if (!cboCameras.Items.IsEmpty && cboCameras.SelectedValue.ToString() == new ResourceManager("CameraUI.MidaVik", Assembly.GetExecutingAssembly()).GetString("No_camera_found", CultureManager.UICulture))
             {
                 CultureInfo culture = new CultureInfo(languageTag);
-                SetLanguageNoCameraFound(culture);
+                SetLanguageNoCameraFound(culture, null);
             }
             (App.Current as App).UpdateLanguage(languageTag);
 

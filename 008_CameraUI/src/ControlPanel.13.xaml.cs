@@ -18,6 +18,7 @@ using NetworkHandler;
 using UIResources;
 using Microsoft.Web.WebView2.Wpf;
 
+using SettingHandler = NetworkHandler.SettingHandler;
 namespace CameraUI
 {
     /// <summary>
@@ -988,12 +989,7 @@ namespace CameraUI
 
         public void GetUnsplashImage(string query, int page)
         {
-            BackgroundWorker unsplashWorker = new BackgroundWorker();
-            // The query and page are captured in the lambdas, so each worker's completion reports
-            // the page it was asked for.
-            unsplashWorker.DoWork += (workerSender, args) => UnsplashImage_DoWork(query, page, args);
-            unsplashWorker.RunWorkerCompleted += (workerSender, args) => UnsplashImage_RunWorkerCompleted(query, page, args);
-            unsplashWorker.RunWorkerAsync();
+            Unsplash_Search(query, page, page > 1);
         }
     }
 }

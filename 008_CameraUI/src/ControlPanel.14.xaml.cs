@@ -18,10 +18,8 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
 
-using PsyColor = psy.Color;
 
 using ElroRia;
-using ElroRia.ElroRiaService;
 using psy;
 
 using ThriftTransport = Thrift.Transport;

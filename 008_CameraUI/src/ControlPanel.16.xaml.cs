@@ -877,7 +877,7 @@ namespace CameraUI
                 // The library lookup is given LIMIT_PREVIEW_SEC seconds; on timeout or any error
                 // it falls back to the command-line tool.
                 youtubeExplodeCancellationToken.CancelAfter(new TimeSpan(0, 0, LIMIT_PREVIEW_SEC));
-                YouTubeVideoInfo = await GetYouTubeVideoInfoAsync(youtubeURL, youtubeExplodeCancellationToken.Token);
+                YouTubeVideoInfo = await GetVideoInfo(youtubeURL, youtubeExplodeCancellationToken.Token);
             }
             catch
             {

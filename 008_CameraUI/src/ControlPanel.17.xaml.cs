@@ -144,7 +144,7 @@ namespace CameraUI
 
         private async void sldSegmentationQuality_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            await SegmentationQuality((int)sldSegmentationQuality.Value);
+            await SegmentationQuality((int)slSegmentationQuality.Value);
         }
 
         private async Task SegmentationQuality(int segmentationQualityValue)

@@ -1,7 +1,5 @@
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using ElroRia.MouseHook;
-using ElroRia.PersonalPlanDialog;
 using psy;
 using System;
 using System.Collections.Concurrent;
@@ -582,9 +580,10 @@ namespace CameraUI
             }
             else
             {
-                InitFeatures();
+                InitFeatures(app.m_login_result.orgSetting);
                 EnableControlPanel();
             }
+            Dispatcher.Invoke(InitAdvanceSetting);
         }
 
         private void EnableFirstTimePanel()

@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
+using SettingHandler = NetworkHandler.SettingHandler;
 namespace CameraUI
 {
     public partial class ControlPanel : Window, INotifyPropertyChanged, System.Windows.Markup.IStyleConnector
@@ -172,7 +173,7 @@ namespace CameraUI
                 // Reached only when no tab flag is set.
                 return SettingHandler.SelectedTabType.SELECTEDTAB_NONE_TAB_HAS_BEEN_SELECTED;                
             }, true);
-            remoteController.InitGetDataFunction(NetworkHandler.SettingHandler.SettingType.PresentationAddData, CollectPresentationDataForSync, true);
+            remoteController.InitGetDataFunction(NetworkHandler.SettingHandler.SettingType.PresentationAddData, LoadPresentationData, true);
             remoteController.InitGetDataFunction(NetworkHandler.SettingHandler.SettingType.PresentationNoSlideUploadedMessageIsEnabled, (preSettingData) =>
             {
                 return IsShowNoSlideUploadedMessage;

@@ -16,6 +16,7 @@ using psy;
 using YoutubeExplode;
 using Container = YoutubeExplode.Videos.Streams.Container;
 
+using SettingHandler = NetworkHandler.SettingHandler;
 namespace CameraUI {
     /// <summary>
     /// Interaction logic for ControlPanel.xaml
@@ -254,8 +255,7 @@ namespace CameraUI {
                 AvatarImportPercentage = 100.0;
                 app.PostMetric( "Upload avatar", null );
 
-                // The null sender makes the handler take its reset branch, which returns the
-                // distance slider to 1.0 after a successful import.
+                // A one-pixel drag re-fits the avatar controls' extra space to the new avatar count.
                 DragDeltaEventArgs e = new DragDeltaEventArgs( 0.0, 1 );
                 GrdSlrAvatarControl_DragDelta( null, e );
             }
@@ -264,19 +264,6 @@ namespace CameraUI {
             ImportingAvatar = false;
             // Cleared so the next import builds a new worker.
             importAvatarbgw = null;
-        }
-
-        private void GrdSlrAvatarControl_DragDelta( object sender, DragDeltaEventArgs e ) {
-            // Only programmatic calls with a null sender reset the slider. Ordinary drags do
-            // nothing here.
-            if (sender == null)
-            {
-                // get slider
-                Slider slider = this.grdSetting.FindName("grdSlrAvatarControl") as Slider;
-                slider.Value = 1.0;
-
-                remoteController?.SendUpdateSettingMessage(SettingHandler.SettingType.AVATAR_DISTANCE, 1.0);
-            }
         }
 
         private void grdSlrAvatarControl_PreviewMouseDown( object sender, MouseButtonEventArgs e ) {
@@ -293,7 +280,7 @@ namespace CameraUI {
         #region Background
         private void Unsplash_Search( string query, int page, bool isFetchMore ) {
             // Any running background import is stopped before a new search starts.
-            AbortBackgroundImport( );
+            CancelUnsplashTheme( );
             BackgroundWorker bgw = new BackgroundWorker( );
             bgw.DoWork += new DoWorkEventHandler( ( sender, e ) => {
                 App app = Application.Current as App;

@@ -17,7 +17,7 @@ namespace CameraUI
         /// </summary>
         enum SetAvatarPasswordStatus
         {
-            OK,
+            OK, SUCCESS = OK,
             CANCEL,
             ENCRYPT_ERROR,
             NETWORK_ERROR,
@@ -41,7 +41,7 @@ namespace CameraUI
 			UNSPLASH,
 			VIDEO,
 			SPLASH_SCREEN,
-			AI_IMAGE
+			AI_IMAGE, AVATARS, ICONS, BACKGROUNDS = THEMES, CUSTOMBG = THEMES
 		}
 
         public enum PsyAnimationPose
@@ -64,7 +64,7 @@ namespace CameraUI
         {
             NotValidated,
             Valid,
-            Invalid
+            Invalid, Unknown
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace CameraUI
         [TypeConverter(typeof(ImageStatusConverter))]
         private enum ImageStatus
         {
-            OK,
+            OK, SUCCESS = OK, Read = OK, ImageLoaded = OK,
             ERROR_DNE,
             ERROR_OLD,
             ERROR_TYPE,
@@ -103,7 +103,7 @@ namespace CameraUI
             WARNING_FLIP,
             ERROR_RESIZING,
             ERROR_AVATAR_TYPE,
-            ERROR_AVATAR_IMPORT,
+            ERROR_AVATAR_IMPORT, ERROR_AVATAR_IMPORT_RESRTICTED,
             ERROR_UNKNOWN
         };
 
@@ -118,7 +118,7 @@ namespace CameraUI
             IDLE,
             STOP,
             PAUSE,
-            RUNNING
+            RUNNING, FINISH
         }
 
         #endregion Properties & Members

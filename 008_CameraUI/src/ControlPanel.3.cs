@@ -20,7 +20,6 @@ using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
 using Thrift.Protocol;
 using CameraUI.Properties;
-using AdsInXam;
 using System.Security.Cryptography;
 using static CameraUI.AvatarCloudController;
 
@@ -31,9 +30,7 @@ using YoutubeExplode;
 using YoutubeExplode.Videos.Streams;
 using Microsoft.Web.WebView2.Wpf;
 using YoutubeExplode.Videos;
-using static UIResources.ThemeButton;
 using Newtonsoft.Json;
-using static PPTExport.PPTExporter;
 
 namespace CameraUI
 {

@@ -621,7 +621,7 @@ namespace CameraUI
 			}
 			else
 			{
-				FilterButton currFilter = this.CurrFilter;
+				ThemeButton currFilter = this.CurrFilter;
 				result = (currFilter != null && this.currFilterIndex == 0 && currFilter.Selected);
 			}
 			return result;

@@ -7,7 +7,6 @@ using RalbeRex;
 using psy;
 using QRCoder;
 using RestSharp;
-using Steamworks;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

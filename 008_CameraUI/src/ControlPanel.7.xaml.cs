@@ -1,18 +1,13 @@
-using D3DRenderHelper.net;
 using Downloader;
 using HtmlAgilityPack;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using RalbeRex.models;
 using RalbeRexProxy;
 using psy;
 using ElroRia;
-using ElroRia.ElroRiaService;
-using Milerel_ProductRegistration;
 using PPTExportLib;
-using PresentationDecompositionClient;
 using System;
 using System.ComponentModel;
 using System.Diagnostics.PerformanceData;
@@ -37,15 +32,12 @@ using System.Windows.Shapes;
 using System.Windows.Threading;
 using System.Text;
 using NetworkHandler.RemoteHandler;
-using NetworkHandler.HttpHandler;
-using NetworkHandler.RemoteHandler.Object;
 using NetworkHandler.SettingHandler;
 using System.Web;
 using RalbeRex;
 using YoutubeExplode;
 using YoutubeExplode.Videos.Streams;
 using System.Net.Http;
-using Steamworks;
 using System.ServiceProcess;
 using System.Security.Principal;
 using System.Timers;
@@ -974,7 +966,7 @@ namespace CameraUI
                         this.importThemebgw.DoWork += (object s, System.ComponentModel.DoWorkEventArgs args) =>
                         {
                             // At most 5 of the chosen files are imported in this step.
-                            int filesRemainingToImport = this.ImportImageFiles(fileDialog.FileNames, 5, true, SupportFeature.CUSTOMBG, 5);
+                            this.ImportImageFiles(fileDialog.FileNames, 5, true, SupportFeature.CUSTOMBG, 5);
                             while (this.importThemeStatus == ImportStatus.PAUSE)
                                 Thread.Sleep(TIME_WAIT_ENUMERATE);
 

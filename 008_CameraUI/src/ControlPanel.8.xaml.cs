@@ -1,10 +1,6 @@
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using RalbeRex.Helpers;
-using RalbeRex.Models;
 using RalbeRexProxy;
-using RalbeRexProxy.Helpers;
-using RalbeRexProxy.Models.Auth;
 using psy;
 using ElroRia;
 using System;
@@ -35,6 +31,7 @@ using System.Net.Http;
 using System.Collections.Concurrent;
 using Microsoft.Web.WebView2.Core;
 
+using UIResources;
 namespace CameraUI
 {
     /// <summary>

@@ -22,9 +22,7 @@ using NetworkHandler.RemoteHandler;
 using NetworkHandler.SettingHandler;
 using RalbeRex;
 using ElroRia;
-using ElroRia.ElroRiaService;
 using UIResources;
-using Size = ElroRia.ElroRiaService.Size;
 
 namespace CameraUI{
 	public partial class ControlPanel : Window, INotifyPropertyChanged{

@@ -5,9 +5,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ElroRia;
 using PPTExportLib;
-using PresentationWrapper;
 using PsyLandmarksDisplayHelper;
-using SDKTemplate.Helpers;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -46,7 +44,6 @@ using DataObject = System.Windows.DataObject;
 using DragDropEffects = System.Windows.DragDropEffects;
 using DragEventArgs = System.Windows.DragEventArgs;
 using MouseEventArgs = System.Windows.Input.MouseEventArgs;
-using VideoPlayerLib;
 using System.Web.UI;
 using Microsoft.Win32;
 
@@ -419,17 +416,8 @@ namespace CameraUI
 
         private async void LoadAvatarDataAndSettings()
         {
-            var icons = new[]{
-                $"{_orgLogosPath}{_orgSetting.Images.Icon1.FileName}",
-                $"{_orgLogosPath}{_orgSetting.Images.Icon2.FileName}",
-                $"{_orgLogosPath}{_orgSetting.Images.Icon3.FileName}"
-            };
-            var themes = new[]
-            {
-                $"{_orgThemesPath}{_orgSetting.Images.Theme1.FileName}",
-                $"{_orgThemesPath}{_orgSetting.Images.Theme2.FileName}",
-                $"{_orgThemesPath}{_orgSetting.Images.Theme3.FileName}"
-            };
+            var icons = (_orgSetting?.OrgLogos ?? new List<RalbeRex.OrgLogo>()).Select(x => $"{_orgLogosPath}{x.Name}");
+            var themes = (_orgSetting?.OrgBackgrounds ?? new List<RalbeRex.OrgBackground>()).Select(x => $"{_orgThemesPath}{x.Name}");
             foreach (var icon in icons)
             {
                 // Organisation icons and themes whose files are missing are skipped silently.
@@ -442,17 +430,14 @@ namespace CameraUI
             {
                 if (File.Exists(theme))
                 {
-                    DisplayImagePreview(theme, false, 0, BackgroundCollection, SupportFeature.BACKGROUNDS);
+                    DisplayImagePreview(theme, false, 0, ThemesCollection, SupportFeature.BACKGROUNDS);
                 }
             }
 
             InitDefaultAvatars(true);
-            foreach (string avatarPath in Properties.Settings.Default.DefaultAvatars)
+            foreach (string avatarPath in Properties.Settings.Default.DefaultAvatars.Select(x => x.FilePath))
             {
-                AddAvatarImagePreview(avatarPath, 0, true);
-                // Note: This resolves the scenario where if user changes Avatar, then selects an Animation, we get the correct IsCompatibleWithAvatar values
-                // (otherwise, it will remain the same as the previously selected avatar)
-                ChangeAnimationCompatibilities(avatarPath);
+                AddAvatarImagePreview(new CreatorAvatar("", avatarPath, CreatorAvatarStatus.NONE), 0, true);
             }
 
             // Avatar models part 1.  Previously this was set to -1.  Set to 0 just for initial selection.
@@ -465,14 +450,14 @@ namespace CameraUI
             {
                 try
                 {
-                    foreach (ThemeButton tb in AvatarCollection)
+                    foreach (ThemeButton tb in AvatarsCollection)
                     {
                         if (Properties.Settings.Default.CurrentAvatarPath == tb.URL)
                         {
                             // Try to recognize the correct item
                             if (Properties.Settings.Default.ShowingAvatarPath == tb.URL)
                             {
-                                Properties.Settings.Default.CurrentAvatarIndex = AvatarCollection.IndexOf(tb);
+                                Properties.Settings.Default.CurrentAvatarIndex = AvatarsCollection.IndexOf(tb);
                                 Properties.Settings.Default.CurrentAvatarPath = tb.URL;
                                 showAvatarAfterAllSettingsSuccess = true;
                                 break;
@@ -483,7 +468,7 @@ namespace CameraUI
                             // if it's a blank avatar, we want to load it anyway
                             if (CustomAvatar.IsBlankAvatar(Properties.Settings.Default.ShowingAvatarPath) == true)
                             {
-                                Properties.Settings.Default.CurrentAvatarIndex = AvatarCollection.IndexOf(tb);
+                                Properties.Settings.Default.CurrentAvatarIndex = AvatarsCollection.IndexOf(tb);
                                 Properties.Settings.Default.CurrentAvatarPath = tb.URL;
                                 showAvatarAfterAllSettingsSuccess = true;
                                 break;
@@ -504,7 +489,7 @@ namespace CameraUI
 
                             if (popupAnswer == MessageBoxResult.Yes)
                             {
-                                Properties.Settings.Default.CurrentAvatarIndex = AvatarCollection.IndexOf(tb);
+                                Properties.Settings.Default.CurrentAvatarIndex = AvatarsCollection.IndexOf(tb);
                                 Properties.Settings.Default.CurrentAvatarPath = tb.URL;
                                 showAvatarAfterAllSettingsSuccess = true;
                                 break;
@@ -516,10 +501,10 @@ namespace CameraUI
 
                     // Avatar models part 2.
                     // What if it's still -1, or what if it's not in the list?  Just set it to the first...
-                    if ((-1 == Properties.Settings.Default.CurrentAvatarIndex || "" == Properties.Settings.Default.CurrentAvatarPath) && AvatarCollection.Count > 0)
+                    if ((-1 == Properties.Settings.Default.CurrentAvatarIndex || "" == Properties.Settings.Default.CurrentAvatarPath) && AvatarsCollection.Count > 0)
                     {
                         Properties.Settings.Default.CurrentAvatarIndex = 0;
-                        Properties.Settings.Default.CurrentAvatarPath = AvatarCollection[0].URL;
+                        Properties.Settings.Default.CurrentAvatarPath = AvatarsCollection[0].URL;
                     }
                 }
                 catch (NullReferenceException) { }
@@ -530,15 +515,15 @@ namespace CameraUI
                 // An empty path skips selection, the animations and the SetShowAvatar calls below.
                 if (Properties.Settings.Default.CurrentAvatarIndex >= 0 && Properties.Settings.Default.CurrentAvatarPath.Length > 0)
                 {
-                    btnAvatarSelect_Click(AvatarCollection[Properties.Settings.Default.CurrentAvatarIndex], null);
+                    _ = AvatarSelect_Click(AvatarsCollection[Properties.Settings.Default.CurrentAvatarIndex], null);
 
                     if (!PremiumContentEnabled)
                     {
-                        ErrorHandledClientCall(() => client.SetCustomAvatarPath(Properties.Settings.Default.LastCustomAvatarPath));
+                        ErrorHandledClientCall(() => client.SetAvatarModel(Properties.Settings.Default.LastCustomAvatarPath));
                         //show free animations only
-                        foreach (AnimationAvatar animOption in AnimationsCollection)
+                        foreach (ThemeButton animOption in AnimationsCollection)
                         {
-                            animOption.isLocked = !animOption.FreeItem;
+                            animOption.IsLocked = !animOption.FreeItem;
                         }
                     }
 
@@ -567,7 +552,6 @@ namespace CameraUI
                     avatar_view.Visibility = Visibility.Visible;
                     anim_view.Visibility = Visibility.Visible;
 
-                    SetAvatarMode(Properties.Settings.Default.AvatarMode);
                 }
                 else
                 {
@@ -576,11 +560,11 @@ namespace CameraUI
 
                     if (!PremiumContentEnabled)
                     {
-                        ErrorHandledClientCall(() => client.SetCustomAvatarPath(Properties.Settings.Default.LastCustomAvatarPath));
+                        ErrorHandledClientCall(() => client.SetAvatarModel(Properties.Settings.Default.LastCustomAvatarPath));
                         //show free animations only
-                        foreach (AnimationAvatar animOption in AnimationsCollection)
+                        foreach (ThemeButton animOption in AnimationsCollection)
                         {
-                            animOption.isLocked = !animOption.FreeItem;
+                            animOption.IsLocked = !animOption.FreeItem;
                         }
                     }
                 }
@@ -984,7 +968,7 @@ namespace CameraUI
 
                     // The first ColorConfiguration call to service before service started the camera
                     // Force to retrieving camera status after connected to service
-                    PickCameraDuetoUpdatedEvent();
+                    PickCameraDuetoUpdatedEvent(0, "", true, 5);
                 }
                 finally
                 {

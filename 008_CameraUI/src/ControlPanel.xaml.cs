@@ -4,8 +4,6 @@ using Downloader;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
 using NetworkHandler;
-using ElroRia.ElroRiaService;
-using PptExport;
 using PsyLandmarksDisplayHelper;
 using RestSharp;
 using System;
@@ -33,49 +31,32 @@ using UeFeedback;
 using UIResources;
 using Xceed.Wpf.Toolkit;
 using MessageBox = System.Windows.MessageBox;
-using RadioButton = UIResources.RadioButton;
 using Application = System.Windows.Application;
 using MessageBoxButton = System.Windows.MessageBoxButton;
 using MessageBoxImage = System.Windows.MessageBoxImage;
 using MessageBoxResult = System.Windows.MessageBoxResult;
-using ProgressBar = UIResources.ProgressBar;
 using System.Windows.Controls.Primitives;
 using psy;
 using System.Net.Http;
-using PsyPlatform.Models.RestModels.Request;
 using Timer = System.Timers.Timer;
 using Size = System.Windows.Size;
-using MWCDecoder;
-using CameraUI.Extensions;
+using static CameraUI.Extensions;
 using System.Management;
 using System.Windows.Automation;
 using RalbeRex;
 using YoutubeExplode;
-using YoutubeExplode.Converter;
 using YoutubeExplode.Playlists;
 using YoutubeExplode.Videos.Streams;
 using System.Web;
-using PsyPlatform.Models;
 using System.Net.Http.Headers;
 using System.Threading.Tasks.Sources;
 using System.Windows.Markup;
 using System.Xaml;
-using static PsyPlatform.Helpers.PresentationApiHelpers;
 using System.Net.Cache;
 using YoutubeExplode.Common;
-using PsyPlatform.Helpers;
-using Milerel;
-using static CameraUI.Event.Enums;
-using Milerel.Helpers.ObsProjectorHelpers;
-using Milerel.Helpers;
-using CoreErrorHelpers;
-using Milerel.Helpers.ForegroundWindowHelpers;
-using RestSharpMethod = PsyPlatform.Helpers.EnumHelpers.RestSharpMethod;
-using RohdeSchwarz;
 using D3DRenderHelper;
 using D3DRender;
 using System.Windows.Media.Effects;
-using psy.logging;
 #endregion
 
 namespace CameraUI
@@ -604,14 +585,6 @@ namespace CameraUI
 			}
 
 			return IntPtr.Zero;
-		}
-
-		private async Task AnimationStateTransitionAsync(string currentState, string destState)
-		{
-			// When leaving the "avatar" state, the limited animation tracks are set first and
-			// awaited before the transition is requested.
-			if (currentState == "avatar") await client.SetArtistLimitedAnimationTracksAsync();
-			await client.SetAvatarStateTransitionAnimationAsync(currentState, destState);
 		}
 
 		public bool IsRemoteControlConnectionAlive { get { return remoteController != null && remoteController.IsConnectionAlive; } }

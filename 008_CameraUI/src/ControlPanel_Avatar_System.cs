@@ -2,7 +2,6 @@ using CameraUI.Infrastructure.Helpers;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using ElroRia.ElroRiaService;
 using System.IO;
 using Newtonsoft;
 using System.Net;

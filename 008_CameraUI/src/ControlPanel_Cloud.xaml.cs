@@ -6,7 +6,6 @@ namespace CameraUI
     using Newtonsoft.Json.Linq;
     using ElroRia;
     using psy;
-    using psy.Components;
     using System;
     using System.Collections.Concurrent;
     using System.Collections.Generic;
@@ -34,8 +33,6 @@ namespace CameraUI
     using System.Windows.Media.Animation;
     using System.Windows.Threading;
     using PsyLandmarksDisplayHelper;
-    using static ElroRia.Tools;
-    using Steamworks;
     using System.Web.UI;
 
     public partial class ControlPanel

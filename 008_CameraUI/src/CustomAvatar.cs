@@ -59,5 +59,13 @@ namespace CameraUI
         public string FileHash { get; set; }
 
         #endregion Public Properties
+
+        /// <summary>
+        /// A blank avatar has no model to load: no path, no file, or an empty file.
+        /// </summary>
+        public static bool IsBlankAvatar(string filePath)
+        {
+            return string.IsNullOrEmpty(filePath) || !System.IO.File.Exists(filePath) || new System.IO.FileInfo(filePath).Length == 0;
+        }
     }
 }

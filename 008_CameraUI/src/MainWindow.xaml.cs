@@ -9,17 +9,13 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Milerel;
 using System.Security.Cryptography;
 using System.Management;
-using CameraUI.Thrift;
-using NuvixaCommon;
 using CameraUI.LocalText;
 using Infralution.Localization.Wpf;
 using System.Globalization;
 using System.Timers;
 using System.Xml.Serialization;
-using CameraUI.Classes.CloudServiceOperations.Records;
 using System.Collections.Concurrent;
 using HtmlAgilityPack;
 
@@ -226,10 +222,10 @@ namespace CameraUI
         {
             App app = System.Windows.Application.Current as App;
             // Create the MSI updater so that check for updates will do something
-            app.mUpdater = new Updater(App.UPDATE_URL);
+            app.mUpdater = new Updater(App.UPDATE_URL, app.GetCurrentLanguage());
             // The updater has to exist before the login panel loads, so the update check starts
             // before this window closes.
-            app.mUpdater.CheckForUpdates(true);
+            app.mUpdater.CheckForUpdates();
             app.LoadLoginPanel();
             // Closing raises Window_Closed, which closes the settings window and disposes the tray
             // icon.

@@ -1,15 +1,6 @@
-using CameraNET;
-using CameraUI.AppLogging;
 using CameraUI.Properties;
-using ChromaCam.Messages;
-using IPCMessageSender;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Personify.ChromaCam;
-using Personify.ChromaVirtualCam;
-using PersonifyFramework.Platform;
-using PsyLog;
-using PsyPlatform.Net;
 using QLM;
 using RestSharp;
 using System;
@@ -44,17 +35,13 @@ using UeFeedback;
 using UIResources;
 using YoutubeExplode.Common;
 using YoutubeExplode.Exceptions;
-using CameraUI.QmlUtils;
 using Image = System.Windows.Controls.Image;
 using Rectangle = System.Drawing.Rectangle;
 using Application = System.Windows.Application;
 using Severity = psy.Severity;
 using Microsoft.Win32;
 using System.Windows.Documents;
-using static PersonifyFramework.Util;
-using static PsyLog.Persistence.ActiveSessionRaii;
 using QlmLicenseLib;
-using static PersonifyFramework.Util.UiRelated;
 using System.Security.Policy;
 
 namespace CameraUI
@@ -862,7 +849,7 @@ namespace CameraUI
                 {
                     path_list[i] = fileInfoArray[i].FullName;
                 }
-                ImportImageFiles(path_list, numPresentationFilesToLoad, dynAvatarsIsSelected: false, ControlPanel.SupportFeature.PRESENTATION, 5);
+                ImportImageFiles(path_list, numPresentationFilesToLoad, cloneToLocalApp: false, ControlPanel.SupportFeature.PRESENTATION, 5);
 
                 this.Dispatcher.Invoke((Action)delegate ()
                 {
@@ -1058,7 +1045,7 @@ namespace CameraUI
 
                     if (File.Exists(filesPreview) && File.Exists(filePath))
                     {
-                        StreamingEffectImagePreview(filesPreview, filePath);
+                        StreamingEffectImagePreview(filesPreview, filePath, null);
                     }
                 }
             }

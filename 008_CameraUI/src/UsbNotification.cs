@@ -12,10 +12,10 @@ namespace CameraUI
     /// </summary>
     internal static class UsbNotification
     {
-        public const int DBT_DEVICE_ARRIVAL = 0x8000;
-        public const int DBT_DEVICE_REMOVAL_COMPLETE = 0x8004;
-        public const int DBT_DEV_TYPE_DEVICE_INTERFACE = 5;
-        public const int WM_DEVICE_CHANGE = 0x0219;
+        public const int DbtDeviceArrival = 0x8000;
+        public const int DbtDeviceRemoveComplete = 0x8004;
+        public const int DbtDevtypDeviceinterface = 5;
+        public const int WmDevicechange = 0x0219;
 
         private static readonly Guid GuidDevInterfaceVideoDevice = new Guid("6994ad05-93ef-11d0-a3cc-00a0c9223196");
 
@@ -115,7 +115,7 @@ namespace CameraUI
         {
             DevBroadcastDeviceInterface devBroadcastDeviceInterface = new DevBroadcastDeviceInterface
             {
-                DeviceType = DBT_DEV_TYPE_DEVICE_INTERFACE,
+                DeviceType = DbtDevtypDeviceinterface,
                 Reserved = 0,
                 ClassGuid = GuidDevInterfaceVideoDevice,
                 Name = null
