@@ -85,6 +85,47 @@ namespace RalbeRex
             get;
             set;
         }
+
+        /// <summary>
+        /// Filled by the UI from the model file and the login, not read from the reply.
+        /// </summary>
+        [XmlIgnore] public string UserId { get; set; }
+        [XmlIgnore] public string ModelHash { get; set; }
+        [XmlIgnore] public string ModelName { get; set; }
+        [XmlIgnore] public string ModelUri { get; set; }
+        [XmlIgnore] public string PreviewUri { get; set; }
+        [XmlIgnore] public int AvatarOrigin { get; set; }
+        [XmlIgnore] public bool IsDecryptedLocal { get; set; }
+        [XmlIgnore] public AvatarBlob AvatarBlob { get; set; }
+
+        /// <summary>
+        /// The user's own creation unless it came from the creator library (origin 1).
+        /// </summary>
+        public bool IsMyCreationAvatar()
+        {
+            return AvatarOrigin != 1;
+        }
+
+        public AvatarBlob ToAvatarObj()
+        {
+            return new AvatarBlob { UserId = UserId, ModelHash = ModelHash, ModelName = ModelName, Encrypted = Encrypted, AvatarOrigin = AvatarOrigin, IsMyCreationAvatar = IsMyCreationAvatar() };
+        }
+    }
+
+    /// <summary>
+    /// What is saved of an avatar, in the cloud and in the local record kept by model hash;
+    /// Restricted blocks a later import of the same model.
+    /// </summary>
+    public class AvatarBlob
+    {
+        public string UserId { get; set; }
+        public string ModelHash { get; set; }
+        public string ModelName { get; set; }
+        public bool Encrypted { get; set; }
+        public bool Paid { get; set; }
+        public bool Restricted { get; set; }
+        public bool IsMyCreationAvatar { get; set; }
+        public int AvatarOrigin { get; set; }
     }
 
     /// <summary>

@@ -23,6 +23,7 @@ namespace RalbeRex
         public String email;
         public String accessToken;
         public String refreshToken;
+        public String smalLogoUrl;
 
         /// <summary>
         /// The image generation limit and the count left, given at login.

@@ -333,5 +333,83 @@ namespace CameraUI
             }
             return errorCode;
         }
+
+        /// <summary>
+        /// Looks the model up in the cloud by its MD5 hash; a model the cloud does not have yet is
+        /// uploaded with the .png thumbnail beside it. OK with a null avatar means the upload was
+        /// taken and the caller asks again.
+        /// </summary>
+        public ErrorCode SaveModel(string modelPath, out Avatar avatar, LoginResult loginResult)
+        {
+            string message, modelId, modelName;
+            var modelHash = _avatarEncryptionHelper.GetMD5Hash(modelPath);
+            if (GetAvatar(modelHash, string.Empty, -1, out avatar, out message) != ErrorCode.OK)
+            {
+                avatar = null;
+                return UploadAvatar(modelPath, Path.ChangeExtension(modelPath, ".png"), out modelId, out modelName, out message);
+            }
+            var creatorAvatar = CreatorAvatar.FromCloudAvatar(avatar);
+            avatar.UserId = loginResult.userId;
+            avatar.ModelHash = modelHash;
+            avatar.ModelName = creatorAvatar.ModelName;
+            avatar.ModelUri = creatorAvatar.ModelUri;
+            avatar.PreviewUri = creatorAvatar.ThumbnailUri;
+            // An encrypted model keeps the blob it is saved with.
+            if (avatar.Encrypted) avatar.AvatarBlob = ConvertAvatarModelToCreatorBlob(avatar, loginResult.userId);
+            return ErrorCode.OK;
+        }
+
+        /// <summary>
+        /// Returns null for an avatar without a model hash.
+        /// </summary>
+        public AvatarBlob ConvertAvatarModelToCreatorBlob(Avatar avatar, string userId)
+        {
+            if (string.IsNullOrEmpty(avatar?.ModelHash)) return null;
+            var blob = avatar.ToAvatarObj();
+            blob.UserId = userId;
+            return blob;
+        }
+
+        /// <summary>
+        /// Checks that the cloud holds the saved model together with its thumbnail; NOT_FOUND when
+        /// the thumbnail is missing.
+        /// </summary>
+        public ErrorCode SaveModelSuccess(AvatarBlob avatarBlob, out string message)
+        {
+            Avatar avatar;
+            var errorCode = GetAvatar(avatarBlob.ModelHash, string.Empty, -1, out avatar, out message);
+            if (errorCode == ErrorCode.OK && !Array.Exists(avatar.Files?.AvatarFileList ?? new AvatarFile[0], x => x.FileType.Contains("image")))
+            {
+                errorCode = ErrorCode.NOT_FOUND;
+                message = "Thumbnail not found: " + avatarBlob.ModelHash;
+            }
+            return errorCode;
+        }
+
+        public ErrorCode GetAllSyncedModels(out Avatar[] avatars)
+        {
+            string message;
+            avatars = ListAvatar(out message)?.AvatarList;
+            return avatars == null ? ErrorCode.NOT_FOUND : ErrorCode.OK;
+        }
+
+        public ErrorCode GetAllCreatedModels(int offset, int count, out Avatar[] avatars, out string message)
+        {
+            return GetModels(offset, count, true, out avatars, out message);
+        }
+
+        public ErrorCode GetAllImportedModels(int offset, int count, out Avatar[] avatars, out string message)
+        {
+            return GetModels(offset, count, false, out avatars, out message);
+        }
+
+        /// <summary>
+        /// One page of the cloud list, of the user's own creations or of the imported ones.
+        /// </summary>
+        private ErrorCode GetModels(int offset, int count, bool myCreation, out Avatar[] avatars, out string message)
+        {
+            avatars = ListAvatar(out message)?.AvatarList?.Where(x => x.IsMyCreationAvatar() == myCreation).Skip(offset).Take(count).ToArray();
+            return avatars == null ? ErrorCode.NOT_FOUND : ErrorCode.OK;
+        }
     }
 }

@@ -17,7 +17,9 @@ namespace CameraUI
         /// <summary>
         /// Not a creator avatar slot; the default of a ThemeButton.
         /// </summary>
-        DisabledNoSpace
+        DisabledNoSpace,
+        IMPORTING,
+        SYNCING
     }
     /// <summary>
     /// The values are not contiguous, so they should not be used as array indices or looped over as

@@ -287,7 +287,7 @@ namespace CameraUI
                     {
                         string modelPath = filePath;
                         CreatorAvatar avatar = new CreatorAvatar();
-                        avatar.Path = modelPath;
+                        avatar.ModelPath = modelPath;
                         avatar.Status = creatorStatus;
                         FileInfo modelFileInfo = new FileInfo(modelPath);
                         string extension = Path.GetExtension(modelPath);
@@ -375,7 +375,7 @@ namespace CameraUI
                                     creatorAvatarModel.ModelName = currCreatorAvatar.ModelName;
                                     creatorAvatarModel.ModelUri = currCreatorAvatar.ModelUri;
                                     creatorAvatarModel.Id = currCreatorAvatar.Id;
-                                    creatorAvatarModel.AvatarOrigin = AvatarOrigin.USER_CREATOR_LIB;
+                                    creatorAvatarModel.AvatarOrigin = (int)AvatarOrigin.USER_CREATOR_LIB;
                                     creatorStatus = CreatorAvatarStatus.SYNCED;
                                 }
 
@@ -736,7 +736,7 @@ namespace CameraUI
                             {
                                 // Only the newest creator avatar stays selected. Its file name
                                 // without extension is appended to the saved selection.
-                                avatar.Selected = avatar.Location == lastAddedAvatar.Location;
+                                avatar.Selected = avatar.URL == lastAddedAvatar.URL;
                             }
                             selectedIds.Add(System.IO.Path.GetFileNameWithoutExtension(lastAddedAvatar.URL));
                             if (IsEnterpriseEnabled)
@@ -752,7 +752,7 @@ namespace CameraUI
                         if (mCreatorAvatarSelectionWidget != null)
                         {
                             // The selection widget gets only IMPORTED avatars that have a URL.
-                            mCreatorAvatarSelectionWidget.Avatars = importAvatarStatus == ImportStatus.FINISH ? AvatarsCollection?.Where(x => (x.Status == CreatorAvatarStatus.IMPORTED) && !string.IsNullOrEmpty(x.URL)).Select(x => x.CreatorAvatarModel).ToList() ?? new List<Avatar>() : new List<Avatar>();
+                            mCreatorAvatarSelectionWidget.Avatars = importAvatarStatus == ImportStatus.FINISH ? AvatarsCollection?.Where(x => (x.CreatorStatus == CreatorAvatarStatus.IMPORTED) && !string.IsNullOrEmpty(x.URL)).Select(x => x.CreatorAvatarModel).ToList() ?? new List<Avatar>() : new List<Avatar>();
                             if (mCreatorAvatarSelectionWidget.ForceResetStart != null) App.Current.Dispatcher.Invoke(() => mCreatorAvatarSelectionWidget.ForceResetStart());
                         }
                     }

@@ -202,7 +202,7 @@ namespace CameraUI {
                 // New previews are inserted at index 3 (see AddAvatarImagePreview(…, 3, …)). For
                 // custom imports, existing non-creator avatars are skipped as well, so scanning
                 // starts where this batch's items begin.
-                if ( !isCreator ) index += AvatarsCollection.Count( x => x.Creator == false );
+                if ( !isCreator ) index += AvatarsCollection.Count( x => x.IsCreatorAvatar == false );
                 // The index is never incremented. RemoveAt shifts the next item into place, and
                 // the loop stops at lastInsertedAvatarURL or at the end of the list.
                 while ( index < AvatarsCollection.Count ) {

@@ -993,6 +993,7 @@ namespace CameraUI
                     Thumbnail.CreatorStatus = avatar.Status;
                     Thumbnail.CloudId = avatar.Id;
                     Thumbnail.ModelHash = avatar.ModelHash;
+                    Thumbnail.CreatorAvatarModel = avatar.CreatorAvatarModel;
 
                     if(isCreatorAvatar)
                     {

@@ -324,7 +324,7 @@ namespace CameraUI
         private bool mShowUnsplashSearchResult;
         private bool _needUpdateSnapshotWindows;
         private bool showingImportingPrompt;
-        private ReturnCode _captureSnapshotResult;
+        internal ReturnCode _captureSnapshotResult;
         private double _avatarDownloadPercentage;
         private bool mIsAdsJumboShowing;
         private string _offlineLicenseNotificationMsg;

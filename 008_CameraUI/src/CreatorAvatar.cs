@@ -181,7 +181,10 @@ namespace CameraUI
         #region Properties
 
         public string Id { get; set; }
-        public string ModelPath { get; set; }
+        public string ModelPath;
+        public string ModelPathGLB => ModelPath == null ? null : Path.ChangeExtension(ModelPath, ".glb");
+        public string ThumbnailPath { get; set; }
+        public bool SyncedAvatar { get; set; }
         public string ModelHash { get; set; }
 
         [System.Xml.Serialization.XmlIgnoreAttribute()]
@@ -192,6 +195,9 @@ namespace CameraUI
 
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public string ThumbnailUri { get; set; }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public Avatar CreatorAvatarModel { get; set; }
 
         public string UserName { get; set; }
         public string Email { get; set; }

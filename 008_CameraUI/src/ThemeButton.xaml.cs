@@ -37,6 +37,7 @@ namespace CameraUI
         public string Email;
         public string Username;
         public CreatorAvatarStatus CreatorStatus = CreatorAvatarStatus.DisabledNoSpace;
+        public RalbeRex.Avatar CreatorAvatarModel;
 
         readonly List<string> long_start_time_gifs = new List<string>() { "Having A Meeting, Female", "Talking On A Cell Phone" };
 
