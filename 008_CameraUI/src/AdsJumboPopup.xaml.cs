@@ -22,7 +22,7 @@ namespace CameraUI
 
         // For Logging.
         private psy.WLogger mLogger;
-        // A named resource gets no generated field, so the ad is looked up by its key.
+        // The ad is a keyed resource, so it is looked up by its key.
         private InterstitialAd interstitialAd
         {
             get { return (InterstitialAd)Resources["interstitialAd"]; }

@@ -2,6 +2,7 @@ using Org.BouncyCastle.Crypto.Engines;
 using Org.BouncyCastle.Crypto.Modes;
 using Org.BouncyCastle.Crypto.Parameters;
 using System;
+using System.IO;
 
 namespace CameraUI
 {
@@ -59,6 +60,37 @@ namespace CameraUI
             nonceEncrypted = ToHexadecimal(nonce);
             tagEncrypted = ToHexadecimal(tag);
             return cipherText;
+        }
+
+        /// <summary>
+        /// Local records of imported avatars, one XML file per model hash.
+        /// </summary>
+        private static readonly string _avatarRecordPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Milerel", "AvatarRecords");
+
+        public bool ExistingHash(string modelHash)
+        {
+            return File.Exists(Path.Combine(_avatarRecordPath, modelHash + ".xml"));
+        }
+
+        /// <summary>
+        /// Returns null when no record was saved for this hash.
+        /// </summary>
+        public RalbeRex.AvatarBlob LoadAvatar(string modelHash)
+        {
+            if (!ExistingHash(modelHash)) return null;
+            using (var stream = File.OpenRead(Path.Combine(_avatarRecordPath, modelHash + ".xml")))
+            {
+                return (RalbeRex.AvatarBlob)new System.Xml.Serialization.XmlSerializer(typeof(RalbeRex.AvatarBlob)).Deserialize(stream);
+            }
+        }
+
+        public void SaveAvatar(string modelHash, RalbeRex.AvatarBlob avatar)
+        {
+            Directory.CreateDirectory(_avatarRecordPath);
+            using (var stream = File.Create(Path.Combine(_avatarRecordPath, modelHash + ".xml")))
+            {
+                new System.Xml.Serialization.XmlSerializer(typeof(RalbeRex.AvatarBlob)).Serialize(stream, avatar);
+            }
         }
     }
 }

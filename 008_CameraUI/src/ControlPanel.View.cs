@@ -251,6 +251,12 @@ namespace CameraUI
                 pairs.DisplayMemberPath = "Value";
             }
             slFps.Maximum = 60;
+            // The startup pose: the idle animation the avatar starts in, standing or sitting.
+            foreach (string state in new[] { "Standing Idle 1", "Sitting Idle" })
+            {
+                cboStartupState.Items.Add(new ComboBoxItem { Tag = state, Content = GetResourceString(PsyAnimation.AnimationDict[state].ResxId) });
+            }
+            cboWatermarkLocation.SelectedValuePath = "Tag";
 
             // The category filters of the effect and animation lists.
             foreach (var (strip, key, path) in new (StackPanel, string, string)[] { (TabLevel2, "effect_all", nameof(IsEffectAllTabSelected)),
@@ -434,7 +440,8 @@ namespace CameraUI
                 (slSegmentationQuality, value, nameof(settings.SegmentationQuality)),
                 (slBlurBorder, value, nameof(settings.BlurAlphaSize)), (slErodeBorder, value, nameof(settings.BlurAlphaErode)),
                 (btnMirorBackground, toggled, nameof(settings.FlipHorizontal)),
-                (sldWatermarkScale, value, nameof(settings.WatermarkScale)), (btnWatermarkEnable, isChecked, nameof(settings.IsWatermarkEnabled)),
+                (sldWatermarkScale, value, nameof(settings.WatermarkScale)), (cboWatermarkLocation, Selector.SelectedValueProperty, nameof(settings.WatermarkLocation)),
+                (btnWatermarkEnable, isChecked, nameof(settings.IsWatermarkEnabled)),
                 (realIdEnableButton, isChecked, nameof(settings.IsRealIdEnabled)), (sldAvtCamY, value, nameof(settings.AvatarCamY)),
                 (sldAvtCamZ, value, nameof(settings.AvatarCamZ)), (btnEnableEyeTracking, isChecked, nameof(settings.EnableEyeTracking)),
                 (sldAvtMouthSensitivity, value, nameof(settings.MouthSmoothing)),

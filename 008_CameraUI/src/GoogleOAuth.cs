@@ -29,9 +29,6 @@ namespace CameraUI
         {
             public string access_token { get; set; }
             public string refresh_token { get; set; }
-            public string id_token { get; set; }
-            public string token_type { get; set; }
-            public int expires_in { get; set; }
         }
 
         /// <summary>
@@ -42,7 +39,6 @@ namespace CameraUI
             public string email { get; set; }
             public string given_name { get; set; }
             public string family_name { get; set; }
-            public string name { get; set; }
         }
 
         private static GoogleOAuth _instance;

@@ -21,17 +21,7 @@ namespace CameraUI
     /// </summary>
     public class AzureTokens
     {
-        public string token_type { get; set; }
-
-        public string scope { get; set; }
-
-        public int expires_in { get; set; }
-
         public string access_token { get; set; }
-
-        public string refresh_token { get; set; }
-
-        public string id_token { get; set; }
     }
 
     /// <summary>
@@ -39,15 +29,9 @@ namespace CameraUI
     /// </summary>
     public class UserInfo
     {
-        public string id { get; set; }
-
-        public string displayName { get; set; }
-
         public string givenName { get; set; }
 
         public string surname { get; set; }
-
-        public string mail { get; set; }
 
         public string userPrincipalName { get; set; }
     }

@@ -89,7 +89,7 @@ namespace Amazon.S3
                     }
                 }
             }
-            return new UploadPartResponse { PartNumber = request.PartNumber, ETag = request.UploadId + "-" + request.PartNumber };
+            return new UploadPartResponse { PartNumber = request.PartNumber };
         }
 
         public CompleteMultipartUploadResponse CompleteMultipartUpload(CompleteMultipartUploadRequest request)
@@ -109,7 +109,7 @@ namespace Amazon.S3
                 }
             }
             Directory.Delete(dir, true);
-            return new CompleteMultipartUploadResponse { BucketName = request.BucketName, Key = request.Key };
+            return new CompleteMultipartUploadResponse();
         }
 
         public AbortMultipartUploadResponse AbortMultipartUpload(AbortMultipartUploadRequest request)

@@ -60,7 +60,6 @@ namespace Amazon.S3.Model
     public class UploadPartResponse
     {
         public int PartNumber { get; set; }
-        public string ETag { get; set; }
     }
 
     public class CompleteMultipartUploadRequest
@@ -78,8 +77,6 @@ namespace Amazon.S3.Model
 
     public class CompleteMultipartUploadResponse
     {
-        public string BucketName { get; set; }
-        public string Key { get; set; }
     }
 
     public class AbortMultipartUploadRequest

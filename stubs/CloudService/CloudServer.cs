@@ -661,7 +661,7 @@ namespace CloudService
             if (!req.Files.ContainsKey("file[0]") || !req.Files.ContainsKey("file[1]") || string.IsNullOrEmpty(req["hashID"]))
                 return Xml(500, new XElement("message", "Model, thumbnail and hashID are required."), new XElement("code", "INVALID_ARGUMENT"));
             if (acc.Avatars.Count >= FreeAvatarLimit)
-                return Xml(500, new XElement("message", "Avatar limit reached."), new XElement("code", "LIMIT_REACHED"));
+                return Xml(500, new XElement("message", "Avatar limit reached."), new XElement("code", "avatar_out_of_limit"));
             StoredAvatar a = new StoredAvatar
             {
                 Id = m_nextId++,

@@ -1,6 +1,6 @@
 // Stand-in for Infralution.Localization.Wpf (ResxExtension, the {Resx Key} markup extension): looks the
-// key up in the resources named by ResxName or by the DefaultResxName attached to the XAML root, and
-// sets the text again when CultureManager.UICulture changes.
+// key up in the resources named by the DefaultResxName attached to the XAML root, and sets the text
+// again when CultureManager.UICulture changes.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -25,18 +25,12 @@ namespace Infralution.Localization.Wpf
         private string m_resxName;
         private Assembly m_assembly;
 
-        public ResxExtension()
-        {
-        }
-
         public ResxExtension(string key)
         {
             Key = key;
         }
 
         public string Key { get; set; }
-
-        public string ResxName { get; set; }
 
         public static string GetDefaultResxName(DependencyObject target)
         {
@@ -52,8 +46,8 @@ namespace Infralution.Localization.Wpf
         {
             var target = serviceProvider.GetService(typeof(IProvideValueTarget)) as IProvideValueTarget;
             var root = (serviceProvider.GetService(typeof(IRootObjectProvider)) as IRootObjectProvider)?.RootObject;
-            m_resxName = ResxName;
-            if (m_resxName == null && root is DependencyObject rootObject)
+            m_resxName = null;
+            if (root is DependencyObject rootObject)
             {
                 m_resxName = GetDefaultResxName(rootObject);
             }

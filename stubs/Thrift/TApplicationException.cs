@@ -19,14 +19,6 @@ namespace Thrift
 
         protected ExceptionType type;
 
-        public TApplicationException()
-        {
-        }
-
-        public TApplicationException(ExceptionType type) : this(type, null)
-        {
-        }
-
         public TApplicationException(ExceptionType type, string message) : base(message)
         {
             this.type = type;

@@ -5,15 +5,7 @@ namespace Thrift
 {
     public class TException : Exception
     {
-        public TException()
-        {
-        }
-
         public TException(string message) : base(message)
-        {
-        }
-
-        public TException(string message, Exception inner) : base(message, inner)
         {
         }
     }

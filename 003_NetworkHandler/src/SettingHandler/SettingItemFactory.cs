@@ -138,9 +138,10 @@ namespace NetworkHandler.SettingHandler
                     return new SettingSyncUnsplashData();
                 case SettingType.WatermarkPreviewCounter:
                 case SettingType.SearchUnsplash:
-                case SettingType.CUSTOM_AVATAR:
                     // Two unrelated kinds share the plain string payload, so its meaning depends
                     // on the item's Type.
+                    return new SettingStringData();
+                case SettingType.CUSTOM_AVATAR:
                     return new SettingStringData();
                 case SettingType.ChangeWatermark:
                 case SettingType.SetBackgroundFromRemote:

@@ -173,7 +173,7 @@ namespace CameraUI.Properties
         [UserScopedSetting, DefaultSettingValue("0")] public int VideoStatus { get { return (int)this["VideoStatus"]; } set { this["VideoStatus"] = value; } }
         [UserScopedSetting, DefaultSettingValue("")] public string VideoUri { get { return (string)this["VideoUri"]; } set { this["VideoUri"] = value; } }
         [UserScopedSetting, DefaultSettingValue("")] public string WatermarkFilename { get { return (string)this["WatermarkFilename"]; } set { this["WatermarkFilename"] = value; } }
-        [UserScopedSetting, DefaultSettingValue("")] public string WatermarkLocation { get { return (string)this["WatermarkLocation"]; } set { this["WatermarkLocation"] = value; } }
+        [UserScopedSetting, DefaultSettingValue("TL")] public string WatermarkLocation { get { return (string)this["WatermarkLocation"]; } set { this["WatermarkLocation"] = value; } }
         [UserScopedSetting, DefaultSettingValue("1")] public double WatermarkScale { get { return (double)this["WatermarkScale"]; } set { this["WatermarkScale"] = value; } }
         [UserScopedSetting, DefaultSettingValue("Random")] public string WindDirection { get { return (string)this["WindDirection"]; } set { this["WindDirection"] = value; } }
         [UserScopedSetting, DefaultSettingValue("Medium")] public string WindFrequency { get { return (string)this["WindFrequency"]; } set { this["WindFrequency"] = value; } }

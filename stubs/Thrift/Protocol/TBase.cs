@@ -1,13 +1,9 @@
 // Stands in for the legacy synchronous Apache Thrift C# runtime (lib/csharp); written from its callers and the Thrift wire format.
 namespace Thrift.Protocol
 {
-    public interface TAbstractBase
-    {
-        void Write(TProtocol oprot);
-    }
-
-    public interface TBase : TAbstractBase
+    public interface TBase
     {
         void Read(TProtocol iprot);
+        void Write(TProtocol oprot);
     }
 }

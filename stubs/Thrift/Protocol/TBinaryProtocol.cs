@@ -11,40 +11,16 @@ namespace Thrift.Protocol
         private const uint VERSION_MASK = 0xffff0000;
         private const uint VERSION_1 = 0x80010000;
 
-        private readonly bool strictRead;
-        private readonly bool strictWrite;
         private readonly byte[] buf = new byte[8];
 
-        public class Factory : TProtocolFactory
+        public TBinaryProtocol(TTransport trans) : base(trans)
         {
-            public TProtocol GetProtocol(TTransport trans)
-            {
-                return new TBinaryProtocol(trans);
-            }
-        }
-
-        public TBinaryProtocol(TTransport trans) : this(trans, false, true)
-        {
-        }
-
-        public TBinaryProtocol(TTransport trans, bool strictRead, bool strictWrite) : base(trans)
-        {
-            this.strictRead = strictRead;
-            this.strictWrite = strictWrite;
         }
 
         public override void WriteMessageBegin(TMessage message)
         {
-            if (strictWrite)
-            {
-                WriteI32((int)(VERSION_1 | (uint)message.Type));
-                WriteString(message.Name);
-            }
-            else
-            {
-                WriteString(message.Name);
-                WriteByte((sbyte)message.Type);
-            }
+            WriteI32((int)(VERSION_1 | (uint)message.Type));
+            WriteString(message.Name);
             WriteI32(message.SeqID);
         }
 
@@ -81,14 +57,6 @@ namespace Thrift.Protocol
         }
 
         public override void WriteListEnd() { }
-
-        public override void WriteSetBegin(TSet set)
-        {
-            WriteByte((sbyte)set.ElementType);
-            WriteI32(set.Count);
-        }
-
-        public override void WriteSetEnd() { }
 
         public override void WriteBool(bool b)
         {
@@ -157,10 +125,6 @@ namespace Thrift.Protocol
             }
             else
             {
-                if (strictRead)
-                {
-                    throw new TProtocolException("Missing version in ReadMessageBegin, old client?");
-                }
                 message.Name = Encoding.UTF8.GetString(ReadBytes(size));
                 message.Type = (TMessageType)ReadByte();
             }

@@ -28,8 +28,6 @@ namespace Thrift.Protocol
         public abstract void WriteMapEnd();
         public abstract void WriteListBegin(TList list);
         public abstract void WriteListEnd();
-        public abstract void WriteSetBegin(TSet set);
-        public abstract void WriteSetEnd();
         public abstract void WriteBool(bool b);
         public abstract void WriteByte(sbyte b);
         public abstract void WriteI16(short i16);
@@ -59,10 +57,5 @@ namespace Thrift.Protocol
         public abstract double ReadDouble();
         public abstract string ReadString();
         public abstract byte[] ReadBinary();
-    }
-
-    public interface TProtocolFactory
-    {
-        TProtocol GetProtocol(TTransport trans);
     }
 }

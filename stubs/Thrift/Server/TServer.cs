@@ -10,16 +10,12 @@ namespace Thrift.Server
     {
         protected TProcessor processor;
         protected TServerTransport serverTransport;
-        protected TTransportFactory transportFactory;
-        protected TProtocolFactory protocolFactory;
         protected volatile bool stop;
 
-        protected TServer(TProcessor processor, TServerTransport serverTransport, TTransportFactory transportFactory, TProtocolFactory protocolFactory)
+        protected TServer(TProcessor processor, TServerTransport serverTransport)
         {
             this.processor = processor;
             this.serverTransport = serverTransport;
-            this.transportFactory = transportFactory;
-            this.protocolFactory = protocolFactory;
         }
 
         public abstract void Serve();
@@ -56,10 +52,9 @@ namespace Thrift.Server
         // Processes one client's messages until it disconnects or the transport fails.
         protected void Serve(TTransport client)
         {
-            TTransport trans = transportFactory.GetTransport(client);
             try
             {
-                TProtocol prot = protocolFactory.GetProtocol(trans);
+                TProtocol prot = new TBinaryProtocol(client);
                 while (!stop && processor.Process(prot, prot))
                 {
                 }
@@ -71,19 +66,13 @@ namespace Thrift.Server
             {
                 Console.Error.WriteLine("Thrift server: " + x.Message);
             }
-            trans.Close();
+            client.Close();
         }
     }
 
     public class TSimpleServer : TServer
     {
-        public TSimpleServer(TProcessor processor, TServerTransport serverTransport)
-            : this(processor, serverTransport, new TTransportFactory(), new TBinaryProtocol.Factory())
-        {
-        }
-
-        public TSimpleServer(TProcessor processor, TServerTransport serverTransport, TTransportFactory transportFactory, TProtocolFactory protocolFactory)
-            : base(processor, serverTransport, transportFactory, protocolFactory)
+        public TSimpleServer(TProcessor processor, TServerTransport serverTransport) : base(processor, serverTransport)
         {
         }
 
@@ -95,13 +84,7 @@ namespace Thrift.Server
 
     public class TThreadPoolServer : TServer
     {
-        public TThreadPoolServer(TProcessor processor, TServerTransport serverTransport)
-            : this(processor, serverTransport, new TTransportFactory(), new TBinaryProtocol.Factory())
-        {
-        }
-
-        public TThreadPoolServer(TProcessor processor, TServerTransport serverTransport, TTransportFactory transportFactory, TProtocolFactory protocolFactory)
-            : base(processor, serverTransport, transportFactory, protocolFactory)
+        public TThreadPoolServer(TProcessor processor, TServerTransport serverTransport) : base(processor, serverTransport)
         {
         }
 

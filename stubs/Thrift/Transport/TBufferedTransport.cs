@@ -4,28 +4,18 @@ using System.IO;
 
 namespace Thrift.Transport
 {
-    // Collects writes until Flush and reads ahead up to bufSize bytes; adds no framing.
+    // Collects writes until Flush and reads ahead up to 1024 bytes; adds no framing.
     public class TBufferedTransport : TTransport
     {
         private readonly TTransport transport;
         private readonly MemoryStream writeBuffer = new MemoryStream();
-        private readonly byte[] readBuffer;
+        private readonly byte[] readBuffer = new byte[1024];
         private int readPos;
         private int readEnd;
 
-        public TBufferedTransport(TTransport transport) : this(transport, 1024)
-        {
-        }
-
-        public TBufferedTransport(TTransport transport, int bufSize)
+        public TBufferedTransport(TTransport transport)
         {
             this.transport = transport;
-            readBuffer = new byte[bufSize];
-        }
-
-        public TTransport UnderlyingTransport
-        {
-            get { return transport; }
         }
 
         public override bool IsOpen

@@ -13,14 +13,6 @@ namespace Thrift.Transport
         private byte[] frame = new byte[0];
         private int framePos;
 
-        public class Factory : TTransportFactory
-        {
-            public override TTransport GetTransport(TTransport trans)
-            {
-                return new TFramedTransport(trans);
-            }
-        }
-
         public TFramedTransport(TTransport transport)
         {
             this.transport = transport;

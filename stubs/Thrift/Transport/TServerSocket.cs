@@ -31,10 +31,6 @@ namespace Thrift.Transport
             this.useBufferedSockets = useBufferedSockets;
         }
 
-        public TServerSocket(int port) : this(port, 0, false)
-        {
-        }
-
         public TServerSocket(int port, int clientTimeout, bool useBufferedSockets)
             : this(new TcpListener(IPAddress.Loopback, port), clientTimeout, useBufferedSockets)
         {

@@ -20,20 +20,11 @@ namespace Thrift.Transport
             stream = client.GetStream();
         }
 
-        public TSocket(string host, int port) : this(host, port, 0)
-        {
-        }
-
         public TSocket(string host, int port, int timeout)
         {
             this.host = host;
             this.port = port;
             this.timeout = timeout;
-        }
-
-        public TcpClient TcpClient
-        {
-            get { return client; }
         }
 
         public override bool IsOpen
@@ -45,11 +36,11 @@ namespace Thrift.Transport
         {
             if (IsOpen)
             {
-                throw new TTransportException(TTransportException.ExceptionType.AlreadyOpen, "Socket already connected");
+                throw new TTransportException("Socket already connected");
             }
             if (string.IsNullOrEmpty(host))
             {
-                throw new TTransportException(TTransportException.ExceptionType.NotOpen, "Cannot open null host");
+                throw new TTransportException("Cannot open null host");
             }
             client = new TcpClient();
             client.NoDelay = true;
@@ -61,7 +52,7 @@ namespace Thrift.Transport
                 if (!connecting.AsyncWaitHandle.WaitOne(timeout))
                 {
                     Close();
-                    throw new TTransportException(TTransportException.ExceptionType.TimedOut, "Connect timed out");
+                    throw new TTransportException("Connect timed out");
                 }
                 client.EndConnect(connecting);
             }
@@ -86,7 +77,7 @@ namespace Thrift.Transport
         {
             if (stream == null)
             {
-                throw new TTransportException(TTransportException.ExceptionType.NotOpen, "Cannot read from null stream");
+                throw new TTransportException("Cannot read from null stream");
             }
             return stream.Read(buf, off, len);
         }
@@ -95,7 +86,7 @@ namespace Thrift.Transport
         {
             if (stream == null)
             {
-                throw new TTransportException(TTransportException.ExceptionType.NotOpen, "Cannot write to null stream");
+                throw new TTransportException("Cannot write to null stream");
             }
             stream.Write(buf, off, len);
         }

@@ -15,11 +15,6 @@ namespace Thrift.Transport
 
         public abstract void Write(byte[] buf, int off, int len);
 
-        public void Write(byte[] buf)
-        {
-            Write(buf, 0, buf.Length);
-        }
-
         public virtual void Flush()
         {
         }
@@ -33,7 +28,7 @@ namespace Thrift.Transport
                 int ret = Read(buf, off + got, len - got);
                 if (ret <= 0)
                 {
-                    throw new TTransportException(TTransportException.ExceptionType.EndOfFile, "Cannot read, Remote side has closed");
+                    throw new TTransportException("Cannot read, Remote side has closed");
                 }
                 got += ret;
             }
@@ -43,14 +38,6 @@ namespace Thrift.Transport
         public void Dispose()
         {
             Close();
-        }
-    }
-
-    public class TTransportFactory
-    {
-        public virtual TTransport GetTransport(TTransport trans)
-        {
-            return trans;
         }
     }
 }

@@ -3,29 +3,8 @@ namespace Thrift.Transport
 {
     public class TTransportException : TException
     {
-        public enum ExceptionType
+        public TTransportException(string message) : base(message)
         {
-            Unknown,
-            NotOpen,
-            AlreadyOpen,
-            TimedOut,
-            EndOfFile
-        }
-
-        protected ExceptionType type;
-
-        public TTransportException(string message) : this(ExceptionType.Unknown, message)
-        {
-        }
-
-        public TTransportException(ExceptionType type, string message) : base(message)
-        {
-            this.type = type;
-        }
-
-        public ExceptionType Type
-        {
-            get { return type; }
         }
     }
 }
