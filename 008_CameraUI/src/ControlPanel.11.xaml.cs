@@ -716,6 +716,7 @@ namespace CameraUI
                         remoteController.SendUpdateSettingMessage(SettingType.CUSTOM_AVATAR, mLastDispatchedAvatarThumbnailPath);
                     }
 
+                    HandleAvatarNotification();
                     LoadAvatarMicrophoneDevices();
                     AreAvatarsAddedInSession = true;
 

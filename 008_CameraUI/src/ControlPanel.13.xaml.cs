@@ -989,7 +989,12 @@ namespace CameraUI
 
         public void GetUnsplashImage(string query, int page)
         {
-            Unsplash_Search(query, page, page > 1);
+            BackgroundWorker unsplashWorker = new BackgroundWorker();
+            // The query and page are captured in the lambdas, so each worker's completion reports
+            // the page it was asked for.
+            unsplashWorker.DoWork += (workerSender, args) => UnsplashImage_DoWork(query, page, args);
+            unsplashWorker.RunWorkerCompleted += (workerSender, args) => UnsplashImage_RunWorkerCompleted(query, page, args);
+            unsplashWorker.RunWorkerAsync();
         }
     }
 }

@@ -282,51 +282,59 @@ namespace CameraUI {
             // Any running background import is stopped before a new search starts.
             CancelUnsplashTheme( );
             BackgroundWorker bgw = new BackgroundWorker( );
-            bgw.DoWork += new DoWorkEventHandler( ( sender, e ) => {
-                App app = Application.Current as App;
-                if ( app.m_nxCloud != null ) {
-                    object res = null;
-                    if ( app.m_nxCloud.QueryUnsplashImages( query, page, EFFECT_FADE_TIMER_FAST, ref res ) ) {
-                        // CRLF sequences are removed from the response before it is parsed as
-                        // JSON.
-                        UnsplashResult fetchResult = JsonConvert.DeserializeObject<UnsplashResult>( ( res as string ).Replace( "\r\n", "" ) );
-                        // If the query changed while the request was running, results are dropped.
-                        // The worker still completes normally, so the completed handler's success
-                        // branch runs.
-                        if ( query != _currentUnsplashQueryStr ) {
-                            // current result is invalid
-                            return;
-                        }
-                        foreach ( var r in fetchResult.results ) {
-                            SetImageFromWeb( r.urls.regular, r.id, r, SupportFeature.UNSPLASH );
-                        }
-                    }
-                    else {
-                        // A failed query marks the worker as cancelled. The completed handler then
-                        // returns and leaves LoadingBackground unchanged.
-                        e.Cancel = true;
-                    }
-                }
-            } );
-
-            bgw.RunWorkerCompleted += new RunWorkerCompletedEventHandler( ( obj, ew ) => {
-                if ( ew.Error != null ) {
-                    return;
-                } else if ( ew.Cancelled ) {
-                    return;
-                } else {
-                    LoadingBackground = false;
-                    ShowUnsplashSearchResult = true;
-                    // An empty collection after a finished search shows the "not found" state.
-                    if ( UnsplashThemesCollection.Count == 0 ) {
-                        IsUnsplashResultNotFound = true;
-                    }
-                    App app = Application.Current as App;
-                    app.PostMetric( "ChromaCam unsplash search", null );
-                }
-            } );
-
+            bgw.DoWork += new DoWorkEventHandler( ( sender, e ) => UnsplashImage_DoWork( query, page, e ) );
+            bgw.RunWorkerCompleted += new RunWorkerCompletedEventHandler( ( obj, ew ) => UnsplashImage_RunWorkerCompleted( query, page, ew ) );
             bgw.RunWorkerAsync( );
+        }
+
+        /// <summary>
+        /// Searches Unsplash for one page of the query on the worker and adds its images.
+        /// </summary>
+        private void UnsplashImage_DoWork( string query, int page, DoWorkEventArgs e ) {
+            App app = Application.Current as App;
+            if ( app.m_nxCloud != null ) {
+                object res = null;
+                if ( app.m_nxCloud.QueryUnsplashImages( query, page, EFFECT_FADE_TIMER_FAST, ref res ) ) {
+                    // CRLF sequences are removed from the response before it is parsed as
+                    // JSON.
+                    UnsplashResult fetchResult = JsonConvert.DeserializeObject<UnsplashResult>( ( res as string ).Replace( "\r\n", "" ) );
+                    // If the query changed while the request was running, results are dropped.
+                    // The worker still completes normally, so the completed handler's success
+                    // branch runs.
+                    if ( query != _currentUnsplashQueryStr ) {
+                        // current result is invalid
+                        return;
+                    }
+                    foreach ( var r in fetchResult.results ) {
+                        SetImageFromWeb( r.urls.regular, r.id, r, SupportFeature.UNSPLASH );
+                    }
+                }
+                else {
+                    // A failed query marks the worker as cancelled. The completed handler then
+                    // returns and leaves LoadingBackground unchanged.
+                    e.Cancel = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows the results once the page's search has finished.
+        /// </summary>
+        private void UnsplashImage_RunWorkerCompleted( string query, int page, RunWorkerCompletedEventArgs ew ) {
+            if ( ew.Error != null ) {
+                return;
+            } else if ( ew.Cancelled ) {
+                return;
+            } else {
+                LoadingBackground = false;
+                ShowUnsplashSearchResult = true;
+                // An empty collection after a finished search shows the "not found" state.
+                if ( UnsplashThemesCollection.Count == 0 ) {
+                    IsUnsplashResultNotFound = true;
+                }
+                App app = Application.Current as App;
+                app.PostMetric( "ChromaCam unsplash search", null );
+            }
         }
         #endregion Background
 

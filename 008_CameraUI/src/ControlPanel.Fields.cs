@@ -559,6 +559,29 @@ namespace CameraUI
         }
 
         /// <summary>
+        /// Keeps the avatar mode and passes it on to the camera service.
+        /// </summary>
+        private void SetAvatarMode(int avatarMode)
+        {
+            Settings.Default.AvatarMode = avatarMode;
+            Settings.Default.Save();
+            ErrorHandledClientCall(() => client.SetAvatarMode(avatarMode));
+        }
+
+        /// <summary>
+        /// After an avatar engine update has reset the avatars, tells the user once, when the next
+        /// avatar import finishes.
+        /// </summary>
+        private void HandleAvatarNotification()
+        {
+            if (!Settings.Default.IsShowAvatarResetNotification)
+                return;
+            ChromacamAvatarResetNotification.Show(this, LocalText.MidaVik.avatar_reset_tittle, LocalText.MidaVik.avatar_reset_msg);
+            Settings.Default.IsShowAvatarResetNotification = false;
+            Settings.Default.Save();
+        }
+
+        /// <summary>
         /// Asks for the avatar password and decrypts the model; with isRemovePass the cloud copy
         /// loses its password as well. Returns false when the user cancels or decryption fails.
         /// </summary>

@@ -519,7 +519,7 @@ namespace CameraUI
 
                     if (!PremiumContentEnabled)
                     {
-                        ErrorHandledClientCall(() => client.SetAvatarModel(Properties.Settings.Default.LastCustomAvatarPath));
+                        ErrorHandledClientCall(() => client.SetCustomAvatarPath(Properties.Settings.Default.LastCustomAvatarPath));
                         //show free animations only
                         foreach (ThemeButton animOption in AnimationsCollection)
                         {
@@ -552,6 +552,7 @@ namespace CameraUI
                     avatar_view.Visibility = Visibility.Visible;
                     anim_view.Visibility = Visibility.Visible;
 
+                    SetAvatarMode(Properties.Settings.Default.AvatarMode);
                 }
                 else
                 {
@@ -560,7 +561,7 @@ namespace CameraUI
 
                     if (!PremiumContentEnabled)
                     {
-                        ErrorHandledClientCall(() => client.SetAvatarModel(Properties.Settings.Default.LastCustomAvatarPath));
+                        ErrorHandledClientCall(() => client.SetCustomAvatarPath(Properties.Settings.Default.LastCustomAvatarPath));
                         //show free animations only
                         foreach (ThemeButton animOption in AnimationsCollection)
                         {

@@ -109,6 +109,21 @@ namespace CameraUI.Tests
         }
 
         [Fact]
+        public void AvatarPathAndModeReachTheHandler()
+        {
+            // Two-way: returns once the service has handled the path.
+            client.SetCustomAvatarPath("avatars/custom.vrm");
+            var call = handler.Calls.Take();
+            Assert.Equal("SetCustomAvatarPath", call.Item1);
+            Assert.Equal(new object[] { "avatars/custom.vrm" }, call.Item2);
+
+            client.SetAvatarMode(2);
+            Assert.True(handler.Calls.TryTake(out call, 5000));
+            Assert.Equal("SetAvatarMode", call.Item1);
+            Assert.Equal(new object[] { 2 }, call.Item2);
+        }
+
+        [Fact]
         public void UnknownMethodComesBackAsTApplicationException()
         {
             protocol.WriteMessageBegin(new TMessage("NoSuchMethod", TMessageType.Call, 0));

@@ -579,6 +579,8 @@ namespace ElroRia
         processMap_["SetEnableAvatarCreator"] = SetEnableAvatarCreator_Process;
         processMap_["SetRealIdImage"] = SetRealIdImage_Process;
         processMap_["SetAvatarLockState"] = SetAvatarLockState_Process;
+        processMap_["SetCustomAvatarPath"] = SetCustomAvatarPath_Process;
+        processMap_["SetAvatarMode"] = SetAvatarMode_Process;
       }
 
       /// <summary>

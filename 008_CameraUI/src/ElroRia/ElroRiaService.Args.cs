@@ -8140,5 +8140,173 @@ namespace ElroRia
       }
 
     }
+
+    [Serializable]
+    public class SetCustomAvatarPath_args : TBase
+    {
+      private string _customAvatarPath;
+
+      [Serializable]
+      public struct Isset
+      {
+        public bool customAvatarPath;
+      }
+
+      public string CustomAvatarPath
+      {
+        get
+        {
+          return _customAvatarPath;
+        }
+        set
+        {
+          __isset.customAvatarPath = true;
+          this._customAvatarPath = value;
+        }
+      }
+
+      public Isset __isset;
+      #region Standard Object Overrides
+
+      public override string ToString()
+      {
+          System.Text.StringBuilder __sb = new System.Text.StringBuilder("SetCustomAvatarPath_args(");
+          __sb.Append("CustomAvatarPath: ");
+          __sb.Append(this.CustomAvatarPath);
+          __sb.Append(")");
+          return __sb.ToString();
+      }
+
+      #endregion
+
+      public void Read (TProtocol iprot)
+      {
+        TField field;
+        iprot.ReadStructBegin();
+        while (true)
+        {
+          field = iprot.ReadFieldBegin();
+          if (field.Type == TType.Stop) { 
+            break;
+          }
+          switch (field.ID)
+          {
+            case 1:
+              if (field.Type == TType.String) {
+                CustomAvatarPath = iprot.ReadString();
+              } else { 
+                TProtocolUtil.Skip(iprot, field.Type);
+              }
+              break;
+            default: 
+              TProtocolUtil.Skip(iprot, field.Type);
+              break;
+          }
+          iprot.ReadFieldEnd();
+        }
+        iprot.ReadStructEnd();
+      }
+
+      public void Write(TProtocol oprot) {
+        TStruct struc = new TStruct("SetCustomAvatarPath_args");
+        oprot.WriteStructBegin(struc);
+        TField field = new TField();
+        if (CustomAvatarPath != null && __isset.customAvatarPath) {
+          field.Name = "customAvatarPath";
+          field.Type = TType.String;
+          field.ID = 1;
+          oprot.WriteFieldBegin(field);
+          oprot.WriteString(CustomAvatarPath);
+          oprot.WriteFieldEnd();
+        }
+        oprot.WriteFieldStop();
+        oprot.WriteStructEnd();
+      }
+
+    }
+
+    [Serializable]
+    public class SetAvatarMode_args : TBase
+    {
+      private int _avatarMode;
+
+      [Serializable]
+      public struct Isset
+      {
+        public bool avatarMode;
+      }
+
+      public int AvatarMode
+      {
+        get
+        {
+          return _avatarMode;
+        }
+        set
+        {
+          __isset.avatarMode = true;
+          this._avatarMode = value;
+        }
+      }
+
+      public Isset __isset;
+      #region Standard Object Overrides
+
+      public override string ToString()
+      {
+          System.Text.StringBuilder __sb = new System.Text.StringBuilder("SetAvatarMode_args(");
+          __sb.Append("AvatarMode: ");
+          __sb.Append(this.AvatarMode);
+          __sb.Append(")");
+          return __sb.ToString();
+      }
+
+      #endregion
+
+      public void Read (TProtocol iprot)
+      {
+        TField field;
+        iprot.ReadStructBegin();
+        while (true)
+        {
+          field = iprot.ReadFieldBegin();
+          if (field.Type == TType.Stop) { 
+            break;
+          }
+          switch (field.ID)
+          {
+            case 1:
+              if (field.Type == TType.I32) {
+                AvatarMode = iprot.ReadI32();
+              } else { 
+                TProtocolUtil.Skip(iprot, field.Type);
+              }
+              break;
+            default: 
+              TProtocolUtil.Skip(iprot, field.Type);
+              break;
+          }
+          iprot.ReadFieldEnd();
+        }
+        iprot.ReadStructEnd();
+      }
+
+      public void Write(TProtocol oprot) {
+        TStruct struc = new TStruct("SetAvatarMode_args");
+        oprot.WriteStructBegin(struc);
+        TField field = new TField();
+        if (__isset.avatarMode) {
+          field.Name = "avatarMode";
+          field.Type = TType.I32;
+          field.ID = 1;
+          oprot.WriteFieldBegin(field);
+          oprot.WriteI32(AvatarMode);
+          oprot.WriteFieldEnd();
+        }
+        oprot.WriteFieldStop();
+        oprot.WriteStructEnd();
+      }
+
+    }
   }
 }

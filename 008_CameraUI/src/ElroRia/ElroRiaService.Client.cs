@@ -845,6 +845,54 @@ namespace ElroRia
         send_SetRestoreVideoPosition(videoposition);
         recv_SetRestoreVideoPosition();
       }
+
+      public void SetCustomAvatarPath(string customAvatarPath)
+      {
+        send_SetCustomAvatarPath(customAvatarPath);
+        recv_SetCustomAvatarPath();
+      }
+
+      public void send_SetCustomAvatarPath(string customAvatarPath)
+      {
+        oprot_.WriteMessageBegin(new Thrift.Protocol.TMessage("SetCustomAvatarPath", Thrift.Protocol.TMessageType.Call, seqid_));
+        SetCustomAvatarPath_args args = new SetCustomAvatarPath_args();
+        args.CustomAvatarPath = customAvatarPath;
+        args.Write(oprot_);
+        oprot_.WriteMessageEnd();
+        oprot_.Transport.Flush();
+      }
+
+      public void recv_SetCustomAvatarPath()
+      {
+        Thrift.Protocol.TMessage msg = iprot_.ReadMessageBegin();
+        if (msg.Type == Thrift.Protocol.TMessageType.Exception) {
+          Thrift.TApplicationException x = Thrift.TApplicationException.Read(iprot_);
+          iprot_.ReadMessageEnd();
+          throw x;
+        }
+        SetCustomAvatarPath_result result = new SetCustomAvatarPath_result();
+        result.Read(iprot_);
+        iprot_.ReadMessageEnd();
+        return;
+      }
+
+      /// <summary>
+      /// Fire-and-forget like SetShowAvatar: only the request is sent and no reply is read.
+      /// </summary>
+      public void SetAvatarMode(int avatarMode)
+      {
+        send_SetAvatarMode(avatarMode);
+      }
+
+      public void send_SetAvatarMode(int avatarMode)
+      {
+        oprot_.WriteMessageBegin(new Thrift.Protocol.TMessage("SetAvatarMode", Thrift.Protocol.TMessageType.Call, seqid_));
+        SetAvatarMode_args args = new SetAvatarMode_args();
+        args.AvatarMode = avatarMode;
+        args.Write(oprot_);
+        oprot_.WriteMessageEnd();
+        oprot_.Transport.Flush();
+      }
     }
   }
 }

@@ -117,6 +117,8 @@ namespace ElroRia
       bool SetEnableAvatarCreator(bool isEnable);
       bool SetRealIdImage(byte[] url, ElroRia.WatermarkLocation loc, double scale);
       void SetAvatarLockState(bool isLocked);
+      void SetCustomAvatarPath(string customAvatarPath);
+      void SetAvatarMode(int avatarMode);
     }
   }
 }

@@ -139,6 +139,27 @@ namespace ElroRia
         oprot.WriteMessageEnd();
         oprot.Transport.Flush();
       }
+
+      public void SetCustomAvatarPath_Process(int seqid, Thrift.Protocol.TProtocol iprot, Thrift.Protocol.TProtocol oprot)
+      {
+        SetCustomAvatarPath_args args = new SetCustomAvatarPath_args();
+        args.Read(iprot);
+        iprot.ReadMessageEnd();
+        SetCustomAvatarPath_result result = new SetCustomAvatarPath_result();
+        iface_.SetCustomAvatarPath(args.CustomAvatarPath);
+        oprot.WriteMessageBegin(new Thrift.Protocol.TMessage("SetCustomAvatarPath", Thrift.Protocol.TMessageType.Reply, seqid));
+        result.Write(oprot);
+        oprot.WriteMessageEnd();
+        oprot.Transport.Flush();
+      }
+
+      public void SetAvatarMode_Process(int seqid, Thrift.Protocol.TProtocol iprot, Thrift.Protocol.TProtocol oprot)
+      {
+        SetAvatarMode_args args = new SetAvatarMode_args();
+        args.Read(iprot);
+        iprot.ReadMessageEnd();
+        iface_.SetAvatarMode(args.AvatarMode);
+      }
     }
   }
 }

@@ -5018,5 +5018,49 @@ namespace ElroRia
       }
 
     }
+
+    [Serializable]
+    public class SetCustomAvatarPath_result : TBase
+    {
+      #region Standard Object Overrides
+
+      public override string ToString()
+      {
+          System.Text.StringBuilder __sb = new System.Text.StringBuilder("SetCustomAvatarPath_result(");
+          __sb.Append(")");
+          return __sb.ToString();
+      }
+
+      #endregion
+
+      public void Read (TProtocol iprot)
+      {
+        TField field;
+        iprot.ReadStructBegin();
+        while (true)
+        {
+          field = iprot.ReadFieldBegin();
+          if (field.Type == TType.Stop) { 
+            break;
+          }
+          switch (field.ID)
+          {
+            default: 
+              TProtocolUtil.Skip(iprot, field.Type);
+              break;
+          }
+          iprot.ReadFieldEnd();
+        }
+        iprot.ReadStructEnd();
+      }
+
+      public void Write(TProtocol oprot) {
+        TStruct struc = new TStruct("SetCustomAvatarPath_result");
+        oprot.WriteStructBegin(struc);
+        oprot.WriteFieldStop();
+        oprot.WriteStructEnd();
+      }
+
+    }
   }
 }
