@@ -38,11 +38,15 @@ namespace CloudService
                 raw = ms.ToArray();
             }
             string type = request.ContentType ?? "";
-            if (type.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase))
-                ParseMultipart(Latin1.GetString(raw), type.Substring(type.IndexOf("boundary=", StringComparison.Ordinal) + 9).Trim('"'));
+            bool multipart = type.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase);
+            int boundary = type.IndexOf("boundary=", StringComparison.Ordinal);
+            if (multipart && boundary >= 0)
+                ParseMultipart(Latin1.GetString(raw), type.Substring(boundary + 9).Trim('"'));
             else
                 Body = Encoding.UTF8.GetString(raw);
-            if (type.StartsWith("application/x-www-form-urlencoded", StringComparison.OrdinalIgnoreCase))
+            // CloudBridge sends a report or mail with no attachment as multipart/form-data with no
+            // boundary, over a URL-encoded body.
+            if (type.StartsWith("application/x-www-form-urlencoded", StringComparison.OrdinalIgnoreCase) || (multipart && boundary < 0))
                 Form.Add(HttpUtility.ParseQueryString(Body));
 
             string auth = request.Headers["Authorization"];
