@@ -167,7 +167,7 @@ namespace CloudService
                 case "activate": return Activate(req);
                 case "api/login":
                 case "api/login2": return Login(req);
-                case "api/register": return Register(req);
+                case "api/register": return req.Method == "GET" ? SignUpPage() : Register(req);
                 case "api/checkEmailExisted": return EmailExists(req);
                 case "api/AuthCheck": return AuthCheck(req);
                 case "api/getTokenAndSub": return Subscription(req);
@@ -318,8 +318,28 @@ namespace CloudService
                 new XElement("number_limited", FreeImageLimit));
         }
 
+        /// <summary>
+        /// The sign-up page the window opens in its web view (api/register?lang=...&amp;ui=v4); the
+        /// form posts back to the same address.
+        /// </summary>
+        static Response SignUpPage()
+        {
+            return Text(200, "text/html; charset=utf-8", "<html><body><form method=\"post\">" +
+                "<p><input id=\"User_first_name\" name=\"User[first_name]\" placeholder=\"First name\"></p>" +
+                "<p><input id=\"User_last_name\" name=\"User[last_name]\" placeholder=\"Last name\"></p>" +
+                "<p><input id=\"User_email\" name=\"User[email]\" type=\"email\" placeholder=\"E-mail\"></p>" +
+                "<p><input id=\"User_password\" name=\"User[password]\" type=\"password\" placeholder=\"Password\"></p>" +
+                "<p><button type=\"submit\">Sign up</button></p></form></body></html>");
+        }
+
+        /// <summary>
+        /// Registers an account. A sign-up posted from the page (its address carries ui) is
+        /// activated at once, as the window signs in with it straight away, and is answered with a
+        /// page holding the status, a login_token for api/login and the email.
+        /// </summary>
         Response Register(CloudRequest req)
         {
+            bool page = req["ui"] != null;
             string email = req["User[email]"] ?? "";
             if (!email.Contains("@"))
                 return Text(200, "text/plain", "error: Email is not a valid email address.");
@@ -337,7 +357,7 @@ namespace CloudService
                 FirstName = req["User[first_name]"],
                 LastName = req["User[last_name]"],
                 AuthType = authType,
-                Activated = authType != "personify"
+                Activated = page || authType != "personify"
             };
             m_accounts.Add(acc);
             if (!acc.Activated)
@@ -345,7 +365,11 @@ namespace CloudService
                 acc.ActivationCode = NewToken();
                 Console.WriteLine("E-mail to " + email + ": activate your account at " + m_base + "activate?code=" + acc.ActivationCode);
             }
-            return Success();
+            if (!page)
+                return Success();
+            string token = NewToken();
+            m_tokens[token] = acc;
+            return Text(200, "text/html; charset=utf-8", "<html><body>" + new XElement("status", "SUCCESS") + new XElement("login_token", token) + new XElement("email", email) + "</body></html>");
         }
 
         Response Activate(CloudRequest req)
