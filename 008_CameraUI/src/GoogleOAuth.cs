@@ -82,7 +82,7 @@ namespace CameraUI
             http.Start();
             redirectListeners.Add(http);
 
-            string authorizationRequest = string.Format("{0}?response_type=code&scope=openid%20email%20profile&redirect_uri={1}&client_id={2}&state={3}&access_type=offline&prompt=select_account",
+            string authorizationRequest = string.Format("{0}?response_type=code&scope=openid%20email%20profile&redirect_uri={1}&client_id={2}&state={3}&access_type=offline&prompt=select_account%20consent",
                 authorizationEndpoint, Uri.EscapeDataString(redirectURI), client_id, state);
             Process.Start(authorizationRequest);
 
@@ -148,6 +148,8 @@ namespace CameraUI
                 if (result != null && !string.IsNullOrEmpty(result.access_token))
                 {
                     token = result;
+                    // Kept for the silent sign-in at start (GoogleChromaCamLogin with no token).
+                    Properties.Settings.Default.GoogleOAuthRefreshToken = result.refresh_token;
                 }
             }
             catch (Exception e)
