@@ -43,7 +43,7 @@ namespace CameraUI.Properties
         [UserScopedSetting, DefaultSettingValue("0")] public int BlurAlphaSize { get { return (int)this["BlurAlphaSize"]; } set { this["BlurAlphaSize"] = value; } }
         [UserScopedSetting, DefaultSettingValue("1")] public int BlurLevel1 { get { return (int)this["BlurLevel1"]; } set { this["BlurLevel1"] = value; } }
         [UserScopedSetting, DefaultSettingValue("http://127.0.0.1:8080/")] public string CloudServerPrefix { get { return (string)this["CloudServerPrefix"]; } set { this["CloudServerPrefix"] = value; } }
-        [UserScopedSetting, DefaultSettingValue("")] public string CompanyWebsite { get { return (string)this["CompanyWebsite"]; } set { this["CompanyWebsite"] = value; } }
+        [UserScopedSetting, DefaultSettingValue("http://127.0.0.1:8080/")] public string CompanyWebsite { get { return (string)this["CompanyWebsite"]; } set { this["CompanyWebsite"] = value; } }
         [UserScopedSetting, DefaultSettingValue("<?xml version=\"1.0\" encoding=\"utf-16\"?><ArrayOfCreatorAvatar xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" />")] public global::System.Collections.Generic.List<global::CameraUI.CreatorAvatar> CreatorAvatars { get { return (global::System.Collections.Generic.List<global::CameraUI.CreatorAvatar>)this["CreatorAvatars"]; } set { this["CreatorAvatars"] = value; } }
         [UserScopedSetting, DefaultSettingValue("")] public string Culture { get { return (string)this["Culture"]; } set { this["Culture"] = value; } }
         [UserScopedSetting, DefaultSettingValue("0")] public int CurrentAIThemeIndex { get { return (int)this["CurrentAIThemeIndex"]; } set { this["CurrentAIThemeIndex"] = value; } }
