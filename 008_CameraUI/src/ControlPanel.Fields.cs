@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -227,7 +228,6 @@ namespace CameraUI
         private int CloudAvatarDownloadedCounter;
         private int mAvatarTimerCounter;
         private int _FPS;
-        private string GenerateImageHint;
         private double mCurTargetImportPercentage;
         private bool _twitchBotEnabled;
         private string _currentUnsplashQueryStr;
@@ -558,6 +558,21 @@ namespace CameraUI
             return true;
         }
 
+        private string mGenerateImageHint;
+
+        /// <summary>
+        /// The AI image tab's hint, which depends on the subscription; its popup shows it.
+        /// </summary>
+        public string GenerateImageHint
+        {
+            get { return mGenerateImageHint; }
+            set
+            {
+                mGenerateImageHint = value;
+                OnPropertyChanged(nameof(GenerateImageHint));
+            }
+        }
+
         /// <summary>
         /// Keeps the avatar mode and passes it on to the camera service.
         /// </summary>
@@ -839,6 +854,14 @@ namespace CameraUI
             InitLanguage();
             InitLanguageComboBox();
             Infralution.Localization.Wpf.CultureManager.UICultureChanged += CultureManager_UICultureChanged;
+            // A network drop stops the running avatar downloads.
+            NetworkChange.NetworkAddressChanged += NetworkChange_NetworkAddressChanged;
+            NetworkChange.NetworkAvailabilityChanged += NetworkChange_NetworkAvailabilityChanged;
+            Closed += (s, e) =>
+            {
+                NetworkChange.NetworkAddressChanged -= NetworkChange_NetworkAddressChanged;
+                NetworkChange.NetworkAvailabilityChanged -= NetworkChange_NetworkAvailabilityChanged;
+            };
             DetermineUnsplashThemePath();
             DetermineOrgSettingPath();
             DetermineCustomThemePath();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
@@ -38,9 +39,30 @@ namespace CameraUI
             RadioButton effectsButton = new RadioButton(), streamingButton = new RadioButton();
             anim_view = new ListBox();
             avatar_view = new ListBox();
-            btnAddAvatarIcon = new Button();
+            // The icon lets clicks through to the add button around it.
+            btnAddAvatarIcon = new Button { IsHitTestVisible = false };
             btnAddAvatar = new Button { Content = btnAddAvatarIcon };
             spinner = new ProgressBar { IsIndeterminate = true, Visibility = Visibility.Collapsed };
+
+            // Controls of handlers that InitializeComponent creates no control for.
+            RoundCornerButton btnCancelAvatarInstall = new RoundCornerButton();
+            btnCancelAvatarInstall.Click += btnCancelAvatarInstall_Click;
+            Slider autoGESlider = new Slider();
+            autoGESlider.ValueChanged += AutoGESlider_ValueChanged;
+            Hyperlink learnMoreQualityLink = new Hyperlink();
+            learnMoreQualityLink.Click += BtnLearnMoreQuality_Click;
+            FlatTextButton btnSocialFacebook = new FlatTextButton(), btnSocialYouTube = new FlatTextButton(),
+                btnSocialTwitter = new FlatTextButton();
+            btnSocialFacebook.Click += btnSocialFacebook_Click;
+            btnSocialYouTube.Click += btnSocialYouTube_Click;
+            btnSocialTwitter.Click += btnSocialTwitter_Click;
+            RoundCornerButton loadAnimationConfigButton = new RoundCornerButton();
+            loadAnimationConfigButton.Click += LoadAnimationConfigButton_Click;
+            TextToggleButton runAnimationButton = new TextToggleButton();
+            runAnimationButton.Click += RunAnimation_Click;
+            // The texts of the links, and of the labels that also hold a link
+            Run previewFullVersionText = new Run(), createCustomAvatarText = new Run(), whyFewSlidesText = new Run(),
+                useThisFeatureText = new Run(), learnMoreQualityText = new Run();
 
             // Window and header; the overlays span the header and the body.
             Content = grdMain;
@@ -73,7 +95,7 @@ namespace CameraUI
             imgProgress.RenderTransform = noFreeze;
 
             // Preview, beside the tabs
-            DockPanel.SetDock(Put(body, Column(UserImage, Put(limitPreview, previewFullVersionLink),
+            DockPanel.SetDock(Put(body, Column(UserImage, Put(limitPreview, Put(previewFullVersionLink, previewFullVersionText)),
                 Put(limitTimeCounter, tbkLimitTimeCounter), Put(whyImageFlipBorder, whyImageFlipButton, closeImageFlipButton),
                 Row(btnEnablePreview, btnBackgroundToggle, btnMirorBackground, showSplashScreenButton), Put(BlurGrd, slBlurLevel),
                 btnAdvancedSettings, puAdvanceSetting), tcTabs).Children[0], Dock.Left);
@@ -117,7 +139,7 @@ namespace CameraUI
             // Avatars: the lists and their sub-tabs above a splitter, the avatar controls below it
             Put(tiAvatars, Put(brdImportAvatarsProgress, pbUploadAvatars, tblAvatarImportPercentage, btnCancelImportAvatar),
                 Row(tblAvatarDownloadPercentage, btnCancelDownloadAvatar), LoadingAvtImage,
-                Put(brdAvatarInstallProgress, pbAvatarInstall, tblAvatarInstallPercentage), btnInstallAvatar,
+                Put(brdAvatarInstallProgress, pbAvatarInstall, tblAvatarInstallPercentage, btnCancelAvatarInstall), btnInstallAvatar,
                 Put(bdrWarningAvatar, btnCloseAvatarWarning), grdAvatarAndControls);
             LoadingAvtImage.RenderTransform = noFreeze_3;
             grdAvatarAndControls.RowDefinitions.Add(new RowDefinition());
@@ -133,8 +155,9 @@ namespace CameraUI
             grdSlrAvatarControl.ResizeDirection = GridResizeDirection.Rows;
             Put(grdAvatarSelection, Put(grdAvatarActionSelection, Row(btnAddAvatar, spinner)), sprAvatarsTab,
                 Put(avatarsTabControl, avatarsSubTab, animationsSubTab, realIdSubTab));
-            Put(avatarsSubTab, Put(stplAvatarHint, createCustomAvatarLink), Put(AvatarsScrollViewer, iclAvatar), brdExtraSpace);
-            Put(animationsSubTab, AnimationTabLevel1, Put(AnimationsScrollViewer, iclAnimation));
+            Put(avatarsSubTab, Put(stplAvatarHint, Put(createCustomAvatarLink, createCustomAvatarText)), Put(AvatarsScrollViewer, iclAvatar), brdExtraSpace);
+            Put(animationsSubTab, AnimationTabLevel1, Row(loadAnimationConfigButton, runAnimationButton),
+                Put(AnimationsScrollViewer, iclAnimation));
             Put(realIdSubTab, realIdEnableButton, Put(realIdLocationComboBox, ciTL1, ciTC1, ciTR1, ciBL1, ciBC1, ciBR1),
                 sldRealIDScale, sldRealIDTextScale, Put(ColorPicker, lbxRealIdTextColor));
             Put(grdAvatarControl, Put(grdPositionControl, avatarPresenterOffsetSlider, avatarPresenterScaleSlider, tblAvtCamY, sldAvtCamY,
@@ -149,7 +172,7 @@ namespace CameraUI
                 Put(brdImportSlidesProgress, pbUploadSlides, tblPercentage, btnCancelImportSlide),
                 Put(bdrSlidesNotice, cbxDontAskAgain, btnSlidesPopupClose),
                 Put(bdrSlidesPreviewNotice, cbxPreviewDontAskAgain, btnSlidesPreviewPopupClose), tblNoSlideUploaded,
-                Put(tblFreemiumWhyFewSlides, Put(slidesFullVersionLink, tblFreemiumFewSlidesLink1)),
+                Put(tblFreemiumWhyFewSlides, whyFewSlidesText, Put(slidesFullVersionLink, tblFreemiumFewSlidesLink1)),
                 Row(tblOverlayLogoPosition, sldPresenterOffset, tblOverlayLogoSize, sldPresenterScale),
                 Put(PresentationView, PresentationCollectionView));
 
@@ -158,7 +181,7 @@ namespace CameraUI
                 Put(btnWatermarkEnableFreemium, btnWatermarkEnableFreemiumLabel), Row(tblLogoBehind, btnLogoBehindEnable),
                 Row(tblLogoAnchor, Put(cboWatermarkLocation, ciTL, ciTR, ciBL, ciBR)), Row(tblLogoSize, sldWatermarkScale),
                 Put(stkpnlFreemiumLogoInformation, tblLogoPreview,
-                    Put(tblUseThisFeature, Put(lnkGetFullVersion, tblFreemiumFewSlidesLink2))));
+                    Put(tblUseThisFeature, useThisFeatureText, Put(lnkGetFullVersion, tblFreemiumFewSlidesLink2))));
 
             // Effects and streaming: the effect list or the Twitch bot, and the effect editor
             Put(tiEffects, Put(grdEffects, Put(TabLevel1, effectsButton, streamingButton), TabLevel2,
@@ -172,20 +195,20 @@ namespace CameraUI
                         OpenCommandListButton, CommandListBox)),
                 Put(new ScrollViewer(), effectsList)));
             TabLevel1.Orientation = Orientation.Horizontal;
-            effectsButton.Content = LocalText.ControlPanel.Effects;
-            streamingButton.Content = LocalText.ControlPanel.Streaming;
             mTransparentWebBrowserTwitch.Height = 500;
 
             // Settings and About
             Put(tiSettings, tbOfflineLicenseNotification, Row(tblLanguage, Put(cboLanguage, ciCN, ciTW, ciDK, ciDE, ciUS, ciES,
                     ciFR, ciIT, ciJP, ciKR, ciNL, ciNO, ciPL, ciPT, ciRU, ciTH, ciSE)), Row(tblCamera, cboCameras), Put(FpsGrd, slFps),
-                Put(SegmentationQualityGrd, SegmentationQualityHintImg, Put(PART_Popup, SegmentationQualityHintText), slSegmentationQuality),
-                multiplePersonasButton, disableChairButton, autoGEButton, autoLaunchPanelButton, autoClosePanelButton, btnRotateVideo,
+                Put(SegmentationQualityGrd, SegmentationQualityHintImg, Put(PART_Popup, SegmentationQualityHintText), slSegmentationQuality,
+                    Put(learnMoreQualityLink, learnMoreQualityText)),
+                multiplePersonasButton, disableChairButton, Row(autoGEButton, autoGESlider), autoLaunchPanelButton, autoClosePanelButton, btnRotateVideo,
                 Row(remoteControlSettingsButton, ShowRemoteControlSettingsHintImg,
                     Put(ShowRemoteControlSettings_Popup, ShowRemoteControlSettingsHintText)),
                 privacyButton, btnUeToggle, tblVersionSetting, tblTrademarkSetting, btnHelpCenterSetting);
             Put(tiAbout, tblVersionAbout, tblAbout1, tblTrademarkAbout, btnGettingStarted, btnCheckUpdates, btnHelpCenterAbout,
-                Row(btnBugReport, imgBugReportProgress), Row(tblLoggedIn, tblUsername), btnLogout);
+                Row(btnBugReport, imgBugReportProgress), Row(tblLoggedIn, tblUsername), btnLogout,
+                Row(btnSocialFacebook, btnSocialYouTube, btnSocialTwitter));
             imgBugReportProgress.RenderTransform = noBugReportFreeze;
 
             // Overlays: slide preview, error message, upgrade offer, remote control settings
@@ -210,34 +233,16 @@ namespace CameraUI
             }
 
             // Tab titles and the item tags the handlers read
-            foreach (var (tab, header) in new (HeaderedContentControl, object)[] { (tiBackgrounds, tblBackgrounds), (tiAvatars, tblAvatars),
+            foreach (var (tab, header) in new (HeaderedContentControl, TextBlock)[] { (tiBackgrounds, tblBackgrounds), (tiAvatars, tblAvatars),
                 (tiSplashScreen, tblSplashScreen), (tiFilters, tblFilters), (tiSlides, tblSlides), (tiLogo, tblLogo), (tiEffects, tblEffects),
-                (tiSettings, tblSettings), (tiAbout, tblAbout), (myBackgroundsTab, LocalText.ControlPanel.Backgrounds),
-                (tabAIGen, "AI"), (unsplashTab, "Unsplash"), (VideoTab, "Video"), (avatarsSubTab, "Avatars"),
-                (animationsSubTab, "Animations"), (realIdSubTab, "Real ID") })
+                (tiSettings, tblSettings), (tiAbout, tblAbout) })
             {
                 tab.Header = header;
             }
-            tblBackgrounds.Text = LocalText.ControlPanel.Backgrounds;
-            tblAvatars.Text = "Avatars";
-            tblSplashScreen.Text = "Splash screen";
-            tblFilters.Text = LocalText.ControlPanel.Filters;
-            tblSlides.Text = LocalText.ControlPanel.Slides;
-            tblLogo.Text = LocalText.ControlPanel.Logo;
-            tblEffects.Text = LocalText.ControlPanel.Effects;
-            tblSettings.Text = LocalText.ControlPanel.Settings;
-            tblAbout.Text = LocalText.ControlPanel.About;
             foreach (var (item, tag) in new (ComboBoxItem, string)[] { (ciTL1, "TL"), (ciTC1, "TC"), (ciTR1, "TR"), (ciBL1, "BL"),
-                (ciBC1, "BC"), (ciBR1, "BR") })
-            {
-                item.Tag = item.Content = tag;
-            }
-            foreach (var (item, tag, name) in new (ComboBoxItem, string, string)[] { (ciTL, "TL", LocalText.ControlPanel.LogoAnchorTopLeft),
-                (ciTR, "TR", LocalText.ControlPanel.LogoAnchorTopRight), (ciBL, "BL", LocalText.ControlPanel.LogoAnchorBottomLeft),
-                (ciBR, "BR", LocalText.ControlPanel.LogoAnchorBottomRight) })
+                (ciBC1, "BC"), (ciBR1, "BR"), (ciTL, "TL"), (ciTR, "TR"), (ciBL, "BL"), (ciBR, "BR") })
             {
                 item.Tag = tag;
-                item.Content = name;
             }
             foreach (var (item, culture) in new (ComboBoxItem, string)[] { (ciCN, "zh-CN"), (ciTW, "zh-TW"), (ciDK, "da-DK"),
                 (ciDE, "de-DE"), (ciUS, "en-US"), (ciES, "es-ES"), (ciFR, "fr-FR"), (ciIT, "it-IT"), (ciJP, "ja-JP"), (ciKR, "ko-KR"),
@@ -251,10 +256,14 @@ namespace CameraUI
                 pairs.DisplayMemberPath = "Value";
             }
             slFps.Maximum = 60;
+            // The texts taken from the string table by key, set at the end.
+            var texts = new List<(DependencyObject target, DependencyProperty property, string key)>();
             // The startup pose: the idle animation the avatar starts in, standing or sitting.
             foreach (string state in new[] { "Standing Idle 1", "Sitting Idle" })
             {
-                cboStartupState.Items.Add(new ComboBoxItem { Tag = state, Content = GetResourceString(PsyAnimation.AnimationDict[state].ResxId) });
+                var item = new ComboBoxItem { Tag = state };
+                cboStartupState.Items.Add(item);
+                texts.Add((item, ContentControl.ContentProperty, PsyAnimation.AnimationDict[state].ResxId));
             }
             cboWatermarkLocation.SelectedValuePath = "Tag";
 
@@ -272,7 +281,8 @@ namespace CameraUI
                 (AnimationTabLevel1, "animation_talking", nameof(IsAnimationTalkingTabSelected)),
                 (AnimationTabLevel1, "animation_fun", nameof(IsAnimationFunTabSelected)) })
             {
-                var category = new RadioButton { Content = GetResourceString(key) };
+                var category = new RadioButton();
+                texts.Add((category, ContentControl.ContentProperty, key));
                 category.SetBinding(ToggleButton.IsCheckedProperty, new Binding(path) { Mode = BindingMode.TwoWay });
                 strip.Children.Add(category);
                 strip.Orientation = Orientation.Horizontal;
@@ -351,6 +361,7 @@ namespace CameraUI
                 (sldBackgroundPresenterOffset, enabled, nameof(IsEnablePresenterOffset)),
                 (sldBackgroundPresenterScale, enabled, nameof(IsEnablePresenterScale)),
                 (ThemesCollectionView, items, nameof(ThemesCollection)), (AiImageViewCollectionView, items, nameof(AiImagesCollection)),
+                (aballoonTextG, text, nameof(GenerateImageHint)),
                 (bdrUnspashNotice, visibility, nameof(IsShowUnspashNotice)), (stkNoResultFound, visibility, nameof(IsUnsplashResultNotFound)),
                 (unsplashList, items, nameof(UnsplashThemesCollection)),
                 // Videos
@@ -446,7 +457,8 @@ namespace CameraUI
                 (sldAvtCamZ, value, nameof(settings.AvatarCamZ)), (btnEnableEyeTracking, isChecked, nameof(settings.EnableEyeTracking)),
                 (sldAvtMouthSensitivity, value, nameof(settings.MouthSmoothing)),
                 (EffectTimerSlider, value, nameof(settings.TwitchEffectTimer)));
-            Bind(BindingMode.OneWay, settings, (txtSkipFrame, text, nameof(settings.PsySegFrameSkip)));
+            Bind(BindingMode.OneWay, settings, (txtSkipFrame, text, nameof(settings.PsySegFrameSkip)),
+                (whyImageFlipBorder, visibility, nameof(settings.ShowFlipHint)));
             Bind(BindingMode.OneWay, avatar_view, (AvatarsScrollViewer, visibility, nameof(Visibility)));
             Bind(BindingMode.OneWay, anim_view, (AnimationsScrollViewer, visibility, nameof(Visibility)));
             foreach (var (popup, hint) in new (Popup, Image)[] { (PART_PopupG, HintImgG), (PART_Popup1, TwitchBotHint),
@@ -455,6 +467,136 @@ namespace CameraUI
                 popup.PlacementTarget = hint;
                 Bind(BindingMode.OneWay, hint, (popup, Popup.IsOpenProperty, nameof(IsMouseOver)));
             }
+            // Texts from the string table, as {Resx Key} gives them in markup: set now, and again when
+            // the language changes.
+            var content = ContentControl.ContentProperty;
+            var tabHeader = HeaderedContentControl.HeaderProperty;
+            var run = Run.TextProperty;
+            var buttonText = RoundCornerButton.TextProperty;
+            var flatText = FlatTextButton.TextProperty;
+            var toggleText = FlatMenuToggleButton.TextProperty;
+            texts.AddRange(new (DependencyObject, DependencyProperty, string)[] {
+                // Window, first time tour, loading
+                (upgrade_btn, buttonText, "GetFullVersionButton"), (btnMinimizeMainPanel, content, "Minimize"),
+                (btnCloseMainPanel, content, "Close"),
+                (tblFirstTimePanelTitle1, text, "FirstTimePanelTitle1"), (tblFirstTimePanelText1, text, "FirstTimePanelText1"),
+                (tblFirstTimePanelTitle2, text, "FirstTimePanelTitle2"), (tblFirstTimePanelText2, text, "FirstTimePanelText2"),
+                (tblFirstTimePanelTitle3, text, "FirstTimePanelTitle3"), (tblFirstTimePanelText3, text, "FirstTimePanelText3"),
+                (tblFirstTimePanelTitle4, text, "FirstTimePanelTitle4"), (tblFirstTimePanelText4, text, "FirstTimePanelText4"),
+                (btnTourPrevious, flatText, "TourPreviousButton"), (btnTourNext, flatText, "TourNextButton"),
+                (btnTourSkip, flatText, "TourSkipButton"), (tblLoading, text, "Loading"),
+                // Preview and advanced settings
+                (previewFullVersionText, run, "GetFullVersionButton"), (whyImageFlipButton, content, "WhyImageFlip"),
+                (closeImageFlipButton, content, "Close"), (btnEnablePreview, toggleText, "Preview"),
+                (btnBackgroundToggle, toggleText, "Background"), (btnMirorBackground, toggleText, "mirror_background"),
+                (showSplashScreenButton, toggleText, "splash_screen"), (btnAdvancedSettings, buttonText, "AdvancedSettings"),
+                (tbAdvSettingQuality, text, "SegmentationQuality"), (tbtQualityLow, content, "Lite"), (tbtQualityMid, content, "Standard"),
+                (tbtQualityHigh, content, "Best"), (btSkipFrameDown, content, "SkipFrameDown"), (btSkipFrameUp, content, "SkipFrameUp"),
+                (tbtResLow, content, "small"), (tbtResMid, content, "Medium"), (tbtResHigh, content, "large"),
+                (tbtResAuto, content, "video_quality_automatic"), (tblAutoQuality, text, "video_quality_automatic"),
+                (tblLowQuality, text, "video_quality_low"), (tblStandardQuality, text, "video_quality_standart"),
+                (tblHighQuality, text, "video_quality_hight"), (tblHighestQuality, text, "video_quality_highest"),
+                // Tabs
+                (tblBackgrounds, text, "Backgrounds"), (tblAvatars, text, "Avatars"), (tblSplashScreen, text, "splash_screen"),
+                (tblFilters, text, "Filters"), (tblSlides, text, "Slides"), (tblLogo, text, "Logo"), (tblEffects, text, "Effects"),
+                (tblSettings, text, "Settings"), (tblAbout, text, "About"), (myBackgroundsTab, tabHeader, "my_background"),
+                (tabAIGen, tabHeader, "Ai_Image_Gen"), (unsplashTab, tabHeader, "unsplash"), (VideoTab, tabHeader, "videobg_video"),
+                (avatarsSubTab, tabHeader, "Avatars"), (animationsSubTab, tabHeader, "Animations"),
+                (realIdSubTab, tabHeader, "avatar_creator_real_id_setting"),
+                // Backgrounds
+                (btnCancelImportTheme, buttonText, "Cancel"), (rdbtnShowHideDownloadBg, content, "download_selection_background_title"),
+                (btnDownloadPresetBg, buttonText, "download_selection_background_button"), (btnCancelImportVideo, buttonText, "Cancel"),
+                (btnTransparentBackgroundNotSupport, buttonText, "Close"), (btnGenerateImage, buttonText, "Ai_generate"),
+                (txtAiGenListTitle, text, "Ai_generate_list_title"), (btnUnsplashSearch, content, "Search"),
+                (cbxUnsplashDontAskAgain, content, "dont_ask_me_again"), (btnUnsplashNoticeClose, buttonText, "Close"),
+                // Videos
+                (showVideoPreviewButton, content, "Preview"), (expanderDownButton, content, "ShowList"),
+                (btnUploadVideo, buttonText, "videobg_upload_your_video"), (tbkUploadErrorMsg, text, "videobg_upload_file_fail_msg"),
+                (tbkYouTube, text, "videobg_youtube"), (expanderUpButton, content, "HideList"),
+                (tbkYouTubeSearchBox, text, "videobg_paste_video_link"), (addYoutubeLinkButton, buttonText, "videobg_add_video"),
+                (videoPreviewBackButton, content, "videobg_go_back"), (btnPlay, buttonText, "Play"),
+                (btnFastForward, buttonText, "FastForward"), (btnFasterForward, buttonText, "FasterForward"),
+                (btnVideoLoop, buttonText, "Loop"), (btnUploadAnotherVideo, buttonText, "videobg_upload_another_file"),
+                (btnDeleteVideo, buttonText, "Delete"), (tbkYouTubeChangeLink, text, "videobg_paste_video_link_new"),
+                (youTubeChangeLinkButton, buttonText, "Change"),
+                // Avatars
+                (btnCancelImportAvatar, buttonText, "Cancel"), (btnCancelDownloadAvatar, buttonText, "Cancel"),
+                (btnCancelAvatarInstall, buttonText, "Cancel"), (btnInstallAvatar, buttonText, "install_now"),
+                (btnCloseAvatarWarning, content, "Close"), (btnAddAvatarIcon, content, "Add"),
+                (createCustomAvatarText, run, "create_custom_avatar"), (loadAnimationConfigButton, buttonText, "LoadAnimationConfig"),
+                (runAnimationButton, content, "RunAnimation"), (realIdEnableButton, content, "on"),
+                (tblAvtCamY, text, "AvatarCameraVertical"), (tblAvtCamZ, text, "AvatarCameraZoom"),
+                (cbxAutoAvatarHeightZoom, content, "AdjustAvatarHeightZoom"), (tblEnableEyeTracking, text, "EnableEyeTracking"),
+                (btnEnableEyeTracking, content, "on"), (tblEnableHandTracking, text, "EnableHandTracking"),
+                (btnEnableHandTracking, content, "on"), (tblStartupState, text, "DefaultIdle"), (tblLipSyncMic, text, "LipSyncMicrophone"),
+                // Splash screen and slides
+                (btnUploadYourSplash, buttonText, "upload_image"), (btnUploadYourPresentation, buttonText, "upload_presentation"),
+                (btnDeletePresentation, buttonText, "Delete"), (btnCancelImportSlide, buttonText, "Cancel"),
+                (cbxDontAskAgain, content, "dont_ask_me_again"), (btnSlidesPopupClose, buttonText, "Close"),
+                (cbxPreviewDontAskAgain, content, "dont_ask_me_again"), (btnSlidesPreviewPopupClose, buttonText, "Close"),
+                (tblNoSlideUploaded, text, "no_uploaded_available"), (whyFewSlidesText, run, "FreemiumFewSlides1"),
+                (tblFreemiumFewSlidesLink1, text, "FreemiumFewSlidesLink"), (tblOverlayLogoPosition, text, "OverlayLogoPosition"),
+                (tblOverlayLogoSize, text, "OverlayLogoSize"),
+                // Logo
+                (watermarkChangeButton, buttonText, "Change"), (watermarkSelectButton, buttonText, "upload_your_logo"),
+                (tblOverLayLogo, text, "OverLayLogo"), (btnWatermarkEnable, content, "on"), (btnWatermarkEnableFreemiumLabel, text, "Preview"),
+                (tblLogoBehind, text, "LogoBehind"), (btnLogoBehindEnable, content, "on"), (tblLogoAnchor, text, "LogoAnchor"),
+                (ciTL, content, "LogoAnchorTopLeft"), (ciTR, content, "LogoAnchorTopRight"), (ciBL, content, "LogoAnchorBottomLeft"),
+                (ciBR, content, "LogoAnchorBottomRight"),
+                (ciTL1, content, "LogoAnchorTopLeft"), (ciTC1, content, "LogoAnchorTopCenter"), (ciTR1, content, "LogoAnchorTopRight"),
+                (ciBL1, content, "LogoAnchorBottomLeft"), (ciBC1, content, "LogoAnchorBottomCenter"),
+                (ciBR1, content, "LogoAnchorBottomRight"), (tblLogoSize, text, "LogoSize"), (tblLogoPreview, text, "LogoPreview"),
+                (useThisFeatureText, run, "UseThisFeature"), (tblFreemiumFewSlidesLink2, text, "GetFullVersionButton"),
+                // Effects and streaming
+                (effectsButton, content, "Effects"), (streamingButton, content, "Streaming"),
+                (btnMultipleEffectToggle, toggleText, "effect_multiple_effects"), (btnWindEffectToggle, toggleText, "effect_wind_effect"),
+                (tblImageCount, text, "ImageCount"), (FadeRadio_None, ImageRadioButton.ImageTextProperty, "NoFade"),
+                (FadeRadio_Out, ImageRadioButton.ImageTextProperty, "OuterFade"), (FadeRadio_In, ImageRadioButton.ImageTextProperty, "CenterFade"),
+                (tblSpeed, text, "FadeSpeed"), (tblSize, text, "Size"), (tblResponseMsg, text, "ResponseMsg"),
+                (btn_effectSave, buttonText, "Save"), (btn_effectCancel, buttonText, "Cancel"), (btnTwitchLogout, content, "logout"),
+                (TwitchBotHintyText, text, "TwitchBotTooltip"), (TwitchBotToggleButton, content, "TwitchBot"), (tblChatBot, text, "ChatBot"),
+                (ChatBotToggleButton, content, "on"), (tblEffectTimer, text, "EffectTimer"), (tblBotTabText, text, "BotTabText"),
+                (OpenCommandListButton, buttonText, "ShowList"),
+                // Settings
+                (tblLanguage, text, "Language"), (tblCamera, text, "Camera"), (SegmentationQualityHintText, text, "SegmentationQualityToolTip"),
+                (learnMoreQualityText, run, "LearnMore"), (multiplePersonasButton, toggleText, "EnableMultiplePersonas"),
+                (disableChairButton, toggleText, "DisableChair"), (autoGEButton, toggleText, "BacklightCorrection"),
+                (autoLaunchPanelButton, toggleText, "auto_start_control_panel_toggle"), (autoClosePanelButton, toggleText, "close_panel"),
+                (btnRotateVideo, FlatMenuButton.TextProperty, "rotate_video"), (btnRotateVideo, FlatMenuButton.ButtonTextProperty, "Turn"),
+                (remoteControlSettingsButton, flatText, "RemoteControlSettings"),
+                (ShowRemoteControlSettingsHintText, text, "RemoteControlSettingsServerHint"), (privacyButton, flatText, "Privacy"),
+                (btnUeToggle, content, "HideUe"), (btnHelpCenterSetting, flatText, "HelpCenter"),
+                // About
+                (tblAbout1, text, "about_content"), (btnGettingStarted, flatText, "getting_started"), (btnCheckUpdates, flatText, "CheckUpdates"),
+                (btnHelpCenterAbout, flatText, "HelpCenter"), (btnBugReport, flatText, "bug_report"), (tblLoggedIn, text, "LoggedIn"),
+                (btnLogout, buttonText, "logout"), (btnSocialFacebook, flatText, "Facebook"), (btnSocialYouTube, flatText, "YouTube"),
+                (btnSocialTwitter, flatText, "Twitter"),
+                // Overlays
+                (btnCloseSlidePreview, content, "Close"), (tblSlidesPreviewTitle, text, "slide_preview"),
+                (btnThemesOverlayClose, content, "Close"), (tblUpgradeOverlayTitle, text, "UpgradeOverlayTitle"),
+                (tblUpgradeOverlayText1, text, "UpgradeOverlayText1"), (tblUpgradeOverlayText2, text, "UpgradeOverlayText2"),
+                (btnThemesOverlayUpgrade, flatText, "UpgradeOverlayButton"), (tblUpgradeTitle, text, "UpgradeTitle"),
+                (tblUpgradePoint1, text, "UpgradePoint1"), (tblUpgradePoint2, text, "UpgradePoint2"), (tblUpgradePoint4, text, "UpgradePoint4"),
+                (tblUpgradePoint5, text, "UpgradePoint5"), (tblUpgradePoint6, text, "UpgradePoint6"), (tblUpgradePoint7, text, "UpgradePoint7"),
+                (tblUpgradePoint8, text, "UpgradePoint8"), (tblUpgradePoint9, text, "UpgradePoint9"),
+                (tblUpgradeOverlay, text, "UpgradeOverlayButton"), (tblUpgradeLater, text, "UpgradeLater"),
+                // Remote control
+                (tblRemoteControlStatusMessageWatermark, text, "RemoteControlStatusMessageWatermark"), (btnRemoteClose, content, "Close"),
+                (tblPortWatermark, text, "RemoteControlConnectingPortWatermark"), (btnRemoteAutoMode, toggleText, "RemoteControlAutoMode"),
+                (btnRemoteControl, toggleText, "RemoteControlEnabled"),
+                (tblLocalAddressWatermark, text, "RemoteControlLocalAddressServerWatermark"),
+                (tblRemoteConnectedIPsWatermark, text, "RemoteControlConnectingIPAddressesWatermark"),
+                (btnRemoteShowLog, toggleText, "RemoteControlShowLog") });
+            void SetTexts()
+            {
+                foreach (var (target, property, key) in texts)
+                {
+                    target.SetValue(property, LocalText.MidaVik.ResourceManager.GetString(key));
+                }
+            }
+            SetTexts();
+            Infralution.Localization.Wpf.CultureManager.UICultureChanged += (s, e) => SetTexts();
+
             // The collection properties and the views made by the constructor raise nothing when set,
             // so every binding reads its source once more when the window has loaded.
             Loaded += (s, e) => OnPropertyChanged(string.Empty);
