@@ -170,7 +170,6 @@ namespace UIResources
 
         public void Cancel()
         {
-            this.DialogResult = null;
             this._wasCanceled = true;
         }
 
