@@ -132,8 +132,8 @@ namespace NetworkHandler.Abstract
 
             set
             {
-                // The setter assigns the property to itself, so every call recurses without end.
-                this.HostName = value;
+                // The setter stores the value as the host postfix.
+                this.HostNamePosfix = value;
             }
         }
 
@@ -160,8 +160,8 @@ namespace NetworkHandler.Abstract
             this.cert = cert;
             this.connTimeOutSeconds = connTimeOutSeconds;
             this.checkAlivePingIntervalSeconds = checkAlivePingIntervalSeconds;
-            // The blocking collection wraps the same queue, so direct enqueues are visible to
-            // blocking takes.
+            // The blocking collection wraps the queue; every add and take goes through it so its
+            // count stays right.
             this.receivedMessages = new BlockingCollection<NetworkEventArgs>(this.receivedMessageQueue);
             this.LocalAppInfo = localAppInfo;
         }
@@ -218,9 +218,8 @@ namespace NetworkHandler.Abstract
                 return;
             }
 
-            // Queued messages are added to the inner queue directly, not through receivedMessages,
-            // so adding is never completed and blocking takes wait indefinitely on an empty queue.
-            this.receivedMessageQueue.Enqueue(args);
+            // Queued messages are added through receivedMessages so blocking takes see them.
+            this.receivedMessages.Add(args);
         }
 
         /// <summary>
@@ -230,7 +229,7 @@ namespace NetworkHandler.Abstract
         public NetworkEventArgs TakeMessage()
         {
             // Non-blocking; returns null when the queue is empty.
-            if (this.receivedMessageQueue.TryDequeue(out NetworkEventArgs args))
+            if (this.receivedMessages.TryTake(out NetworkEventArgs args))
             {
                 return args;
             }
