@@ -265,10 +265,17 @@ namespace NetworkHandler.GrpcHandler.Handler
             try
             {
                 // wait for connection complete
-                var exSetup = checkStreamConnection.Take();
-                // Take blocks until the reader signals success or an error. CompleteAdding makes
-                // later successes skip signalling.
+                var isSetupSignalled = checkStreamConnection.TryTake(out var exSetup, TimeSpan.FromSeconds(this.connTimeOutSeconds));
+                // TryTake waits until the reader signals success or an error, or the connection
+                // time out passes. CompleteAdding makes later successes skip signalling.
                 checkStreamConnection.CompleteAdding();
+
+                if (!isSetupSignalled)
+                {
+                    // The half-open call is cancelled so the server drops this peer.
+                    this.StreamingCall?.Dispose();
+                    throw new TimeoutException("Remote host did not complete the stream connection in time.");
+                }
 
                 // check connection setup exception
                 if (exSetup != null)
