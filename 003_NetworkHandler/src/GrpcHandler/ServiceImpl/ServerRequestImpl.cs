@@ -67,6 +67,8 @@ namespace NetworkHandler.GrpcHandler.ServiceImpl
         {
             string peer = null;
 
+            try
+            {
             while (await requestStream.MoveNext())
             {
                 // The peer is only recorded after a first message arrives, so a stream that closes
@@ -122,11 +124,15 @@ namespace NetworkHandler.GrpcHandler.ServiceImpl
                 }
             }
 
-            // Cleanup happens when the client ends the stream normally; an exception thrown by
-            // MoveNext skips it.
+            }
+            finally
+            {
+            // Cleanup happens when the stream ends, whether the client closes it normally or
+            // MoveNext throws.
             if(peer != null)
             {
                 parentHandler.RemoveRemoteHost(peer);
+            }
             }
         }
     }
