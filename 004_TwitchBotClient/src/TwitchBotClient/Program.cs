@@ -11,6 +11,8 @@ namespace TwitchBotClient
 
         private static ThriftManager thriftManager = null;
 
+        private static readonly object clientLock = new object();
+
         private static void Main(string[] args)
         {
             // Only chat lines pass this check; PING and other server lines are read and ignored.
@@ -89,10 +91,16 @@ namespace TwitchBotClient
                                     string userName = matchUserNameRegex.Match(message).Value;
                                     //notify the bot about the user entering a command.
                                     //this will send the respone to irc, which is then displayed in twitch chat
-                                    TwitchBot.EffectResponse setEffectResponse = client.SetActiveEffect(current.Substring(1), channel);
-                                    // IsChatBotEnabled is asked anew for each command, so
-                                    // switching it on the service takes effect straight away.
-                                    if (setEffectResponse != null && client.IsChatBotEnabled())
+                                    TwitchBot.EffectResponse setEffectResponse;
+                                    bool chatBotEnabled;
+                                    lock (clientLock)
+                                    {
+                                        setEffectResponse = client.SetActiveEffect(current.Substring(1), channel);
+                                        // IsChatBotEnabled is asked anew for each command, so
+                                        // switching it on the service takes effect straight away.
+                                        chatBotEnabled = setEffectResponse != null && client.IsChatBotEnabled();
+                                    }
+                                    if (chatBotEnabled)
                                     {
                                         irc.SendChatMessage($"{userName} {setEffectResponse.Msg} Your effect has been added to the queue in position {setEffectResponse.QPosition}");
                                     }
@@ -144,7 +152,10 @@ namespace TwitchBotClient
             {
                 try
                 {
-                    client.IsRunning();
+                    lock (clientLock)
+                    {
+                        client.IsRunning();
+                    }
                 }
                 catch (Exception x)
                 {
