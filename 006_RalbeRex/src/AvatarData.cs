@@ -214,16 +214,30 @@ namespace RalbeRex
             set;
         }
     }
+    public enum AvatarDeleteStatusKind
+    {
+        [XmlEnum("success")]
+        Success,
+        [XmlEnum("failed")]
+        Failed
+    }
     [XmlRoot("resp")]
     public class AvatarDeleteResponse
     {
         /// <summary>
         /// Both element names fill the same property, so a success and a failure reply produce the
-        /// same object; only which element arrived tells them apart, and that is not kept.
+        /// same object; which element arrived is kept in StatusKind.
         /// </summary>
+        [XmlChoiceIdentifier("StatusKind")]
         [XmlElement("success")]
         [XmlElement("failed")]
         public AvatarDeleteStatus Status
+        {
+            get;
+            set;
+        }
+        [XmlIgnore]
+        public AvatarDeleteStatusKind StatusKind
         {
             get;
             set;
