@@ -1324,7 +1324,7 @@ namespace RalbeRex
 
         public bool IsUploadingData()
         {
-            return (m_uploadThread != null);
+            return (m_uploadThread != null && m_uploadThread.IsAlive);
         }
 
         public bool Logout()
@@ -1713,12 +1713,15 @@ namespace RalbeRex
                 {
                     xml.LoadXml(response.Content);
                 }
-                catch (FileNotFoundException)
+                catch (XmlException)
                 {
                     Console.WriteLine("Error loading live event response XML");
+                    return null;
                 }
 
                 XmlNodeList nodes = xml.GetElementsByTagName("id");
+                if (nodes.Item(0) == null)
+                    return null;
                 flow_id = nodes.Item(0).InnerText;
                 return response.Content;
             }
@@ -1740,11 +1743,11 @@ namespace RalbeRex
         {
             if (m_client == null)
             {
-                logger("debug", "RestClient cannot null.");
+                AddLog("debug", "RestClient cannot null.");
                 return false;
             }
 
-            logger("debug", String.Format("InviteUser() called with email:{0}, streamId:{1}", email, streamId));
+            AddLog("debug", String.Format("InviteUser() called with email:{0}, streamId:{1}", email, streamId));
             try
             {
                 RestSharp.RestRequest request = new RestSharp.RestRequest(RestSharp.Method.POST);
@@ -1763,7 +1766,7 @@ namespace RalbeRex
 
                 if (response.StatusCode != System.Net.HttpStatusCode.OK)
                 {
-                    logger("debug", String.Format("Unable to call InviteUser, Status {0}", response.StatusCode));
+                    AddLog("debug", String.Format("Unable to call InviteUser, Status {0}", response.StatusCode));
                     return false;
                 }
 
@@ -1772,14 +1775,14 @@ namespace RalbeRex
 
                 if (ret.ContainsKey("message"))
                 {
-                    logger("debug", String.Format("InviteUser's message: {0}", ret["message"]));
+                    AddLog("debug", String.Format("InviteUser's message: {0}", ret["message"]));
                 }
 
                 if (ret.ContainsKey("status"))
                 {
                     String retStr = ret["status"];
 
-                    logger("debug", String.Format("InviteUser's status: {0}", retStr));
+                    AddLog("debug", String.Format("InviteUser's status: {0}", retStr));
 
                     if (retStr != "SUCCESS")
                         return false;
@@ -1788,7 +1791,7 @@ namespace RalbeRex
             }
             catch (Exception ex)
             {
-                logger("debug", "InviteUser's exception:" + ex.Message);
+                AddLog("debug", "InviteUser's exception:" + ex.Message);
                 return false;
             }
 
@@ -1802,11 +1805,11 @@ namespace RalbeRex
 
             if (m_client == null)
             {
-                logger("debug", "RestClient cannot null.");
+                AddLog("debug", "RestClient cannot null.");
                 return ApiResult.RESULT_FAILURE_OTHER;
             }
 
-            logger("debug", String.Format("IsAccountActivated() called"));
+            AddLog("debug", String.Format("IsAccountActivated() called"));
             try
             {
                 RestSharp.RestRequest request = new RestSharp.RestRequest(RestSharp.Method.POST);
@@ -1834,7 +1837,7 @@ namespace RalbeRex
             }
             catch (Exception ex)
             {
-                logger("debug", "IsAccountActivated's exception:" + ex.Message);
+                AddLog("debug", "IsAccountActivated's exception:" + ex.Message);
                 return ApiResult.RESULT_FAILURE_OTHER;
             }
 
