@@ -96,7 +96,13 @@ namespace RalbeRex
                 }
                 String videoPath = filenames.Item(0).InnerText;
                 // Takes the second attribute of the first Resources element; the metadata must
-                // contain that element with at least two attributes, or this line throws.
+                // contain that element with at least two attributes.
+                if (resources_dir.Count == 0 || resources_dir.Item(0).Attributes == null || resources_dir.Item(0).Attributes.Count < 2) {
+                    m_cloud.logger("error", "DoUpload() Resources element is missing or incomplete!");
+                    spCallback(false, 1, "Resources missing.");
+                    m_cloud.uploading = false;
+                    return;
+                }
                 String resDir = resources_dir.Item(0).Attributes[1].InnerText;
 
                 // An empty path means there are no resources, and GetFullPath would throw on it.
@@ -279,9 +285,11 @@ namespace RalbeRex
                             spCallback(false, 99, "Failure message: " + response.Content);
                         }
 
-                        // Any status other than "SUCCESS" sends no callback at all.
+                        // Any status other than "SUCCESS" is reported as a failure.
                         if (status == "SUCCESS") {
                             spCallback(true, 100, m_cloud.m_Url);
+                        } else if (status != null) {
+                            spCallback(false, 99, "Failure message: " + response.Content);
                         }
                     } else {
                         m_cloud.logger("error", "DoUpload() confirm request not OK, status: " + response.StatusCode);
