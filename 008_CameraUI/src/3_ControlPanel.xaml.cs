@@ -405,9 +405,12 @@ namespace CameraUI
                     Key key = temp.Value;
                     // A KeyEventArgs needs a PresentationSource, so a placeholder HwndSource is
                     // built here to carry the remote key. The source is created for each key press
-                    // and is never disposed in this handler.
-                    KeyEventArgs args = new KeyEventArgs(Keyboard.PrimaryDevice, new HwndSource(0, 0, 0, 0, 0, "", IntPtr.Zero), 0, key);
-                    Presentation_KeyDown(null, args);
+                    // and is disposed once the key has been handled.
+                    using (HwndSource source = new HwndSource(0, 0, 0, 0, 0, "", IntPtr.Zero))
+                    {
+                        KeyEventArgs args = new KeyEventArgs(Keyboard.PrimaryDevice, source, 0, key);
+                        Presentation_KeyDown(null, args);
+                    }
                 }
             }, true);
             remoteController.InitUpdateAction(SettingType.ShowSlidePreview, (data) => {
