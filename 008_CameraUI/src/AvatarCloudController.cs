@@ -148,7 +148,7 @@ namespace CameraUI
                 errorCode = GetErrorCode(res.StatusCode);
                 // The server reports the quota overflow as a 500 with a specific error code
                 // string, which overrides the generic INTERNAL_SERVER_ERROR category.
-                if (res?.StatusCode == HttpStatusCode.InternalServerError && res.ErrorCode.CompareTo(CREATOR_EXCEED_LIMIT_CODE) == 0)
+                if (res?.StatusCode == HttpStatusCode.InternalServerError && string.CompareOrdinal(res.ErrorCode, CREATOR_EXCEED_LIMIT_CODE) == 0)
                 {
                     errorCode = ErrorCode.EXCEED_LIMIT;
                 }
