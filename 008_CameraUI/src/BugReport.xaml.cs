@@ -231,11 +231,16 @@ namespace CameraUI
             }
 
             // Keyed by file name, not by path. Two uploads with the same name from different
-            // folders make Add throw here.
+            // folders get a numbered name, so both are kept.
             Dictionary<string, string> attachments = new Dictionary<string, string>();
             foreach (var item in UploadFilesCollection)
             {
-                attachments.Add(item.fileName, item.fullPath);
+                string key = item.fileName;
+                for (int n = 2; attachments.ContainsKey(key); n++)
+                {
+                    key = Path.GetFileNameWithoutExtension(item.fileName) + " (" + n + ")" + Path.GetExtension(item.fileName);
+                }
+                attachments.Add(key, item.fullPath);
             }
 
             // A new worker is created for every send. An earlier worker is only dereferenced, not
@@ -344,7 +349,7 @@ namespace CameraUI
 
                 // Cancel is only checked here, after collection. A send that is already running is
                 // not interrupted.
-                if (bgwSendingEmail.CancellationPending)
+                if (((BackgroundWorker)obj).CancellationPending)
                 {
                     isCancel = true;
                     return;
@@ -679,6 +684,7 @@ namespace CameraUI
         }
         private string GetNewestFile(string path, string pattern)
         {
+            if (string.IsNullOrEmpty(path)) return string.Empty;
             var directory = new DirectoryInfo(path);
             // An empty or missing path gives an empty result, and File.Exists on that result is
             // false.
@@ -788,7 +794,7 @@ namespace CameraUI
                         }
 
                         // Emptied after use, so the next lookup starts from a clear result.
-                        ressultSupportCase.Clear();
+                        ressultSupportCase?.Clear();
                     });
                     bgw.RunWorkerAsync();
                 }
