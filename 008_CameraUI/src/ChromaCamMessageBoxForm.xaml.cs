@@ -85,13 +85,13 @@ namespace CameraUI
 
 		public void DoEnterKeyPressed()
 		{
-			// btnOK is always created by the XAML, even when collapsed, so this test always picks
-			// OK and the Yes branch never runs.
-			if (btnOK != null)
+			// btnOK is always created by the XAML, even when collapsed, so visibility decides which
+			// button Enter presses.
+			if (btnOK != null && btnOK.Visibility == Visibility.Visible)
 			{
 				btnOK_Click(null, null);
 			}
-			else if (btnYes != null)
+			else if (btnYes != null && btnYes.Visibility == Visibility.Visible)
 			{
 				btnYes_Click(null, null);
 			}
