@@ -90,12 +90,12 @@ namespace CameraUI
         }
 
         /// <summary>
-        /// Enter confirms with OK first, then Yes; only whether the named button exists is checked,
-        /// not whether it is visible.
+        /// Enter confirms with OK first when OK is visible, then Yes; for Yes only whether the
+        /// button exists is checked, not whether it is visible.
         /// </summary>
         public void DoEnterKeyPressed()
         {
-            if (btnOK != null)
+            if (btnOK != null && btnOK.Visibility == Visibility.Visible)
             {
                 btnOK_Click(null, null);
                 return;
