@@ -116,15 +116,15 @@ namespace CameraUI
             }
         }
         /// <summary>
-        /// Enter prefers OK, then Yes. Both fields are set by InitializeComponent, so the first
-        /// branch is taken even when OK is collapsed.
+        /// Enter chooses Yes when that button is shown, and OK otherwise. Both fields are set by
+        /// InitializeComponent, so visibility decides which branch is taken.
         /// </summary>
         public void DoEnterKeyPressed()
         {
-            if (this.btnOK != null)
-                btnOK_Click(null, null);
-            else if (this.btnYes != null)
+            if (this.btnYes != null && this.btnYes.Visibility == Visibility.Visible)
                 btnYes_Click(null, null);
+            else if (this.btnOK != null)
+                btnOK_Click(null, null);
         }
         #endregion
         #region constructor
