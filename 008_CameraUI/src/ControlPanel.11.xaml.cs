@@ -252,9 +252,12 @@ namespace CameraUI
                     // Number of imported avatars
                     defaultAvatarCounter += AvatarsCollection.Count(x => x.IsCreatorAvatar);
                     // With 3 defaults and 2 creator avatars the index is 5. This relies on creator
-                    // avatars sitting directly after the defaults, and on the collection having
-                    // more than that many entries.
-                    lastInsertedAvatarURL = AvatarsCollection[defaultAvatarCounter].URL;
+                    // avatars sitting directly after the defaults. Without an entry at that index
+                    // the URL stays empty.
+                    if (defaultAvatarCounter < AvatarsCollection.Count)
+                    {
+                        lastInsertedAvatarURL = AvatarsCollection[defaultAvatarCounter].URL;
+                    }
                 } else
                 {
                     lastInsertedAvatarURL = AvatarsCollection[3].URL;
@@ -277,6 +280,7 @@ namespace CameraUI
                 try
                 {
                     var fileCounter = 1;
+                    var initialCreatorStatus = creatorStatus;
 
                     Dispatcher.Invoke(new Action(() =>
                     {
@@ -285,6 +289,7 @@ namespace CameraUI
                     }));
                     foreach (string filePath in paths)
                     {
+                        creatorStatus = initialCreatorStatus;
                         string modelPath = filePath;
                         CreatorAvatar avatar = new CreatorAvatar();
                         avatar.ModelPath = modelPath;
@@ -310,6 +315,7 @@ namespace CameraUI
                             if (currCreatorAvatar == null || currCreatorAvatar.Status == CreatorAvatarStatus.IMPORTED)
                             {
                                 var errorCode = avatarCloudController.SaveModel(modelPath, out creatorAvatarModel, app.m_login_result);
+                                bool placeholderQueued = false;
                                 // An OK status with no model means the service has not finished
                                 // processing. The loop polls every 5 seconds with no upper bound,
                                 // and stops only on a non-OK code or a returned model.
@@ -329,6 +335,8 @@ namespace CameraUI
                                             InitAvatarImportProgressTimer(TotaltimeMs);
                                             mEachTickPercentage = (paths.Count() - fileCounter) == 0 ? 1.5f : 1.2f;
                                             mAvatarImportProgressTimer?.Start();
+                                            if (placeholderQueued) { return; }
+                                            placeholderQueued = true;
                                             avatar.ModelName = modelFileInfo.Name;
                                             avatar.ThumbnailUri = app.m_login_result.smalLogoUrl;
                                             avatar.Status = CreatorAvatarStatus.IMPORTING;
@@ -522,21 +530,23 @@ namespace CameraUI
                                         File.Move(glbSourcePath, glbTargetPath);
                                     }
                                     ImportAvatarModel(datastoreDirectory + avatarBlob.ModelName, thumbnailPath, ref avatar.ModelPath, extension.EndsWith("glb"), isCreator, avatarBlob.Encrypted, avatar.Status, isFirstTimeImport: true);
-                                    var targetPath = modelPath;
+                                    var targetPath = filePath;
                                     if (!creatorAvatarModel.IsDecryptedLocal)
                                     {
-                                        // The model is copied back to its original location before
-                                        // the import finishes, and that copy is deleted a few
-                                        // lines below. Only the imported copies made by
-                                        // ImportAvatarModel remain.
+                                        // The model was moved into the staging folder above, so a
+                                        // copy goes back to where the user had it. The staged copy
+                                        // is deleted below.
                                         File.Copy(datastoreDirectory + avatarBlob.ModelName, targetPath, true);
                                     }
                                     Dispatcher.Invoke(() =>
                                     {
-                                        // This assumes the list now has an entry with this id.
-                                        // Find returns null otherwise, and the property set
-                                        // throws.
-                                        mCreatorAvatarList.Find(x => x.Id == creatorAvatarModel?.Id).IsDecryptedLocal = creatorAvatarModel.IsDecryptedLocal;
+                                        // The flag is copied only when the list has an entry with
+                                        // this id.
+                                        var creatorListEntry = mCreatorAvatarList.Find(x => x.Id == creatorAvatarModel?.Id);
+                                        if (creatorListEntry != null)
+                                        {
+                                            creatorListEntry.IsDecryptedLocal = creatorAvatarModel.IsDecryptedLocal;
+                                        }
                                         var savedAvatarObj = avatarEncryptionHelper.LoadAvatar(creatorAvatarModel.ModelHash);
                                         if (savedAvatarObj == null)
                                         {
@@ -549,7 +559,14 @@ namespace CameraUI
                                             avatarEncryptionHelper.SaveAvatar(creatorAvatarModel.ModelHash, savedAvatarObj);
                                         }
                                     });
-                                    File.Delete(targetPath);
+                                    if (creatorAvatarModel.IsDecryptedLocal)
+                                    {
+                                        File.Delete(targetPath);
+                                    }
+                                    else
+                                    {
+                                        File.Delete(datastoreDirectory + avatarBlob.ModelName);
+                                    }
                                     // Directory.Delete without the recursive flag throws if the
                                     // folder still holds files. The catch at the end of the worker
                                     // would then stop the remaining files.
