@@ -163,7 +163,7 @@ namespace CameraUI
 
             // On a rename, the old command is removed from the list before anything is written
             // under the new name.
-            if (CurrStreamingEffect != null && CurrStreamingEffect.JsonData != null && newEffect.command != CurrStreamingEffect.JsonData.command)
+            if (isEditEffect && CurrStreamingEffect != null && CurrStreamingEffect.JsonData != null && newEffect.command != CurrStreamingEffect.JsonData.command)
             {
                 RemoveEffectFromList(CurrStreamingEffect.JsonData.command);
             }
@@ -471,7 +471,7 @@ namespace CameraUI
         {
             BitmapImage bi = new BitmapImage();
             bi.BeginInit();
-            bi.UriSource = new Uri(path, UriKind.Relative);
+            bi.UriSource = new Uri(path, UriKind.RelativeOrAbsolute);
             // OnLoad reads the whole file during EndInit and releases it, so the image can later
             // be copied or deleted.
             bi.CacheOption = BitmapCacheOption.OnLoad;
