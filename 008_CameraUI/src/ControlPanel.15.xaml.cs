@@ -328,9 +328,15 @@ namespace CameraUI
                 IsVideoPlaying = false;
                 mVideoStatus = ElroRia.VideoStatus.PAUSE;
 
-                // Blocks the UI thread until the connection succeeds. There is no retry limit.
+                // Blocks the UI thread while the connection is retried, up to 10 attempts as in the
+                // camera poll. If it never connects, the pause is not sent.
+                int retry = 10;
                 while (!Connect() || client == null)
                 {
+                    if (--retry <= 0)
+                    {
+                        return;
+                    }
                     Thread.Sleep(VIDEO_SEEK_DELAY);
                     if (mLogger != null)
                     {
