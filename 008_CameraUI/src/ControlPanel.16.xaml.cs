@@ -87,14 +87,28 @@ namespace CameraUI
                     }
                     proc.Start();
                     JObject o = null;
+                    using (cancellationToken.Register(() =>
+                    {
+                        try
+                        {
+                            if (!proc.HasExited) proc.Kill();
+                        }
+                        catch
+                        {
+                        }
+                    }))
+                    {
                     // youtube-dl prints one JSON object per line with --dump-json; only the last
                     // parsed line survives in o, so for a single video URL this is that video's
                     // metadata.
                     while (!proc.StandardOutput.EndOfStream)
                     {
                         string line = proc.StandardOutput.ReadLine();
+                        cancellationToken.ThrowIfCancellationRequested();
                         o = JObject.Parse(line);
                     }
+                    }
+                    cancellationToken.ThrowIfCancellationRequested();
                     if (o != null)
                     {
                         YouTubeVideoInfo.Title = o["title"].ToString();
@@ -454,6 +468,13 @@ namespace CameraUI
                         {
                             mLogger.Log(Severity.Information, "Best thumbnail is: " + bestThumbnailPath + " with size: " + bestThumbnailSize / 1024 + " KB");
                         }
+                    }
+                }
+                catch (Exception e)
+                {
+                    if (mLogger != null)
+                    {
+                        mLogger.Log(Severity.Error, "GetBestThumbnail => copy thumbnail exception: " + e.ExceptionInfo());
                     }
                 }
                 finally
