@@ -580,7 +580,17 @@ Environment.SpecialFolder.ApplicationData) + @"\personify\ChromaCam\CommandsList
             {
                 // Extraction runs on its own thread so unzipping does not block the UI. UI state
                 // is then updated back through the Dispatcher.
-                Thread thread = new Thread(ExtractCustomBgThreadFunc);
+                Thread thread = new Thread(() =>
+                {
+                    try
+                    {
+                        ExtractCustomBgThreadFunc();
+                    }
+                    catch (Exception ex)
+                    {
+                        mLogger.Log(Severity.INFO, "Extracting downloaded images failed: " + ex.Message);
+                    }
+                });
                 thread.Start();
             }
 
@@ -685,8 +695,8 @@ Environment.SpecialFolder.ApplicationData) + @"\personify\ChromaCam\CommandsList
             Thread aiImgGenThread = new Thread(() =>
                 {
                     // The file name is the trimmed prompt, lowercased and cut to 100 characters,
-                    // plus a file-time stamp. Prompt characters that are not allowed in paths are
-                    // kept as they are.
+                    // plus a file-time stamp. Prompt characters that are not allowed in file names
+                    // are replaced when the image is saved.
                     string fileName = prompt.Trim().Substring(0, Math.Min(100, prompt.Trim().Length)).ToLower() + "_" + DateTime.Now.ToFileTime() + ".png";
                     int statusCode = 0;
                     string msg = "";
@@ -709,7 +719,7 @@ Environment.SpecialFolder.ApplicationData) + @"\personify\ChromaCam\CommandsList
                                     Directory.CreateDirectory(Path.Combine(appDataPath, "Milerel", "ChromaCam", "data", "aigen"));
                                 }
 
-                                pngPath = Path.Combine(appDataPath, "Milerel", "ChromaCam", "data", "aigen", fileName);
+                                pngPath = Path.Combine(appDataPath, "Milerel", "ChromaCam", "data", "aigen", string.Join("_", fileName.Split(Path.GetInvalidFileNameChars())));
                                 var bytes = Convert.FromBase64String(base64Image);
                                 using (var ms = new MemoryStream(bytes))
                                 {
@@ -791,9 +801,8 @@ Environment.SpecialFolder.ApplicationData) + @"\personify\ChromaCam\CommandsList
                 }
             }
             CameraUI.Properties.Settings.Default.Save();
-            // AIImageList is dereferenced here even when it is null, since the guard above covers
-            // only the loop.
-            txtAiGenListTitle.Visibility = Properties.Settings.Default.AIImageList.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
+            // A null AIImageList counts as empty here, since the guard above covers only the loop.
+            txtAiGenListTitle.Visibility = Properties.Settings.Default.AIImageList != null && Properties.Settings.Default.AIImageList.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
         }
     }
     #endregion
