@@ -280,6 +280,10 @@ namespace CameraUI
                     {
                         btnSplashScreenSelect_Click(SplashScreenCollection[1], null);
                     }
+                    else if (index >= 0 && Properties.Settings.Default.CurrentSplashScreenIndex > index)
+                    {
+                        Properties.Settings.Default.CurrentSplashScreenIndex--;
+                    }
 
                     // The stored settings entry is removed before the file is deleted, so a failed
                     // delete still leaves nothing in the saved list that points to it.
@@ -750,7 +754,7 @@ namespace CameraUI
                         {
                             // Any running video is stopped before an image theme is restored, so
                             // the two do not overlap.
-                            client.SetVideoMode(false, ElroRia.VideoStatus.NONE, 0, false);
+                            ErrorHandledClientCall(() => { client.SetVideoMode(false, ElroRia.VideoStatus.NONE, 0, false); });
                         }
 
                         // If the last video ended stopped, the first regular background is
