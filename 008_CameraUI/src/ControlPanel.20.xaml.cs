@@ -49,6 +49,7 @@ namespace CameraUI {
 
                 bool isGLB = extension == ".glb";
                 bool isLocalDecrypted = false;
+                isCreator = false;
                 string sourcePath = path, thumbnailPath = GetAvatarThumbnailPath( path );
                 if ( isGLB && creatorStatus == CreatorAvatarStatus.IMPORTED && AvatarCreatorEnabled ) {
                     tempAvt = HandleAvatarImport( path );
@@ -271,7 +272,7 @@ namespace CameraUI {
             if ( e.ClickCount == 2 ) {
                 // get slider
                 Slider slider = this.grdSetting.FindName( "grdSlrAvatarControl" ) as Slider;
-                slider.Value = DEFAULT_FPS;
+                slider.Value = 0.0;
 
                 remoteController?.SendUpdateSettingMessage( SettingHandler.SettingType.AVATAR_OFFSET, 0.0 );
             }
