@@ -48,13 +48,6 @@ namespace CameraUI
             // Importing shows the busy state on the tile. Every path out of this method resets it.
             avatar.Importing = true;
             avatar.HideImportingText = true;
-            if (Path.GetExtension(avatar.URL).Contains("rvrm"))
-            {
-                // A .rvrm extension marks the locally decrypted copy. It is deleted so that only
-                // the encrypted .glb remains.
-                DeleteFile(avatar.URL);
-            }
-
             if (avatar.CreatorStatus == CreatorAvatarStatus.IMPORTED)
             {
                 // Imported creator avatars keep a backup of their encrypted model under the
@@ -77,6 +70,13 @@ namespace CameraUI
                     avatar.HideImportingText = false;
                     return;
                 }
+            }
+
+            if (Path.GetExtension(avatar.URL).Contains("rvrm"))
+            {
+                // A .rvrm extension marks the locally decrypted copy. It is deleted so that only
+                // the encrypted .glb remains.
+                DeleteFile(avatar.URL);
             }
 
             // Look up the settings entry before the hash changes below, since the match is on the
@@ -294,6 +294,7 @@ namespace CameraUI
             else
             {
                 mLogger.Log(psy.Severity.Error, "Fail to encrypt avatar: \n"+ modelPath + "\n"+ encryptedModelPath);
+                ret = false;
             }
 
             // The temp folder is deleted on every path, including encryption failure.
@@ -661,7 +662,7 @@ namespace CameraUI
                 // If the effect image path is empty, does not contain the command name, or does
                 // not exist, it is reset to <command>.png in the app's Effects folder and the JSON
                 // file is rewritten.
-                if (singleEffectJsonData.filename == "" || !singleEffectJsonData.filename.Contains(singleEffectJsonData.command) || !File.Exists(singleEffectJsonData.filename))
+                if (singleEffectJsonData != null && (singleEffectJsonData.filename == "" || !singleEffectJsonData.filename.Contains(singleEffectJsonData.command) || !File.Exists(singleEffectJsonData.filename)))
                 {
                     singleEffectJsonData.filename = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\milerel\\ChromaCam\\Effects\\" + singleEffectJsonData.command + ".png";
                     SerialWriteNewEffect(jsonPath, singleEffectJsonData);
