@@ -472,6 +472,10 @@ namespace CameraUI
 							}
 						}, DispatcherPriority.Normal);
 					}
+					else
+					{
+						isSuccess = false;
+					}
 				}
 				if (isSuccess && Settings.Default.ActiveMode == "Backgrounds")
 				{
@@ -502,6 +506,7 @@ namespace CameraUI
 				for (int i = 0; i < orgSetting.OrgBackgrounds.Count; i++)
 				{
 					RalbeRex.OrgBackground orgBg2 = orgSetting.OrgBackgrounds[i];
+					isSuccess = false;
 					orgBg2.Name = string.Format("orgBackground_id{0}.png", orgBg2.Id);
 					string bgPath = Path.Combine(this._orgThemesPath, orgBg2.Name);
 					if (Settings.Default.OrgThemes.Contains(bgPath) && File.Exists(bgPath))
