@@ -352,7 +352,7 @@ namespace CameraUI
                         }
 
                         // upload local created models
-                        foreach (ThemeButton avt in AvatarsCollection)
+                        foreach (ThemeButton avt in AvatarsCollection.ToList())
                         {
                             if (avt.IsCreatorAvatar && avt.CreatorStatus == CreatorAvatarStatus.CREATED)
                             {
