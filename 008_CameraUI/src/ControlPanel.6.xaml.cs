@@ -133,6 +133,14 @@ namespace CameraUI
                     _DXInit = false;
                     Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
                     {
+                        if (_scene != IntPtr.Zero)
+                        {
+                            StopRenderingScene();
+                        }
+                        if (_di != null)
+                        {
+                            _di.IsFrontBufferAvailableChanged -= new DependencyPropertyChangedEventHandler(OnIsFrontBufferAvailableChanged);
+                        }
                         UserImage.Source = DisplayedImage;
                     }));
                 }
@@ -196,10 +204,17 @@ namespace CameraUI
                         DisplayedImageBitmap();
                         break;
                     case "ForceDirectX":
-                        DisplayedImageDirectx();
+                        if (_DXInit)
+                        {
+                            DisplayedImageDirectx();
+                        }
+                        else
+                        {
+                            DisplayedImageBitmap();
+                        }
                         break;
                     default:
-                        if (System.Windows.Media.RenderCapability.Tier >> 16 == 2)
+                        if (System.Windows.Media.RenderCapability.Tier >> 16 == 2 && _DXInit)
                         {
                             DisplayedImageDirectx();
                         }

@@ -350,7 +350,7 @@ namespace CameraUI
 				// With DirectX rendering, frames go straight to the D3D renderer and no
 				// DisplayedImage change is raised. The WPF binding is updated only on the
 				// non-DirectX path.
-				if (_DXInit || Properties.Settings.Default.UeRender.ToString() == UltraExcelRenderType.ForceDirectX.ToString())
+				if (_DXInit)
 				{
 					{
 						bool frameChanged = false;
