@@ -648,9 +648,10 @@ namespace CameraUI
                     }
                     catch (Exception ex)
                     {
-                        // Exceptions are caught inside DoWork, so ew.Error stays null and the
-                        // completed handler takes the success branch even after a failed export.
+                        // Exceptions are logged inside DoWork and rethrown, so ew.Error is set and
+                        // the completed handler takes the error branch after a failed export.
                         this.mLogger.Log(Severity.Error, "Import PowerPoint fail, exception: " + ex.ExceptionInfo());
+                        throw;
                     }
                 };
 
@@ -991,9 +992,8 @@ namespace CameraUI
                                 this.Dispatcher.Invoke(() =>
                                 {
                                     // When the URL is found more than once, the last match wins.
-                                    // ThemesCollection[targetIndex] throws if the collection ends
-                                    // before that index; the exception is raised inside
-                                    // RunWorkerCompleted and not caught by the outer try.
+                                    // If the collection ends before targetIndex, no theme is
+                                    // selected.
                                     int targetIndex = 6; // the first imported theme follows the default themes
 
                                     if (lastInsertedThemeURL != "")
@@ -1008,7 +1008,7 @@ namespace CameraUI
                                     }
 
                                     //auto select the first one when pressing add theme
-                                    ThemeButton newTheme = ThemesCollection[targetIndex];
+                                    ThemeButton newTheme = targetIndex < ThemesCollection.Count ? ThemesCollection[targetIndex] : null;
                                     if (!IsBackgroundPresentationMode && newTheme != null)
                                     {
                                         ThemeSelect_CheckBox(sender, e, newTheme);
