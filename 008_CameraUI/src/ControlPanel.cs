@@ -441,6 +441,7 @@ namespace CameraUI
             }
 
             // Avatar models part 1.  Previously this was set to -1.  Set to 0 just for initial selection.
+            string savedAvatarPath = Properties.Settings.Default.CurrentAvatarPath;
             Properties.Settings.Default.CurrentAvatarIndex = 0;
             Properties.Settings.Default.CurrentAvatarPath = "";
 
@@ -452,7 +453,7 @@ namespace CameraUI
                 {
                     foreach (ThemeButton tb in AvatarsCollection)
                     {
-                        if (Properties.Settings.Default.CurrentAvatarPath == tb.URL)
+                        if (savedAvatarPath == tb.URL)
                         {
                             // Try to recognize the correct item
                             if (Properties.Settings.Default.ShowingAvatarPath == tb.URL)
@@ -1084,9 +1085,9 @@ namespace CameraUI
                 {
                     bool shouldDisconnect = false;
                     int ueFeedback = 0;
-                    // The client calls are queued to the UI thread, where ErrorHandledClientCall
+                    // The client calls run on the UI thread, where ErrorHandledClientCall
                     // may block for up to its retry budget.
-                    Dispatcher.BeginInvoke(new Action(() =>
+                    Dispatcher.Invoke(new Action(() =>
                     {
                         ErrorHandledClientCall(() =>
                         {
