@@ -100,9 +100,9 @@ namespace CameraUI
                             mHaveDownloadingErrors = true;
                         }
 
-                        if (!e.Cancelled && !AvatarModelSyncCancelToken.IsCancellationRequested)
+                        if (e.Error == null && !e.Cancelled && !AvatarModelSyncCancelToken.IsCancellationRequested)
                         {
-                            // The success flag and log are set even when e.Error is non-null. The
+                            // The success flag and log are set only when e.Error is null. The
                             // check that matters is the hash comparison that follows. If the file
                             // is missing, FileInfo.Length throws, and that happens inside this
                             // callback.
@@ -203,10 +203,11 @@ namespace CameraUI
                             var clientThumbnail = new WebClient();
                             clientThumbnail.DownloadFileCompleted += (s1, e1) =>
                             {
-                                // This tests e from the outer model download, not e1 from the
-                                // thumbnail download. The import worker below therefore starts
-                                // whenever this handler runs, whatever the thumbnail result.
-                                if (!e.Cancelled && !AvatarModelSyncCancelToken.IsCancellationRequested)
+                                // The thumbnail's own result is checked, so a failed download's
+                                // size is not read. The import worker below starts either way;
+                                // without the thumbnail, ImportAvatarModel renders one or drops
+                                // the model.
+                                if (e1.Error == null && !e1.Cancelled && !AvatarModelSyncCancelToken.IsCancellationRequested)
                                 {
                                     mLogger.Log(Severity.INFO,
                                     String.Format("Downloading Avatar Model Completed.\nPath={0}.", avatarThumbnailTempDownloadPath)
@@ -625,11 +626,10 @@ namespace CameraUI
             mLogger.Log(Severity.INFO, string.Format("Downloading youtubedl Completed, Succeed={0}", !e.Cancelled));
             if (!e.Cancelled)
             {
-                // After a youtube-dl download this starts ExtractAvatarThreadFunc and disposes
-                // avatarDownloadClient, the same as the avatar handler. ExtractYoutubedlThreadFunc
-                // is not started here.
-                avatarExtractThread = new Thread(ExtractAvatarThreadFunc);
-                avatarExtractThread.Start();
+                // After a youtube-dl download this starts ExtractYoutubedlThreadFunc on its own
+                // thread.
+                Thread youtubedlExtractThread = new Thread(ExtractYoutubedlThreadFunc);
+                youtubedlExtractThread.Start();
             }
             else
             {
@@ -637,11 +637,7 @@ namespace CameraUI
                 CurrentAvatarInstallState = AvatarInstallState.NotInstalled;
             }
 
-            if (avatarDownloadClient != null)
-            {
-                avatarDownloadClient.Dispose();
-                avatarDownloadClient = null;
-            }
+            (sender as WebClient)?.Dispose();
         }
 
         private void StopAvatarDownload()
