@@ -128,6 +128,13 @@ namespace CameraUI
             this.Click += new RoutedEventHandler(Toggle_Click);
         }
 
+        /// <summary>
+        /// The state change is made by the Click handler alone.
+        /// </summary>
+        protected override void OnToggle()
+        {
+        }
+
         void Toggle_Click(Object sender, RoutedEventArgs e)
         {
             this.IsChecked = !this.IsChecked;
