@@ -77,7 +77,8 @@ namespace CameraUI
         /// </summary>
         private void HeaderBorder_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.ChangedButton == MouseButton.Left && e.LeftButton == MouseButtonState.Pressed)
+                this.DragMove();
         }
 
         private void _closeButton_Click(object sender, RoutedEventArgs e)
