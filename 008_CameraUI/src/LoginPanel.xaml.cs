@@ -559,7 +559,11 @@ namespace CameraUI
                 {
                     string login_token = getValueOfElement(xml, "login_token");
                     string email = getValueOfElement(xml, "email");
-                    ChromaCamTokenLogin(login_token);
+                    if (!ChromaCamTokenLogin(login_token))
+                    {
+                        SignInFailure();
+                        return;
+                    }
 
                     var app = App.Current as App;
                     // Credentials are saved only when both fields were captured from the
