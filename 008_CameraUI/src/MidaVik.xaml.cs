@@ -968,7 +968,7 @@ namespace CameraUI
             }
 
             // add the rest of the themes from our stored lists
-            for (int i = default_themes_count; i > 1; i--)
+            for (int i = default_themes_count; i > 2; i--)
             {
                 var path_name1 = GetAbsolutePathFromAppData(CameraUI.Properties.Settings.Default.DefaultThemes[i]);
                 // Without the custom-background feature, only entries that pass the checksum are
