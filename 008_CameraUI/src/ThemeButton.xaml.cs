@@ -388,12 +388,15 @@ namespace CameraUI
                     AnimatedGifPlayTimer.Stop();
                 }
                 AnimatedGifPlayTimer = null;
-                AnimatedGif.Stop();
-                AnimatedGif.Close();
-                // Detaching MediaEnded before dropping the reference keeps the restart handler
-                // from firing on a closed element.
-                AnimatedGif.MediaEnded -= AnimatedGif_MediaEnded;
-                AnimatedGif = null;
+                if (null != AnimatedGif)
+                {
+                    AnimatedGif.Stop();
+                    AnimatedGif.Close();
+                    // Detaching MediaEnded before dropping the reference keeps the restart handler
+                    // from firing on a closed element.
+                    AnimatedGif.MediaEnded -= AnimatedGif_MediaEnded;
+                    AnimatedGif = null;
+                }
                 // Clearing the grid removes the element created in PlayAnimatedGif, so the next
                 // hover starts with an empty host.
                 grdAnimatedGif.Children.Clear();
