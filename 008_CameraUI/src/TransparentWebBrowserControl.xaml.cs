@@ -148,17 +148,17 @@ namespace CameraUI
         }
 
         /// <summary>
-        /// Detaches only the two navigation handlers; the initialization, web-message and
-        /// permission handlers stay attached. It also drops its own Loaded/Unloaded hooks, so a
-        /// control that is unloaded and then reloaded does not subscribe again.
+        /// Detaches the navigation, initialization and web-message handlers; the permission
+        /// handler stays attached. The Loaded/Unloaded hooks stay, so a control that is unloaded
+        /// and then reloaded subscribes again.
         /// </summary>
         void TransparentWebBrowserControl_Unloaded(object sender, RoutedEventArgs e)
         {
             mWebBrowserOverlayWindow.mWebBrowser.NavigationCompleted -= mWebBrowser_NavigationCompleted;
             mWebBrowserOverlayWindow.mWebBrowser.NavigationStarting -= mWebBrowser_NavigationStarting;
 
-            Loaded -= TransparentWebBrowserControl_Loaded;
-            Unloaded -= TransparentWebBrowserControl_Unloaded;
+            mWebBrowserOverlayWindow.mWebBrowser.CoreWebView2InitializationCompleted -= mWebBrowser_CoreWebView2InitializationCompleted;
+            mWebBrowserOverlayWindow.mWebBrowser.WebMessageReceived -= mWebBrowser_WebMessageReceived;
         }
 
         /// <summary>
@@ -185,6 +185,7 @@ namespace CameraUI
         /// </summary>
         private async void RegisterPermissionHandlerAsync() {
             await mWebBrowserOverlayWindow.mWebBrowser.EnsureCoreWebView2Async(null);
+            mWebBrowserOverlayWindow.mWebBrowser.CoreWebView2.PermissionRequested -= mWebBrowser_PermissionRequested;
             mWebBrowserOverlayWindow.mWebBrowser.CoreWebView2.PermissionRequested += mWebBrowser_PermissionRequested;
         }
 
