@@ -237,6 +237,10 @@ namespace CameraUI
             if (TargetElement != null)
             {
                 TargetElement.LayoutUpdated -= PositionAndResize;
+                if (mTargetVisibleChangedHandler != null)
+                {
+                    TargetElement.IsVisibleChanged -= mTargetVisibleChangedHandler;
+                }
             }
         }
         [DllImport("wininet.dll", EntryPoint = "InternetSetOption", SetLastError = true, CharSet = CharSet.Auto)]
