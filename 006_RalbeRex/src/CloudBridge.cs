@@ -1947,7 +1947,7 @@ namespace RalbeRex
             return parseOk;
         }
 
-        private void AddLog(String type, String message)
+        internal void AddLog(String type, String message)
         {
             if (logger == null) return;
 

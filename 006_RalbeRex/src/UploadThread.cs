@@ -53,7 +53,7 @@ namespace RalbeRex
             // Integer division loses a little on each term, so the total can run slightly under
             // the true value.
             int totalProgressPercent = (nPartsComplete * 100 / nTotalParts) + (partProgressPercent / nTotalParts);
-            m_cloud.logger("debug", "Upload Part Progress: " + partProgressPercent + "/100. Total Progress: " + totalProgressPercent);
+            m_cloud.AddLog("debug", "Upload Part Progress: " + partProgressPercent + "/100. Total Progress: " + totalProgressPercent);
             // A part counts as done when its progress event reports 100; the count depends on that
             // event arriving exactly once per part.
             if (partProgressPercent == 100) {
@@ -69,18 +69,18 @@ namespace RalbeRex
         public void DoUpload()
         {
             try {
-                m_cloud.logger("debug", "DoUpload() call");
+                m_cloud.AddLog("debug", "DoUpload() call");
 
                 // read the XML for the metadata to get the video file reference
                 XmlDocument xmlDoc = new XmlDocument();
 
                 try {
-                    m_cloud.logger("debug", "DoUpload() loading metadata " + m_meta);
+                    m_cloud.AddLog("debug", "DoUpload() loading metadata " + m_meta);
                     xmlDoc.Load(m_meta);
                 } catch (System.IO.FileNotFoundException) {
-                    m_cloud.logger("error", "DoUpload() Could not find metadata " + m_meta + "!");
+                    m_cloud.AddLog("error", "DoUpload() Could not find metadata " + m_meta + "!");
                 } catch (XmlException e) {
-                    m_cloud.logger("error", "DoMetadata() Could not parse metadata " + m_meta + " error: " + e.Message);
+                    m_cloud.AddLog("error", "DoMetadata() Could not parse metadata " + m_meta + " error: " + e.Message);
                     spCallback(false, 1, "Error parsing metadata file!");
                     return;
                 }
@@ -90,7 +90,7 @@ namespace RalbeRex
                 XmlNodeList resources_dir = xmlDoc.GetElementsByTagName("Resources");
 
                 if (filenames.Count == 0) {
-                    m_cloud.logger("error", "DoUpload() video file is missing!");
+                    m_cloud.AddLog("error", "DoUpload() video file is missing!");
                     spCallback(false, 1, "OUTPUT_FILENAME missing.");
                     return;
                 }
@@ -98,7 +98,7 @@ namespace RalbeRex
                 // Takes the second attribute of the first Resources element; the metadata must
                 // contain that element with at least two attributes.
                 if (resources_dir.Count == 0 || resources_dir.Item(0).Attributes == null || resources_dir.Item(0).Attributes.Count < 2) {
-                    m_cloud.logger("error", "DoUpload() Resources element is missing or incomplete!");
+                    m_cloud.AddLog("error", "DoUpload() Resources element is missing or incomplete!");
                     spCallback(false, 1, "Resources missing.");
                     m_cloud.uploading = false;
                     return;
@@ -110,7 +110,7 @@ namespace RalbeRex
                     resDir = System.IO.Path.GetFullPath(resDir);
                 }
 
-                m_cloud.logger("debug", "DoUpload() video: " + videoPath + " resDir: " + resDir);
+                m_cloud.AddLog("debug", "DoUpload() video: " + videoPath + " resDir: " + resDir);
 
                 // upload resources
                 AmazonS3 client = new AmazonS3Client(m_cloud.m_accessKeyID, m_cloud.m_secretAccessKey);
@@ -128,11 +128,11 @@ namespace RalbeRex
                             req.WithMetadata("x-amz-date", m_cloud.m_date);
                         }
 
-                        m_cloud.logger("debug", "DoUpload() uploading resources.");
+                        m_cloud.AddLog("debug", "DoUpload() uploading resources.");
                         tx.UploadDirectory(req);
-                        m_cloud.logger("debug", "DoUpload() resource upload complete.");
+                        m_cloud.AddLog("debug", "DoUpload() resource upload complete.");
                     } catch (AmazonS3Exception e) {
-                        m_cloud.logger("error", "DoUpload() exception while uploading resources: " + e.Message);
+                        m_cloud.AddLog("error", "DoUpload() exception while uploading resources: " + e.Message);
                         Console.WriteLine(e.Message, e.InnerException);
                     }
                 }
@@ -141,7 +141,7 @@ namespace RalbeRex
                 InitiateMultipartUploadResponse initResponse  = null;
 
                 try {
-                    m_cloud.logger("debug", "DoUpload() uploading video");
+                    m_cloud.AddLog("debug", "DoUpload() uploading video");
 
                     // Create a list to store the upload part responses.
                     List<UploadPartResponse> uploadResponses = new List<UploadPartResponse>();
@@ -162,7 +162,7 @@ namespace RalbeRex
                     // Example: a 12 MB file gives ceil(12/5) = 3 parts: 5, 5 and 2 MB.
                     nTotalParts = (int)Math.Ceiling((double)contentLength / (double)partSize);
 
-                    m_cloud.logger("debug", "DoUpload() upload video in " + nTotalParts + " parts, " + partSize + " bytes each");
+                    m_cloud.AddLog("debug", "DoUpload() upload video in " + nTotalParts + " parts, " + partSize + " bytes each");
 
                     long filePosition = 0;
                     // S3 part numbers start at 1. The final part may be shorter than partSize, and
@@ -174,7 +174,7 @@ namespace RalbeRex
                         uploadRequest.UploadPartProgressEvent +=
                            new EventHandler<UploadPartProgressArgs>(uploadRequest_UploadPartProgressEvent);
 
-                        m_cloud.logger("debug", "DoUpload() uploading part " + i);
+                        m_cloud.AddLog("debug", "DoUpload() uploading part " + i);
 
                         // Add each part's response to the list of responses.
                         uploadResponses.Add(client.UploadPart(uploadRequest));
@@ -187,22 +187,22 @@ namespace RalbeRex
                         .WithUploadId(initResponse.UploadId).WithPartETags(uploadResponses);
 
                     // Complete the upload.
-                    m_cloud.logger("debug", "DoUpload() completing multipart video upload");
+                    m_cloud.AddLog("debug", "DoUpload() completing multipart video upload");
                     // Without this call S3 never joins the parts into the object.
                     client.CompleteMultipartUpload(completeRequest);
                 } catch (AmazonS3Exception e) {
-                    m_cloud.logger("error", "DoUpload() S3 exception: " + e.Message + " " + e.ErrorCode);
+                    m_cloud.AddLog("error", "DoUpload() S3 exception: " + e.Message + " " + e.ErrorCode);
 
                     // Abort frees the parts already stored; if initiation itself failed there is
                     // nothing to abort.
                     if (initResponse != null) {
                         try {
-                            m_cloud.logger("debug", "DoUpload() attempting to abort multipart upload");
+                            m_cloud.AddLog("debug", "DoUpload() attempting to abort multipart upload");
                             AbortMultipartUploadRequest abortMPURequest = new AbortMultipartUploadRequest().WithBucketName(m_cloud.m_bucket).WithKey(m_cloud.m_key).WithUploadId(
                                         initResponse.UploadId);
                             client.AbortMultipartUpload(abortMPURequest);
                         } catch (Exception ex) {
-                            m_cloud.logger("error", "DoUpload() exception while attempting to abort mp upload: " + ex.Message);
+                            m_cloud.AddLog("error", "DoUpload() exception while attempting to abort mp upload: " + ex.Message);
                         }
                     }
 
@@ -211,7 +211,7 @@ namespace RalbeRex
                     if (e.Message.Contains("Maximum number of retry attempts")) {
                         spCallback(false, 99, "Your network bandwidth is too low. Please check your network settings and try again.");
                     }   else if (e.Message.Contains("difference between the request time")) {
-                        m_cloud.logger("error", "DoUpload() detected S3 time/date slew exception.");
+                        m_cloud.AddLog("error", "DoUpload() detected S3 time/date slew exception.");
                         spCallback(false, 99, "The computer date/time appears to be incorrect. Please verify that your date and time are correct and upload again.");
                     }   else {
                         spCallback(false, 99, e.Message + " " + e.ErrorCode + " " + e.StackTrace);
@@ -222,16 +222,16 @@ namespace RalbeRex
 
                     return;
                 } catch (Exception e) {
-                    m_cloud.logger("error", "DoUpload() exception: " + e.Message);
+                    m_cloud.AddLog("error", "DoUpload() exception: " + e.Message);
 
                     if (initResponse != null) {
                         try {
-                            m_cloud.logger("debug", "DoUpload() attempting to abort multipart upload");
+                            m_cloud.AddLog("debug", "DoUpload() attempting to abort multipart upload");
                             AbortMultipartUploadRequest abortMPURequest = new AbortMultipartUploadRequest().WithBucketName(m_cloud.m_bucket).WithKey(m_cloud.m_key).WithUploadId(
                                         initResponse.UploadId);
                             client.AbortMultipartUpload(abortMPURequest);
                         } catch (Exception ex) {
-                            m_cloud.logger("error", "DoUpload() exception while attempting to abort mp upload: " + ex.Message);
+                            m_cloud.AddLog("error", "DoUpload() exception while attempting to abort mp upload: " + ex.Message);
                         }
                     }
 
@@ -261,17 +261,17 @@ namespace RalbeRex
                         break;
                 }
 
-                m_cloud.logger("debug", "DoUpload() executing confirm request with perm: " + m_perm);
+                m_cloud.AddLog("debug", "DoUpload() executing confirm request with perm: " + m_perm);
 
                 lock (m_lock) {
                     IRestResponse response = m_cloud.m_client.Execute(request);
-                    m_cloud.logger("debug", "DoUpload() Uploaded " + nPartsComplete + " parts, expected " + nTotalParts + " parts...");
+                    m_cloud.AddLog("debug", "DoUpload() Uploaded " + nPartsComplete + " parts, expected " + nTotalParts + " parts...");
                     // StatusCode 0 means RestSharp got no HTTP response at all.
                     if (response.StatusCode == 0) {
                         spCallback(false, 99, "Can't connect to Streamora. Check your network settings and try again.");
                     } else if (response.StatusCode == HttpStatusCode.OK) {
                         // check XML response message to make sure upload succeeded
-                        m_cloud.logger("debug", "DoUpload() confirm request OK");
+                        m_cloud.AddLog("debug", "DoUpload() confirm request OK");
                         ResponseParser rp = new ResponseParser();
                         Dictionary<string, string> pairs = rp.ProcessXML(response.Content.ToString());
 
@@ -281,7 +281,7 @@ namespace RalbeRex
                             m_cloud.m_Url = pairs["url"];
                             status = pairs["status"];
                         } catch (KeyNotFoundException e) {
-                            m_cloud.logger("error", "DoUpload() confirm request exception: " + e.Message);
+                            m_cloud.AddLog("error", "DoUpload() confirm request exception: " + e.Message);
                             spCallback(false, 99, "Failure message: " + response.Content);
                         }
 
@@ -292,7 +292,7 @@ namespace RalbeRex
                             spCallback(false, 99, "Failure message: " + response.Content);
                         }
                     } else {
-                        m_cloud.logger("error", "DoUpload() confirm request not OK, status: " + response.StatusCode);
+                        m_cloud.AddLog("error", "DoUpload() confirm request not OK, status: " + response.StatusCode);
                         spCallback(false, 99, "Failure message: " + response.Content);
                     }
 
