@@ -221,12 +221,11 @@ namespace RalbeRex
         }
         
         /// <summary>
-        /// True once any upload has been started, even after the fake thread has finished, because
-        /// the field is never cleared.
+        /// True while the fake upload thread is running.
         /// </summary>
         public bool IsUploadingData( )
         {
-            return m_uploadThread != null;
+            return m_uploadThread != null && m_uploadThread.IsAlive;
         }
 
         public bool RegisterLogger(LogMethodType logger)
