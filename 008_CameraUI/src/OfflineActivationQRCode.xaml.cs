@@ -27,7 +27,8 @@ namespace CameraUI
 
         private void HeaderBorder_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.ChangedButton == MouseButton.Left && e.LeftButton == MouseButtonState.Pressed)
+                DragMove();
         }
 
         private void closeButton_Click(object sender, RoutedEventArgs e)
