@@ -117,6 +117,16 @@ namespace NetworkHandler.Tests
         }
 
         [Fact]
+        public async Task QueuedMessageReachesABlockingTake()
+        {
+            var host = new NetworkHandler.GrpcHandler.Host.ServerHost(0);
+            var message = new NetworkEventArgs(null);
+            host.ProcessEventArgs(message);
+            Assert.Equal(1, host.RemainingMessageCount);
+            Assert.Same(message, await WithTimeout(Task.Run(() => host.TakeMessageBlocking())));
+        }
+
+        [Fact]
         public async Task VersionMismatchIsRefusedAndUnrecoverable()
         {
             int port = FreePort();

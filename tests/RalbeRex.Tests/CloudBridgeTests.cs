@@ -141,6 +141,7 @@ namespace RalbeRex.Tests
             Assert.Equal(LoginStatus.LOGIN_FAILURE, result.loginStatus);
             Assert.Equal(SubscriptionStatus.ActivationFailure, result.subscriptionStatus);
             Assert.Contains("activated", accountErrorDesc);
+            Assert.Equal(ApiResult.RESULT_FAILURE, cloud.IsAccountActivated());
         }
 
         [Fact]
@@ -240,10 +241,11 @@ namespace RalbeRex.Tests
                 };
                 Assert.True(cloud.UploadMetadata(meta, cb, UploadPerm.UPLOAD_PRIVATE));
                 Assert.True(cloud.UploadMedia(meta, cb, UploadPerm.UPLOAD_PRIVATE));
-                // UploadThread logs without checking for a logger, so one must be registered.
-                cloud.RegisterLogger((severity, msg) => { });
                 Assert.True(done.WaitOne(30000));
                 Assert.True(ok, url);
+                for (int i = 0; i < 100 && cloud.IsUploadingData(); i++)
+                    Thread.Sleep(50);
+                Assert.False(cloud.IsUploadingData());
                 Assert.StartsWith(m_fixture.BaseUrl + "videos/", url);
                 string stored = Directory.GetFiles(Path.Combine(dir, "s3"), "720p.mp4", SearchOption.AllDirectories).Single();
                 Assert.Equal(data, File.ReadAllBytes(stored));
@@ -281,6 +283,7 @@ namespace RalbeRex.Tests
 
                 AvatarDeleteResponse deleted;
                 Assert.True(cloud.DeleteAvatar(upload.Id, out deleted));
+                Assert.NotNull(deleted.Status);
                 Assert.True(cloud.ListAvatar(out avatars));
                 Assert.Null(avatars.AvatarList);
                 Assert.False(cloud.DeleteAvatar(upload.Id, out deleted));
