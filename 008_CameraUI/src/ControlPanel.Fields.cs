@@ -452,7 +452,7 @@ namespace CameraUI
         private object _avtCloudDownloadLock = new object();
 
 
-        // Names the import worker of ControlPanel.11.xaml.cs uses (written for another layout).
+        // Names the import worker of ControlPanel.AvatarImport.cs uses (written for another layout).
         private CreatorAvatar currCreatorAvatar;
         private List<CreatorAvatar> mCreatorAvatarList = new List<CreatorAvatar>();
         private List<RalbeRex.Avatar> mImportedAvatarList = new List<RalbeRex.Avatar>();
