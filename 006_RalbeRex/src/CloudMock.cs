@@ -19,7 +19,7 @@ namespace RalbeRex
         /// Static, so only one fake upload can report at a time; a second UploadMedia call replaces
         /// the callback used by any thread still running.
         /// </summary>
-        public static UploadCallbackType foo;
+        public static UploadCallbackType uploadCallback;
 
         /// <summary>
         /// Reports ten steps of 10% each, one per second, so a full fake upload takes about ten
@@ -35,10 +35,10 @@ namespace RalbeRex
                     // Only the final step, at 100, passes a non-null third argument, which callers
                     // treat as the finished upload's URL.
                     string theUrl = new string("http://www.asdf.com/".ToCharArray());
-                    foo.Invoke(true, i*10, theUrl);
+                    uploadCallback.Invoke(true, i*10, theUrl);
                 } else {
                     // arg 3 is "null" for not-completed uploads
-                    foo.Invoke(true, i*10, null);
+                    uploadCallback.Invoke(true, i*10, null);
                 }
             }
         }
@@ -255,7 +255,7 @@ namespace RalbeRex
             }
             // The callback must be set before the thread starts, because ThreadProc reads the
             // static field on each step.
-            UploadThreadExample.foo = cb;
+            UploadThreadExample.uploadCallback = cb;
             m_uploadThread = new Thread(new ThreadStart(UploadThreadExample.ThreadProc));
             m_uploadThread.Start();
             return true;

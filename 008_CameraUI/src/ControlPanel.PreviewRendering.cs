@@ -271,16 +271,16 @@ namespace CameraUI
         /// </summary>
         private void DisplayedImageDirectx()
         {
-            var temFramPtr = _previewHandler.GetFramePtr();
+            var frame = _previewHandler.GetFramePtr();
             // A reported fps of 0 is ignored so the sleep divisor in the refresh loops never
             // becomes zero.
-            if (_realFrameFPS != temFramPtr.fps && temFramPtr.fps != 0)
+            if (_realFrameFPS != frame.fps && frame.fps != 0)
             {
-                _realFrameFPS = temFramPtr.fps;
+                _realFrameFPS = frame.fps;
             }
 
             // A frame height of zero means no frame yet, so the placeholder countdown restarts.
-            if (temFramPtr.frameHeight == 0)
+            if (frame.frameHeight == 0)
             {
                 _frameToSkip = EFFECT_FADE_TIMER_FAST;
             }
@@ -312,13 +312,13 @@ namespace CameraUI
                 return;
             }
 
-            if (temFramPtr.mediaType == PreviewHandler.MediaType.ARGB32)
+            if (frame.mediaType == PreviewHandler.MediaType.ARGB32)
             {
                 // The frame array is pinned so its address can be handed over as a raw pointer.
-                var handle = GCHandle.Alloc(temFramPtr.frameData, GCHandleType.Pinned);
+                var handle = GCHandle.Alloc(frame.frameData, GCHandleType.Pinned);
                 IntPtr ptr = handle.AddrOfPinnedObject();
-                _frameWidth = temFramPtr.frameWidth;
-                _frameHeight = temFramPtr.frameHeight;
+                _frameWidth = frame.frameWidth;
+                _frameHeight = frame.frameHeight;
                 DisplayedImageRawPtr = ptr.ToInt64();
                 handle.Free();
             }

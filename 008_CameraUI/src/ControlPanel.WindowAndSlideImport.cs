@@ -192,13 +192,13 @@ namespace CameraUI
         {
             Assembly assembly = Assembly.GetExecutingAssembly();
 
-            var blurVersionStatus = VerifyChecksumImpl(filePath);
+            var mainVersionStatus = VerifyChecksumImpl(filePath);
 
-            string threeSixteenFile = filePath.Replace(".png", "_16x9.png");
+            string widescreenFile = filePath.Replace(".png", "_16x9.png");
 
-            var threeSixteenVersionStatus = VerifyChecksumImpl(threeSixteenFile);
+            var widescreenVersionStatus = VerifyChecksumImpl(widescreenFile);
 
-            return blurVersionStatus && threeSixteenVersionStatus;
+            return mainVersionStatus && widescreenVersionStatus;
         }
 
         private void NotifyIconOpenClick(object sender, EventArgs e)

@@ -321,7 +321,7 @@ namespace CameraUI
             }
         }
 
-        private void GetAvatarInstallPath()
+        private void InitAvatarPaths()
         {
             var appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             avatarInstallBasePath = Path.Combine(appDataPath, "Milerel");
@@ -358,7 +358,7 @@ namespace CameraUI
 
             CurrentAvatarInstallState = AvatarInstallState.Validating;
             LoadAvatarBuildInfo();
-            GetAvatarInstallPath();
+            InitAvatarPaths();
             avatarValidateThread = new Thread(ValidateAvatarInstallThreadFunc);
             avatarValidateThread.Start();
         }

@@ -387,11 +387,11 @@ namespace CameraUI
                 // Expected camera count after the event is the current combo count plus numChange.
                 // For example, 2 listed cameras and an unplug (-1) expect 1. It is clamped at 0 so
                 // a removal on an empty list cannot ask for a negative count.
-                int numNewCardummies = numChange;
+                int expectedCameraCount = numChange;
                 if (cboCameras != null)
-                    numNewCardummies += cboCameras.Items.Count;
+                    expectedCameraCount += cboCameras.Items.Count;
 
-                numNewCardummies = Math.Max(0, numNewCardummies);
+                expectedCameraCount = Math.Max(0, expectedCameraCount);
 
                 if (first_load_panel)
                 {
@@ -412,12 +412,12 @@ namespace CameraUI
                 // not yet shown up as a count that matches the expected total. A numChange of 0
                 // only retries on null. Each pass blocks the UI thread for TIME_WAIT_ENUMERATE,
                 // because the loop runs inside Dispatcher.Invoke.
-                while ((cameras == null || (numChange != 0 && cameras.Count != numNewCardummies)) && nTry > 0)
+                while ((cameras == null || (numChange != 0 && cameras.Count != expectedCameraCount)) && nTry > 0)
                 {
                     Thread.Sleep(TIME_WAIT_ENUMERATE);
                     if (cameras != null)
                     {
-                        mLogger.Log(Severity.INFORMATION, $"Retry EnumerateCameras nTry: {nTry}, cameras.Count: {cameras.Count}, newCameranum: {numNewCardummies}");
+                        mLogger.Log(Severity.INFORMATION, $"Retry EnumerateCameras nTry: {nTry}, cameras.Count: {cameras.Count}, newCameranum: {expectedCameraCount}");
                     }
 
                     //Enumerate successful if there are changes

@@ -231,7 +231,7 @@ namespace CameraUI
                     // called from other threads without touching the toggle buttons off-thread.
                     Dispatcher.Invoke(() =>
                     {
-                        DepositeTimer();
+                        StopBlendShapesTimer();
 
                         BlendShapeState = AvatarBlendShapeStates.Neutral;
 
@@ -493,7 +493,7 @@ namespace CameraUI
             // newest selection can fire the return to neutral.
             if (null != BlendShapesTimer)
             {
-                DepositeTimer();
+                StopBlendShapesTimer();
             }
             BlendShapesTimer = new DispatcherTimer();
             // A chosen expression holds for 10 seconds, then BlendShapeTimer_Tick resets it to
@@ -530,7 +530,7 @@ namespace CameraUI
                 CurrButton = null;
 
                 BlendShapeState = AvatarBlendShapeStates.Neutral;
-                DepositeTimer();
+                StopBlendShapesTimer();
             }
         }
 
@@ -544,7 +544,7 @@ namespace CameraUI
         /// if restarted elsewhere. BlendShapesTimer keeps the old instance until BlendShapeChecked
         /// replaces it.
         /// </summary>
-        private void DepositeTimer()
+        private void StopBlendShapesTimer()
         {
             if (null != BlendShapesTimer)
             {
@@ -568,7 +568,7 @@ namespace CameraUI
             happy.IsChecked = false;
 
             BlendShapeState = AvatarBlendShapeStates.Neutral;
-            DepositeTimer();
+            StopBlendShapesTimer();
         }
 
         private void RaiseEditEffectRoutedEvent()
