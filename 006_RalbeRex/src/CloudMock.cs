@@ -34,7 +34,7 @@ namespace RalbeRex
                 if (i == 10) {
                     // Only the final step, at 100, passes a non-null third argument, which callers
                     // treat as the finished upload's URL.
-                    string theUrl = new string("http://www.asdf.com/".ToCharArray());
+                    string theUrl = "http://www.asdf.com/";
                     uploadCallback.Invoke(true, i*10, theUrl);
                 } else {
                     // arg 3 is "null" for not-completed uploads

@@ -49,7 +49,6 @@ namespace CameraUI
         {
             InitializeComponent();
             
-            ResourceManager rm = new ResourceManager("CameraUI.MidaVik", Assembly.GetExecutingAssembly());
             ShowInTaskbar = false;
             instanceCount += 1;
             Loaded += ChromaCamMessageBoxFrom_Loaded;

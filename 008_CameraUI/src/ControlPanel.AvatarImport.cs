@@ -235,11 +235,6 @@ namespace CameraUI
             ImportingAvatar = true;
             importAvatarStatus = ImportStatus.RUNNING;
 
-            // Each file's share of the progress is 100.5 divided by the file count. With 4 files
-            // each gets about 25.1, so the total slightly passes 100. An empty array gives
-            // infinity, so callers must pass at least one path.
-            float singleItemPercentage = 100.5f / paths.Count();
-
             string lastInsertedAvatarURL = "";
             // The last inserted URL is only captured when there are more than the 3 built-in
             // avatars. With 3 or fewer it stays empty.

@@ -190,8 +190,6 @@ namespace CameraUI
         /// </summary>
         private bool VerifyChecksum(string filePath)
         {
-            Assembly assembly = Assembly.GetExecutingAssembly();
-
             var mainVersionStatus = VerifyChecksumImpl(filePath);
 
             string widescreenFile = filePath.Replace(".png", "_16x9.png");

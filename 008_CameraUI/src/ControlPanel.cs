@@ -320,7 +320,7 @@ namespace CameraUI
                             }
                             catch (Exception)
                             {
-                                App curApp = (App)Application.Current as App;
+                                App curApp = (App)Application.Current;
                                 if (curApp.mLogger != null)
                                 {
                                     curApp.mLogger.Log(Severity.Error, "Failed to delete previous splash screen: " + Properties.Settings.Default.CustomSplashScreen[i]);
@@ -354,7 +354,7 @@ namespace CameraUI
             }
             catch (Exception e)
             {
-                App curApp = (App)Application.Current as App;
+                App curApp = (App)Application.Current;
                 if (curApp.mLogger != null)
                 {
                     curApp.mLogger.Log(Severity.Error, "Initalize splash screen failed: " + e.Message);
@@ -650,7 +650,7 @@ namespace CameraUI
 
         private void SetPanelPosition()
         {
-            App curApp = (App)Application.Current as App;
+            App curApp = (App)Application.Current;
             double top = CameraUI.Properties.Settings.Default.Top;
             double left = CameraUI.Properties.Settings.Default.Left;
             // The App may adjust the saved position, for example to keep the panel on a visible
@@ -662,7 +662,7 @@ namespace CameraUI
 
         private void Window_Loaded(object sender, EventArgs e)
         {
-            App curApp = (App)Application.Current as App;
+            App curApp = (App)Application.Current;
 
             if (curApp.m_startMinimized == false)
             {
@@ -1176,7 +1176,7 @@ namespace CameraUI
                 }));
                 return;
             }
-            App curApp = (App)Application.Current as App;
+            App curApp = (App)Application.Current;
             if (curApp.mLogger != null)
             {
                 curApp.mLogger.Log(Severity.Error, "Psyseg return init code error: " + errCode);

@@ -839,7 +839,7 @@ namespace CameraUI
             // Start the timer later when the plugin was inside the preview region
             mAvatarTimerCounter = 0;
             ShowLimitTimeCounter = false;
-            tbkLimitTimeCounter.Text = String.Format("{0}", "--:--");
+            tbkLimitTimeCounter.Text = "--:--";
         }
 
         private void FreeAvatarTimer_Tick(object sender, EventArgs e)
@@ -852,7 +852,7 @@ namespace CameraUI
                 if (mAvatarTimerCounter >= LIMIT_AVATAR_PREVIEW_SEC)
                 {
                     AvatarSelect_Click(AvatarsCollection[0], null);
-                    tbkLimitTimeCounter.Text = String.Format("{0}", "--:--");
+                    tbkLimitTimeCounter.Text = "--:--";
                     mFreeAvatarTimer.Stop();
                     LimitedFeatureText = new ResourceManager("CameraUI.MidaVik", Assembly.GetExecutingAssembly()).GetString("avatar_limited_preview");
                     IsAvatarLimited = ShowLimitAvatarPreview = true;
@@ -862,7 +862,7 @@ namespace CameraUI
                     ShowLimitTimeCounter = true;
                     if ((mTimer != null) && !mTimer.IsEnabled)
                     {
-                        tbkLimitTimeCounter.Text = String.Format("{0}", TimeSpan.FromSeconds(mAvatarTimerCounter).ToString(@"mm\:ss"));
+                        tbkLimitTimeCounter.Text = TimeSpan.FromSeconds(mAvatarTimerCounter).ToString(@"mm\:ss");
                     }
                 }
             }

@@ -1802,7 +1802,7 @@ namespace CameraUI
                 grdLoadingPanel.Visibility = Visibility.Visible;
                 // The cloud calls block, so they run on a pool task. AzureSignInSuccess returns to
                 // the UI thread through Dispatcher.Invoke whenever it touches controls.
-                Task task = Task.Factory.StartNew(() => {AzureSignInSuccess();});
+                Task.Factory.StartNew(() => {AzureSignInSuccess();});
             });
         }
         private void AzureSignInSuccess()
