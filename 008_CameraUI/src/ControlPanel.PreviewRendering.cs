@@ -231,7 +231,7 @@ namespace CameraUI
                 }
                 // Paces the loop at the camera rate, for example 1000 / 30 = 33 ms. _realFrameFPS
                 // is only ever replaced with a non-zero fps, which keeps this division valid.
-                Thread.Sleep(1000 / _realFrameFPS);
+                Thread.Sleep(ONE_SECOND_IN_MS / _realFrameFPS);
             }
         }
         private void DisplayedImageBitmap()
@@ -344,7 +344,7 @@ namespace CameraUI
                 }
                 // Math.Max keeps the sleep from going negative. For example, at 30 fps with 40 ms
                 // of work the sleep is 0, not -7.
-                Thread.Sleep(Math.Max(0, 1000 / _realFrameFPS - elapsedTime));
+                Thread.Sleep(Math.Max(0, ONE_SECOND_IN_MS / _realFrameFPS - elapsedTime));
             }
         }
         /// <summary>

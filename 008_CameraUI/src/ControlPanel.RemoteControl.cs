@@ -307,7 +307,7 @@ namespace CameraUI
                                 remoteRetryConnectTimer.Enabled = true;
                                 SetRemoteControlStatusMessage(GetRemoteControlStatusMessage(NetworkHandler.RemoteHandler.StatusMessageType.ConnectionFailed), VIDEO_LOCAL_FAST_FORWARD, false);
                                 SetRemoteControlStatusMessage(string.Format(GetRemoteControlStatusMessage(NetworkHandler.RemoteHandler.StatusMessageType.RetryToConnect), 
-                                    (int)(remoteRetryConnectTimer.Interval / 1000)), VIDEO_LOCAL_FAST_FORWARD, false);
+                                    (int)(remoteRetryConnectTimer.Interval / ONE_SECOND_IN_MS)), VIDEO_LOCAL_FAST_FORWARD, false);
                             }
                             else
                             {

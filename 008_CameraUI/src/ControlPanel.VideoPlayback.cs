@@ -442,11 +442,11 @@ namespace CameraUI
                 double currPosition = GetVideoPosition();
                 if (IsGetYouTubeLinkSuccess)
                 {
-                    currPosition += 15 * 1000;
+                    currPosition += 15 * ONE_SECOND_IN_MS;
                 }
                 else if (IsImportVideoSuccess)
                 {
-                    currPosition += 10 * 1000;
+                    currPosition += 10 * ONE_SECOND_IN_MS;
                 }
                 if (mVideoStatus == ElroRia.VideoStatus.PAUSE) //When pause state, move video to desired position, then pause immediately
                 {
@@ -468,11 +468,11 @@ namespace CameraUI
                 double currPosition = GetVideoPosition();
                 if (IsGetYouTubeLinkSuccess)
                 {
-                    currPosition += 10 * 1000;
+                    currPosition += 10 * ONE_SECOND_IN_MS;
                 }
                 else if (IsImportVideoSuccess)
                 {
-                    currPosition += 5 * 1000;
+                    currPosition += 5 * ONE_SECOND_IN_MS;
                 }
                 if (mVideoStatus == ElroRia.VideoStatus.PAUSE) //When pause state, move video to desired position, then pause immediately
                 {
