@@ -98,15 +98,15 @@ namespace CameraUI
                         }
                     }))
                     {
-                    // youtube-dl prints one JSON object per line with --dump-json; only the last
-                    // parsed line survives in o, so for a single video URL this is that video's
-                    // metadata.
-                    while (!proc.StandardOutput.EndOfStream)
-                    {
-                        string line = proc.StandardOutput.ReadLine();
-                        cancellationToken.ThrowIfCancellationRequested();
-                        o = JObject.Parse(line);
-                    }
+                        // youtube-dl prints one JSON object per line with --dump-json; only the last
+                        // parsed line survives in o, so for a single video URL this is that video's
+                        // metadata.
+                        while (!proc.StandardOutput.EndOfStream)
+                        {
+                            string line = proc.StandardOutput.ReadLine();
+                            cancellationToken.ThrowIfCancellationRequested();
+                            o = JObject.Parse(line);
+                        }
                     }
                     cancellationToken.ThrowIfCancellationRequested();
                     if (o != null)

@@ -69,70 +69,69 @@ namespace NetworkHandler.GrpcHandler.ServiceImpl
 
             try
             {
-            while (await requestStream.MoveNext())
-            {
-                // The peer is only recorded after a first message arrives, so a stream that closes
-                // with no messages never triggers host removal.
-                peer = context.Peer;
-
-                try
+                while (await requestStream.MoveNext())
                 {
-                    // Local identity and version info sent back so the remote can check whether it
-                    // accepts this server.
-                    Headers headers = new Headers()
-                    {
-                        ServerId = context.Host,
-                        ServerName = parentHandler.HostName,
-                        ClientId = context.Peer,
-                        AppType = parentHandler?.AppInfo?.AppType,
-                        AppVersion = parentHandler?.AppInfo?.AppVersion,
-                    };
+                    // The peer is only recorded after a first message arrives, so a stream that closes
+                    // with no messages never triggers host removal.
+                    peer = context.Peer;
 
-                    if (parentHandler?.RemoteCheckCriterias != null)
+                    try
                     {
-                        if(parentHandler?.RemoteCheckCriterias.Count > 0)
+                        // Local identity and version info sent back so the remote can check whether it
+                        // accepts this server.
+                        Headers headers = new Headers()
                         {
-                            foreach (var item in parentHandler?.RemoteCheckCriterias)
+                            ServerId = context.Host,
+                            ServerName = parentHandler.HostName,
+                            ClientId = context.Peer,
+                            AppType = parentHandler?.AppInfo?.AppType,
+                            AppVersion = parentHandler?.AppInfo?.AppVersion,
+                        };
+
+                        if (parentHandler?.RemoteCheckCriterias != null)
+                        {
+                            if(parentHandler?.RemoteCheckCriterias.Count > 0)
                             {
-                                headers.CheckCriterials.Add(new CheckCriterial()
+                                foreach (var item in parentHandler?.RemoteCheckCriterias)
                                 {
-                                    AppType = item.AppType,
-                                    AppVersion = item.AppVersion
-                                });
+                                    headers.CheckCriterials.Add(new CheckCriterial()
+                                    {
+                                        AppType = item.AppType,
+                                        AppVersion = item.AppVersion
+                                    });
+                                }
                             }
                         }
+
+                        // An exception for one message is caught below and answered with an Error
+                        // message, so a single bad message does not end the stream.
+                        await parentHandler.ProcessStreamMessage(requestStream.Current, context.Peer, requestStream.Current.Address, context.Host, parentHandler.HostName, responseStream, requestStream.Current.Headers, headers);
                     }
-
-                    // An exception for one message is caught below and answered with an Error
-                    // message, so a single bad message does not end the stream.
-                    await parentHandler.ProcessStreamMessage(requestStream.Current, context.Peer, requestStream.Current.Address, context.Host, parentHandler.HostName, responseStream, requestStream.Current.Headers, headers);
-                }
-                catch(Exception ex)
-                {
-                    parentHandler?.SetException(ex);
-
-                    // A RemoteException is sent as a whole object so the remote keeps its details;
-                    // other exceptions send only their message text.
-                    if (ex is RemoteException)
+                    catch(Exception ex)
                     {
-                        await responseStream.WriteAsync(MessageHelper.CreateMessage(Command.Error, (RemoteException)ex, context.Host).Data);
-                    }
-                    else
-                    {
-                        await responseStream.WriteAsync(MessageHelper.CreateMessage(Command.Error, ex.Message, context.Host).Data);
+                        parentHandler?.SetException(ex);
+
+                        // A RemoteException is sent as a whole object so the remote keeps its details;
+                        // other exceptions send only their message text.
+                        if (ex is RemoteException)
+                        {
+                            await responseStream.WriteAsync(MessageHelper.CreateMessage(Command.Error, (RemoteException)ex, context.Host).Data);
+                        }
+                        else
+                        {
+                            await responseStream.WriteAsync(MessageHelper.CreateMessage(Command.Error, ex.Message, context.Host).Data);
+                        }
                     }
                 }
-            }
-
             }
             finally
             {
-            // Cleanup happens when the stream ends, whether the client closes it normally or
-            // MoveNext throws.
-            if(peer != null)
-            {
-                parentHandler.RemoveRemoteHost(peer);
-            }
+                // Cleanup happens when the stream ends, whether the client closes it normally or
+                // MoveNext throws.
+                if(peer != null)
+                {
+                    parentHandler.RemoveRemoteHost(peer);
+                }
             }
         }
     }
