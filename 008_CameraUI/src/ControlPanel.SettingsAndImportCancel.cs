@@ -481,10 +481,11 @@ namespace CameraUI
 
                     if (isReloadSetting)
                     {
-                        // Blocks the calling thread until isConnected becomes true again. It was
-                        // cleared just before, so only code elsewhere that sets it can end this
-                        // loop, and the loop has no timeout.
-                        while (!isConnected)
+                        // Reconnects on the calling thread, so no other thread is needed, and
+                        // gives up after MAX_NUM_RETRY_TO_WAIT tries, leaving the reconnect to
+                        // the connection timer.
+                        int retryCount = 0;
+                        while (!Connect() && retryCount++ < MAX_NUM_RETRY_TO_WAIT)
                         {
                             Thread.Sleep(TIME_WAIT_ENUMERATE);
                         }

@@ -17,7 +17,7 @@ using System.Net.Sockets;
 using System.Threading.Tasks;
 using Xunit;
 
-// Stopping a gRPC server shuts down every channel in the process.
+// The tests share ConstantValue.LocalHost and pick free ports, so they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace NetworkHandler.Tests
@@ -101,6 +101,11 @@ namespace NetworkHandler.Tests
                 await WithTimeout(client.InitializeHost($"127.0.0.1:{port}", string.Empty, null, ApplySettings(() => client), ClientApp, Accept(ServerApp)));
                 Assert.True(client.IsConnectionAlive);
                 Assert.True(server.IsConnectionAlive);
+
+                // Stopping another server in the process leaves this pair connected.
+                var other = new RemoteController(HostType.Server);
+                await WithTimeout(other.InitializeHost(FreePort().ToString(), string.Empty, null, null, ServerApp, Accept(ClientApp)));
+                await WithTimeout(other.StopHost());
 
                 client.SendUpdateSettingMessage(SettingType.EnableBlur, true);
                 var blur = Assert.IsType<SettingBooleanData>(await WithTimeout(blurOnServer.Task));

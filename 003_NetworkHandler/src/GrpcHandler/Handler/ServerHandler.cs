@@ -21,6 +21,11 @@ namespace NetworkHandler.GrpcHandler.Handler
         public ServerRequestImpl ServerRequest { get; private set; }
 
         /// <summary>
+        /// The gRPC server of the parent host, set once it has started.
+        /// </summary>
+        internal Server GrpcServer { get; set; }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="ServerHandler"/> class.
         /// </summary>
         /// <param name="parentHost">The parent host.</param>
@@ -92,10 +97,12 @@ namespace NetworkHandler.GrpcHandler.Handler
         /// <returns>Task of ending connection.</returns>
         public override async Task EndConnection()
         {
-            // Channels are shut down before servers are killed. Both calls act on the gRPC
-            // environment for the whole process, not only on this handler.
-            await GrpcEnvironment.ShutdownChannelsAsync();
-            await GrpcEnvironment.KillServersAsync();
+            // Only this host's server is killed, so other hosts and channels in the process keep
+            // running.
+            if (this.GrpcServer != null)
+            {
+                await this.GrpcServer.KillAsync();
+            }
         }
     }
 }

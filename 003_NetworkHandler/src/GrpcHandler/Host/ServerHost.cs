@@ -72,6 +72,7 @@ namespace NetworkHandler.GrpcHandler.Host
                 };
 
                 serverObject.Start();
+                newHandler.GrpcServer = serverObject;
 
                 // Single() expects exactly the one port added above; BoundPort holds the port
                 // actually bound, which matters when Port is 0.
